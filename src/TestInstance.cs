@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class TestInstance : MonoBehaviour {
+
+	public static Transform Instance;
+
+	void Start () {
+		Instance = transform;
+	}
+}
