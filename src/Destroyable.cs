@@ -90,7 +90,7 @@ public class Destroyable : MonoBehaviour
         // enemy effect.
         if (unit.unitValue.DestroyEffect == null)
         {
-            if (unit.unitValue.Side == UnitValue.EUnitSide.USER_BLUE)
+            if (unit.unitValue.Side == UnitValue.TeamSide.PLAYER)
                 DestoryEffect = Refs.Instance.PlayerDestroyEffect;
             else
                 DestoryEffect = Refs.Instance.EnemyDestroyEffect;

@@ -333,8 +333,8 @@ public class GameManager : MonoBehaviour
 			searching.Info.fixPosition();
             searching.setIsExposed(searching.Info.IsExposed);
             
-            // Only exposed SEA, AIR or DEEPSEA enemies can be picked by getExposedEnemyUnit.
-            if (searching.Info.IsExposed && (searching.Info.Grade & (SearchInfo.SearchGrade.SEA | SearchInfo.SearchGrade.AIR | SearchInfo.SearchGrade.DEEPSEA)) > 0)
+            // Only exposed ship or fighter enemies can be picked by getExposedEnemyUnit.
+            if (searching.Info.IsExposed && (searching.Info.Grade & (UnitValue.ShipGrade.SHIPS | UnitValue.ShipGrade.FIGHTER)) > 0)
             {
                 EnemyExposedSearchList.Add(searching);
             }
@@ -452,10 +452,10 @@ public class GameManager : MonoBehaviour
 		EnemySearchList.Add(unit.GetComponent<Searching>());
 		UnitCount++;
 		
-		// SEA or AIR enemies other than "EGG" are handed to the main AI, if present, and sent near
+		// Ship or fighter enemies other than "EGG" are handed to the main AI, if present, and sent near
 		// a random platform. Integer Random.Range gives offsets -4..3, so a platform at (10, 20)
 		// yields x 6..13 and y 16..23.
-		if((temp.Grade & (UnitValue.UnitGrade.SEA | UnitValue.UnitGrade.AIR)) > 0
+		if((temp.Grade & (UnitValue.ShipGrade.SHIPS | UnitValue.ShipGrade.FIGHTER)) > 0
             && EnemyMainAI.MainAI != null
             && temp.UnitName.CompareTo("EGG") != 0){
 			EnemyMainAI.MainAI.WaitingUnitList.Add(temp.unit);
@@ -725,8 +725,8 @@ public class GameManager : MonoBehaviour
 		FieldUnitTapListener.unitTapTrigger();
 
 		Unit unit = tapTarget.GetComponent<Unit>(); 
-		// Only a LIGHT-side unit that is neither halted nor destroyed becomes the selection.
-		if(! unit.IsHalt && unit.unitValue.Side == UnitValue.TeamSide.LIGHT && ! unit.unitValue.IsDestroyed){
+		// Only a PLAYER-side unit that is neither halted nor destroyed becomes the selection.
+		if(! unit.IsHalt && unit.unitValue.Side == UnitValue.TeamSide.PLAYER && ! unit.unitValue.IsDestroyed){
 			HideBuild();
 			
 			// 만약 샥스를 선택했을 때 업그레이드가 가능하다면 업그레이드 버튼 활성화
@@ -790,7 +790,7 @@ public class GameManager : MonoBehaviour
 		// with z 0, and the cost is then deducted.
 		if(TapTargetUnit == null || needResource > ResourceManager.Instance.CurrentResource) return;
 		
-		UnitSkillLayout.Hide();
+		UnitSkillLayout.Instance.hide();
 		
 		Vector3 pos = new Vector3(TapTargetUnit.position.x, TapTargetUnit.position.y, 0);
 		Destroy(TapTargetUnit.gameObject);

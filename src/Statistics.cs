@@ -94,7 +94,7 @@ public class Statistics : MonoBehaviour {
         mAboutUnitMap[unitValue.UnitName].addMakedUnit(unitValue);
 
         // Friendly ships score when built; enemy ships score when destroyed.
-        if(unitValue.Side == UnitValue.TeamSide.FRIENDLY)
+        if(unitValue.Side == UnitValue.TeamSide.PLAYER)
         {
             if(unitValue.IsShip)
                 TotalScore += unitValue.ScorePoint;

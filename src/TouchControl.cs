@@ -138,7 +138,7 @@ public class TouchControl : MonoBehaviour
             if (hit.collider.transform != transform)
             {                
                 UnitValue target = hit.collider.transform.GetComponent<UnitValue>();
-                if (target != null && target.Side == UnitValue.SIDE.TEAM)
+                if (target != null && target.Side == UnitValue.TeamSide.PLAYER)
                 {
                     // Snapping the marker onto a friendly flagship shows that releasing here joins
                     // its fleet.

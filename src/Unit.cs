@@ -82,8 +82,8 @@ public class Unit : MonoBehaviour {
 
     public virtual void Start()
     {
-        // Only RALE-side units are registered with the player's unit list.
-        if (unitValue.Side == UnitValue.UnitSide.RALE) {
+        // Only PLAYER-side units are registered with the player's unit list.
+        if (unitValue.Side == UnitValue.TeamSide.PLAYER) {
             PlayerInfo.Instance.addPlayerUnit(transform);
         }
 
@@ -489,7 +489,7 @@ public class Unit : MonoBehaviour {
 
         // CurrentSkillIndex was range-checked by isSkillAvailable above. Only torpedo attacks
         // place a SkillPoint marker at the target.
-        if (unitValue.SkillList[CurrentSkillIndex].Index == Skill.SkillIndex.TorpedoAttack) {
+        if (unitValue.SkillList[CurrentSkillIndex].Index == Skill.SkillIndex.Torpedo) {
             unitValue.SkillList[CurrentSkillIndex].torpedoLauncher(pos, unitValue);
 
             Instantiate(Refs.Instance.SkillPoint, pos, Quaternion.identity);

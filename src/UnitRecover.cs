@@ -155,12 +155,60 @@ public class UnitRecover : MonoBehaviour {
 
 	IEnumerator callUnit()
 	{
-		yield return new WaitForSeconds(0.23f);
+		WaitUnitInfo info = mCurrentUnitInfo;
+		Transform unit = PlayerInfo.Instance.getUnitByUniqueId(info.UniqueId);
+		// A unit gone since it was queued frees the dock for the next one.
+		if(unit == null){
+			mCurrentUnitInfo = null;
+			yield break;
+		}
+
+		info.TargetUnitValue = unit.GetComponent<UnitValue>();
+		info.StartPosition = unit.position;
+		if(info.TargetUnitValue.CurrentRemainRecoverTime <= 0f){
+			info.TargetUnitValue.CurrentRemainRecoverTime = info.TargetUnitValue.DestroyRecoverTime;
+		}
+		if(ShipNameLabel != null){
+			ShipNameLabel.text = info.UnitName;
+		}
+
+		// In the dock the ship leaves its fleet and takes no orders.
+		UnderShip underShip = info.TargetUnitValue.unit.underShip;
+		if(underShip != null && underShip.ParentShip != null){
+			underShip.ParentShip.GetComponent<FlagShip>().removeUnderCommandUnit(unit);
+		}
+		info.TargetUnitValue.unit.IsHalt = true;
+
+		yield return StartCoroutine(warpIn(unit, transform.position));
 	}
 
 	IEnumerator returnUnit(WaitUnitInfo unitInfo)
 	{
-		yield return new WaitForSeconds(0.23f);
+		// warpOut destroys the repaired ship (a live unit can't be copied: its added components would
+		// be copied too), so a new one of its kind, from the build button that builds it, goes back
+		// in its place with its UniqueId.
+		Transform prefab = null;
+		foreach(BuildButton button in GameObject.FindObjectsOfType<BuildButton>()){
+			if(button.Prefab.GetComponent<UnitValue>().UnitName == unitInfo.UnitName){
+				prefab = button.Prefab;
+			}
+		}
+		if(prefab == null){
+			yield break;
+		}
+		Transform unit = (Transform)GameObject.Instantiate(prefab, transform.position, Quaternion.identity);
+		unit.GetComponent<UnitValue>().UniqueId = unitInfo.UniqueId;
+
+		// Beside the flagship it served under, as it stood to it when it was queued, else where it
+		// was taken from.
+		Transform parent = PlayerInfo.Instance.getUnitByUniqueId(unitInfo.ParentUniqueId);
+		Vector3 position = unitInfo.StartPosition;
+		if(parent != null){
+			float turn = parent.GetComponent<Destination>().LookAngle - unitInfo.ParentAngle;
+			position = parent.position - Quaternion.AngleAxis(turn, Vector3.forward) * unitInfo.positionGab;
+		}
+
+		yield return StartCoroutine(warpIn(unit, position, 0f, parent));
 	}
 
 	//  워프인

@@ -1,0 +1,37 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Tapping an enemy makes it the attack target of the selected units. The TouchControls aiming at
+/// it are kept in AimTouchList and lose their target when it is destroyed.
+/// </summary>
+public class EnemyTouchControl : MonoBehaviour
+{
+    public List<TouchControl> AimTouchList = new List<TouchControl>();
+
+    void OnClick()
+    {
+        GameManager gm = GameManager.Instance;
+        if (!gm.GameControlActive) {
+            return;
+        }
+        if (MultiSelection.isSelected()) {
+            foreach (Unit unit in MultiSelection.getSelectedUnitList()) {
+                if (unit.touchControl != null) {
+                    unit.touchControl.setTargetEnemy(transform);
+                }
+            }
+        } else if (gm.TapTargetUnit != null && gm.TapTargetUnit.GetComponent<TouchControl>() != null) {
+            gm.TapTargetUnit.GetComponent<TouchControl>().setTargetEnemy(transform);
+        }
+    }
+
+    void OnDestroy()
+    {
+        foreach (TouchControl touch in AimTouchList) {
+            if (touch != null && touch.GetComponent<Unit>().AttackTarget == transform) {
+                touch.clearAttackTarget();
+            }
+        }
+    }
+}

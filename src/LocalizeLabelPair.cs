@@ -1,0 +1,7 @@
+[System.Serializable]
+public class LocalizeLabelPair
+{
+    public UILabel label;
+    public string ID;
+    public string Addition;
+}

@@ -1,0 +1,7 @@
+public enum PartsDescriptionAnchor
+{
+    Left,
+    Right,
+    BottomLeft,
+    BottomRight
+}

@@ -1,0 +1,5 @@
+public enum PartsSlotCategory
+{
+    None,
+    Booster
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Close-range weapon component, as on torpedoes.
+/// </summary>
+public class ProximityWeapon : Weapons
+{
+}

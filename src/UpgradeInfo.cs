@@ -1,0 +1,6 @@
+[System.Serializable]
+public class UpgradeInfo
+{
+    public string Name;
+    public bool Done;
+}
