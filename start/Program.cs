@@ -13,12 +13,11 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public static class StartProgram
 {
-    const string Help = "commands: tap X Y | drag X1 Y1 X2 Y2 | click Path/To/Object | key NAME | wait SECONDS | units | quit";
+    const string Help = "commands: tap X Y | drag X1 Y1 X2 Y2 | click Path/To/Object [N] | key NAME | wait SECONDS | units | quit";
 
-    public static int Main()
+    public static void Main()
     {
         Run(Console.In, Console.Out);
-        return 0;
     }
 
     static TextWriter mOut;
@@ -71,7 +70,10 @@ public static class StartProgram
                 Touch(to, false);
                 return true;
             case "click2":
-                GameObject go = GameObject.Find(a[1]);
+            case "click3":
+                // The n-th active object whose path ends with the given one (same-named copies are counted in order).
+                GameObject go = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => ("/" + Path(t)).EndsWith("/" + a[1]))
+                    .Select(t => t.gameObject).Skip(a.Length > 2 ? int.Parse(a[2]) - 1 : 0).FirstOrDefault();
                 if (go == null) { mOut.WriteLine("no object " + a[1]); return true; }
                 // The messages UICamera sends for a click on a widget.
                 go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);

@@ -32,10 +32,10 @@ public static class Scenes
         // The store's products, as listed on the store's console.
         AndroidInventory store = AndroidInAppPurchaseManager.Instance.Inventory;
         string[] skus = { BillingManager.TECH_POINT_X_1000, BillingManager.TECH_POINT_X_2200, BillingManager.TECH_POINT_X_3600 };
-        string[] prices = { "$0.99", "$1.99", "$2.99" };
+        string[] titles = { "TP 1000", "TP 2200", "TP 3600" }, prices = { "$0.99", "$1.99", "$2.99" };
         for (int i = 0; i < skus.Length; i++)
             if (!store.Products.Exists(p => p.SKU == skus[i]))
-                store.AddProduct(new GoogleProductTemplate { SKU = skus[i], Title = "TP " + skus[i].Substring(16), Description = "Technical points", LocalizedPrice = prices[i] });
+                store.AddProduct(new GoogleProductTemplate { SKU = skus[i], Title = titles[i], Description = "Technical points", LocalizedPrice = prices[i] });
     }
 
     // ---- the lobby: mission map, briefs, result screens, flagship parts, shop ----
@@ -290,7 +290,7 @@ public static class Scenes
     // The HUD root (NGUI's, away from the field) with LobyUI, its upgrade button and talk box.
     static Transform Hud()
     {
-        Transform ui = Obj("UI Root", null, 10000, 0, typeof(HUDRoot)).transform;
+        Transform ui = Obj("UIRoot", null, 10000, 0, typeof(HUDRoot)).transform;
         GameObject lobyUi = Obj("LobyUI", ui);
         LobyUI loby = lobyUi.AddComponent<LobyUI>();
         loby.UpgradeButton = Obj("UpgradeButton", lobyUi.transform, 500, -200).transform;

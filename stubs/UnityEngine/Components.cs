@@ -144,7 +144,7 @@ namespace UnityEngine
         public void ResetTrigger(string name) { triggers.Remove(name); }
         public void SetBool(string name, bool v) { parameters[name] = v; }
         public void SetInteger(string name, int v) { parameters[name] = v; }
-        public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && v is bool && (bool)v; }
+        public bool GetBool(string name) { object v; return triggers.Contains(name) || parameters.TryGetValue(name, out v) && v is bool && (bool)v; }
         // not Unity API: a trigger stays set until reset or read here
         public bool GetTrigger(string name) { return triggers.Remove(name); }
         public int GetInteger(string name) { object v; return parameters.TryGetValue(name, out v) && v is int ? (int)v : 0; }

@@ -157,6 +157,5 @@ namespace UnityEngine.SceneManagement
     {
         public static Scene GetActiveScene() { return new Scene { name = UnityHost.sceneName }; }
         public static void LoadScene(string sceneName) { UnityHost.LoadScene(sceneName); }
-        public static void LoadScene(int index) { UnityHost.LoadScene(UnityHost.scenes.Keys.ElementAt(index)); }
     }
 }

@@ -91,10 +91,10 @@ public class BattleTests
         TestScene.Touch(new Vector3(3, 1, 0));
         TestScene.Touch(new Vector3(3, -1, 0));
 
-        Console.WriteLine("DBG res " + ResourceManager.Instance.CurrentResource + " sel " + GameManager.Instance.SelectedBuildButton + " t " + Time.time);
         UnitCoolTimeAnimation wait = UnityEngine.Object.FindObjectOfType<UnitCoolTimeAnimation>();
         Assert.True(new Vector3(3, -1, 0) == wait.transform.position);
         Assert.Equal(5, ResourceManager.Instance.CurrentResource);
+        UnityHost.Step();
         Assert.False(button.GetComponent<UIButton>().isEnabled);
         // A tap outside every region builds nothing and costs nothing.
         TestScene.Touch(new Vector3(-3, 0, 0));
@@ -103,8 +103,200 @@ public class BattleTests
         UnityHost.Run(0.5f);
         TestScene.Touch(wait.transform.position);
         Assert.Equal(15, ResourceManager.Instance.CurrentResource);
+        UnityHost.Step();
         Assert.True(button.GetComponent<UIButton>().isEnabled);
         UnityHost.Run(3);
         Assert.Single(GameManager.PlayerUnitList);
+    }
+
+    [Fact]
+    public void TappedUnitIsSelectedDraggedToAPointAndTappedEnemyBecomesItsTarget()
+    {
+        UnityHost.Reset();
+        GameManager gm = TestScene.Battle();
+        TestScene.Field();
+        UnitValue ship = TestScene.Unit(UnitValue.TeamSide.PLAYER, 0, 0, uv => {
+            Mobile(uv);
+            uv.ShipRangeCircleList.Add(new ShipRangeCircle { Radius = 3 });
+            uv.SkillList.Add(new Skill { Index = Skill.SkillIndex.Torpedo });
+        });
+        UnitValue enemy = TestScene.Unit(UnitValue.TeamSide.ENEMY, 4, 2, uv => {
+            Tappable(uv);
+            uv.transform.Find("exposure").gameObject.AddComponent<MeshRenderer>();
+        }, "exposure");
+        UnityHost.Step();
+
+        TestScene.Touch(Vector3.zero);
+        Assert.Equal(ship.transform, gm.TapTargetUnit);
+        Assert.True(SelectCircle.Instance.transform.position == ship.transform.position);
+        Assert.True(ship.transform.Find("shipRangeCircle").gameObject.activeSelf);
+        Assert.True(UnitSkillLayout.Instance.gameObject.activeSelf);
+
+        Vector3 goal = new Vector3(3, -2, 0);
+        TestScene.Touch(Vector3.zero, new Vector3(1.5f, -1, 0), goal);
+        Assert.True(goal == ship.unit.destination.TargetPos);
+        TargetCircle marker = UnityEngine.Object.FindObjectOfType<TargetCircle>();
+        LineRenderer line = UnityEngine.Object.FindObjectOfType<TraceLine>().GetComponent<LineRenderer>();
+        Assert.True(goal == marker.transform.position);
+        Assert.True(line.GetPosition(0) == ship.transform.position && line.GetPosition(1) == goal);
+        Assert.True(TestScene.RunUntil(() => ship.unit.isArrival(), 10));
+        Assert.True(Vector2.Distance(goal, ship.transform.position) < 0.05f);
+        Assert.True(SelectCircle.Instance.transform.position == ship.transform.position);
+
+        TestScene.Touch(enemy.transform.position);
+        Assert.Equal(enemy.transform, ship.unit.AttackTarget);
+        Assert.Equal(enemy.transform, ship.unit.touchControl.AttackTargetCircle.GetComponent<TargetCircle>().Target);
+    }
+
+    [Fact]
+    public void CtrlDragBoxSelectsOwnUnitsAndGroupButtonGathersThemUnderAFlagship()
+    {
+        UnityHost.Reset();
+        TestScene.Battle();
+        TestScene.Field().AddComponent<FieldScroll>();
+        Func<float, float, UnitValue> underShip = (x, y) => TestScene.Unit(UnitValue.TeamSide.PLAYER, x, y, uv => {
+            Tappable(uv);
+            uv.ShipControlType = UnitValue.ShipType.UnderCommandShip;
+        });
+        UnitValue[] fleet = { underShip(1, 1), underShip(2, 1), underShip(1, 2) };
+        UnitValue loner = TestScene.Unit(UnitValue.TeamSide.PLAYER, 2, 2, Tappable);
+        UnitValue outside = underShip(5, 3);
+        UnitValue enemy = TestScene.Unit(UnitValue.TeamSide.ENEMY, 2, 0.2f, Tappable);
+
+        GameObject panel = TestScene.Prefab("group panel", typeof(GroupTouchPanel), typeof(FlagShip));
+        GameObject image = new GameObject("image");
+        image.transform.parent = panel.transform;
+        image.AddComponent<SpriteRenderer>();
+        GameObject go = new GameObject("group button");
+        go.AddComponent<UIWidget>();
+        go.AddComponent<UIDragObject>();
+        GroupButton button = TestScene.Ui<GroupButton>(go);
+        button.GroupPanelPrefab = panel;
+        UnityHost.Run(0.5f);
+
+        Input.SetKey(KeyCode.LeftControl, true);
+        TestScene.Touch(new Vector3(0.3f, 0.3f, 0), new Vector3(2.6f, 2.6f, 0));
+        Input.SetKey(KeyCode.LeftControl, false);
+        Assert.Equal(4, MultiSelection.getSelectedUnitList().Count);
+        Assert.DoesNotContain(outside.unit, MultiSelection.getSelectedUnitList());
+        Assert.DoesNotContain(enemy.unit, MultiSelection.getSelectedUnitList());
+
+        // The group button's UIButton calls click; ships that can't serve under a flagship stay out.
+        button.click();
+        UnityHost.Step();
+        FlagShip flagship = UnityEngine.Object.FindObjectOfType<FlagShip>();
+        Assert.True(new Vector3(4 / 3f, 4 / 3f, 0) == flagship.transform.position);
+        Assert.Equal(3, flagship.UnderCommandUnitList.Count);
+        foreach (UnitValue uv in fleet) {
+            Assert.Equal(flagship.transform, uv.unit.underShip.ParentShip);
+        }
+        Assert.Equal("3", button.CountLabel.text);
+        Assert.False(MultiSelection.isSelected());
+        Assert.True(SelectCircle.Instance.transform.position == flagship.transform.position);
+    }
+
+    // A ship with a skill bar of one button; its skill is chosen there, then the field is tapped.
+    [Theory]
+    [InlineData(Skill.SkillIndex.Torpedo)]
+    [InlineData(Skill.SkillIndex.Animator)]
+    [InlineData(Skill.SkillIndex.WarpMove)]
+    public void SkillChosenOnTheSkillBarFiresAtTheTappedPointAndSpendsEnergy(Skill.SkillIndex kind)
+    {
+        UnityHost.Reset();
+        TestScene.Battle();
+        TestScene.Field();
+        Skill skill = new Skill { Index = kind, ConsumeEnergyAmount = 30, CurrentDelay = 0, MaxChargingCount = 0, TriggerName = "fire", OnSpriteName = "on" };
+        UnitValue ship = TestScene.Unit(UnitValue.TeamSide.PLAYER, 0, 0, uv => {
+            Tappable(uv);
+            uv.EnergyRegenPointPerTick = 0;
+            uv.SkillList.Add(skill);
+            skill.LaunchVehiclePrefab = TestScene.Prefab("torpedo").transform;
+            skill.TargetAnimator = uv.transform.Find("torpedo").gameObject.AddComponent<Animator>();
+        }, "torpedo");
+        GameObject slot = new GameObject("skill button");
+        slot.transform.parent = UnitSkillLayout.Instance.transform;
+        slot.transform.position = new Vector3(-6, -4, 0);
+        slot.AddComponent<BoxCollider>();
+        UnitSkillLayout.Instance.SkillButtonList.Add(slot.AddComponent<UISprite>());
+        UnityHost.Step();
+
+        TestScene.Touch(Vector3.zero);
+        TestScene.Touch(slot.transform.position);
+        Assert.Equal(0, ship.unit.CurrentSkillIndex);
+        Assert.Equal("on", slot.GetComponent<UISprite>().spriteName);
+        Vector3 point = new Vector3(3, 1, 0);
+        TestScene.Touch(point);
+        UnityHost.Run(0.3f);
+
+        Assert.Equal(70, ship.EnergyPoint);
+        if (kind == Skill.SkillIndex.Torpedo) {
+            Assert.NotNull(GameObject.Find("torpedo(Clone)"));
+            Assert.True(point == GameObject.Find("skill point(Clone)").transform.position);
+        } else if (kind == Skill.SkillIndex.Animator) {
+            Assert.True(skill.TargetAnimator.GetTrigger("fire"));
+        } else {
+            Assert.True(point == ship.transform.position);
+        }
+    }
+
+    // A damaged ship of the build button's kind at (1, 1), recovering in 2 s, able to serve under a
+    // flagship, and a dock at (-4, 3).
+    static UnitValue DockScene()
+    {
+        BuildButton button = BuildScene(0);
+        UnitValue kind = button.Prefab.GetComponent<UnitValue>();
+        kind.DestroyRecoverTime = 2;
+        kind.MoveSpeed = 0;
+        kind.ShipControlType = UnitValue.ShipType.UnderCommandShip;
+        UnitValue ship = ((Transform)UnityEngine.Object.Instantiate(button.Prefab, new Vector3(1, 1, 0), Quaternion.identity)).GetComponent<UnitValue>();
+        ship.HealthPoint = 10;
+        GameObject dock = new GameObject("dock");
+        dock.transform.position = new Vector3(-4, 3, 0);
+        dock.AddComponent<UnitRecover>();
+        UnityHost.Step();
+        return ship;
+    }
+
+    [Fact]
+    public void QueuedShipIsRepairedInTheDockAndReturnsWhereItWas()
+    {
+        UnitValue ship = DockScene();
+        string id = ship.UniqueId;
+
+        UnitRecover.addRecoverWaitUnit(ship);
+        UnityHost.Run(0.5f);
+        Assert.True(new Vector3(-4, 3, 0) == ship.transform.position);
+        Assert.True(ship.IsDestroyed);
+        float hp = ship.HealthPoint;
+        UnityHost.Run(0.5f);
+        Assert.True(ship.HealthPoint > hp);
+
+        UnityHost.Run(1.5f);
+        Transform back = PlayerInfo.Instance.getUnitByUniqueId(id);
+        Assert.True(ship == null);
+        Assert.True(new Vector3(1, 1, 0) == back.position);
+        Assert.Equal(back.GetComponent<UnitValue>().MaxHealthPoint, back.GetComponent<UnitValue>().HealthPoint);
+        Assert.False(back.GetComponent<UnitValue>().IsDestroyed);
+    }
+
+    [Fact]
+    public void ShipOfAFleetLeavesItForTheDockAndReturnsBesideItsTurnedFlagship()
+    {
+        UnitValue ship = DockScene();
+        UnitValue flag = TestScene.Unit(UnitValue.TeamSide.PLAYER, 3, 1, uv => uv.ShipControlType = UnitValue.ShipType.FlagShip);
+        UnityHost.Step();
+        flag.unit.flagShip.addUnderCommandUnit(ship.transform);
+        ship.ParentUniqueId = flag.UniqueId;
+
+        UnitRecover.addRecoverWaitUnit(ship);
+        UnityHost.Run(0.5f);
+        Assert.Empty(flag.unit.flagShip.UnderCommandUnitList);
+        flag.unit.destination.LookAngle += 90;
+
+        UnityHost.Run(2.5f);
+        Transform back = flag.unit.flagShip.UnderCommandUnitList[0];
+        Assert.Equal(ship.UniqueId, back.GetComponent<UnitValue>().UniqueId);
+        Assert.True(new Vector3(3, -1, 0) == back.position);
+        Assert.Equal(flag.transform, back.GetComponent<UnderShip>().ParentShip);
     }
 }

@@ -68,7 +68,7 @@ public class EnemyAiTests
         TestScene.Battle();
         EnemySpwaner.SpwanerList.Clear();
         EnemySpwaner.AvailableSpwanUnitList.Clear();
-        UnitValue early = Ship(UnitValue.TeamSide.ENEMY, 0, 60, 10, UnitValue.ShipGrade.PLATFORM);
+        UnitValue early = Ship(UnitValue.TeamSide.ENEMY, 20, 40, 10, UnitValue.ShipGrade.PLATFORM);
         early.gameObject.AddComponent<EnemyUnitDelayedRegister>();
         UnityHost.Step();
 
@@ -113,9 +113,9 @@ public class EnemyAiTests
         GameObject turret = TestScene.Prefab("turret");
         Assert.True(WaitGrid(() => { ai.createBuilding("building", turret); return FindBuilding(ai) != null; }));
         Vector3 at = FindBuilding(ai).transform.position;
-        Assert.Contains(at.x, new float[] { -20, -10, 0, 10 });
-        Assert.Contains(at.y, new float[] { 50, 60, 70 });
-        Assert.NotEqual(new Vector3(0, 60, 0), at);
+        Assert.Contains(at.x, new float[] { 0, 10, 20, 30 });
+        Assert.Contains(at.y, new float[] { 30, 40, 50 });
+        Assert.NotEqual(new Vector3(20, 40, 0), at);
     }
 
     // The building createBuilding wrote to the FSM variable, when placed from the grid (not the no-grid default).
@@ -215,11 +215,8 @@ public class EnemyAiTests
         gm.OnFieldTab(new Vector3(2, 3, 0));
         uint fireTic = clock.TimeTic + multi.SkillTicDelay;
         Assert.True(TestScene.RunUntil(() => clock.TimeTic >= fireTic - 3, 5));
-        Console.WriteLine("tic " + clock.TimeTic + " fire " + fireTic + " charge " + skill.CurrentChargingCount+ " " + animator.GetBool("Fire"));
         Assert.False(animator.GetBool("Fire"));
-        bool ok = TestScene.RunUntil(() => animator.GetBool("Fire"), 1);
-        Console.WriteLine("tic " + clock.TimeTic + " fire " + fireTic + " charge " + skill.CurrentChargingCount + " " + ok+ " " + animator.GetBool("Fire")+ (animator==skill.TargetAnimator));
-        Assert.True(ok);
+        Assert.True(TestScene.RunUntil(() => animator.GetBool("Fire"), 1));
         Assert.InRange(clock.TimeTic, fireTic, fireTic + 2);
         UnityHost.Run(1);
         Assert.Equal(4, skill.CurrentChargingCount);

@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using HutongGames.PlayMaker;
 using UnityEngine;
 using Xunit;
 

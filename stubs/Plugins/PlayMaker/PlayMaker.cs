@@ -13,7 +13,7 @@ namespace HutongGames.PlayMaker
     [Serializable] public class FsmString : NamedVariable { public string Value = ""; public static implicit operator FsmString(string v) { return new FsmString { Value = v }; } }
     [Serializable] public class FsmVector3 : NamedVariable { public Vector3 Value; public static implicit operator FsmVector3(Vector3 v) { return new FsmVector3 { Value = v }; } }
     [Serializable] public class FsmGameObject : NamedVariable { public GameObject Value; public static implicit operator FsmGameObject(GameObject v) { return new FsmGameObject { Value = v }; } }
-    [Serializable] public class FsmEvent { public string Name; }
+    [Serializable] public class FsmEvent { }
 
     // The FSM's named variables; a lookup of a name that isn't there gives null.
     [Serializable]
@@ -51,7 +51,7 @@ namespace HutongGames.PlayMaker
     public class ActionCategoryAttribute : Attribute { public ActionCategoryAttribute(string category) { } }
     [AttributeUsage(AttributeTargets.Field)]
     public class RequiredFieldAttribute : Attribute { }
-    public enum UIHint { None, Variable }
+    public enum UIHint { Variable }
     [AttributeUsage(AttributeTargets.Field)]
     public class UIHintAttribute : Attribute { public UIHintAttribute(UIHint hint) { } }
 }
