@@ -241,7 +241,6 @@ public class UnitRecover : MonoBehaviour {
 		if(parent != null){
 			unitValue.ParentUniqueId = parent.GetComponent<UnitValue>().UniqueId;
 
-			unitValue.unit.underShip.ParentShip = parent;
 			parent.GetComponent<FlagShip>().addUnderCommandUnit(unit);
 		}
 	}

@@ -299,4 +299,136 @@ public class BattleTests
         Assert.True(new Vector3(3, -1, 0) == back.position);
         Assert.Equal(flag.transform, back.GetComponent<UnderShip>().ParentShip);
     }
+
+    [Fact]
+    public void TagCountReachesItsListenersAndTheBuildCompleteOneOnlyWhenBuilt()
+    {
+        BuildButton button = BuildScene(25);
+        string tag = Guid.NewGuid().ToString();
+        button.Prefab.GetComponent<UnitValue>().TagForCount = tag;
+        UnitCountLimitListener any = new UnitCountLimitListener { Tag = tag, Limit = 1 };
+        UnitCountLimitListener built = new UnitCountLimitListener { Tag = tag, Limit = 1, CountOnlyBuildComplete = true };
+        TestScene.RunFsm(null, any, built);
+        Assert.False(any.Finished);
+
+        TestScene.Click(button.gameObject);
+        TestScene.Touch(new Vector3(3, 0, 0));
+        Assert.True(TestScene.RunUntil(() => any.Finished, 0.5f));
+        Assert.False(built.Finished);
+        Assert.True(TestScene.RunUntil(() => built.Finished, 2));
+    }
+
+    [Fact]
+    public void ShowAlertPutsTheMessageInTheDialogThatATapCloses()
+    {
+        UnityHost.Reset();
+        GameManager gm = TestScene.Battle();
+        TestScene.Field();
+        GameObject dialog = TestScene.Prefab("alert", typeof(BoxCollider), typeof(AlertDialog));
+        GameObject label = new GameObject("label");
+        label.transform.parent = dialog.transform;
+        label.AddComponent<UILabel>();
+        gm.AlertDialogPrefab = dialog;
+
+        GameManager.showAlert("TP 1000 bought");
+        UnityHost.Step();
+        AlertDialog shown = UnityEngine.Object.FindObjectOfType<AlertDialog>();
+        Assert.Equal("TP 1000 bought", shown.GetComponentInChildren<UILabel>().text);
+        TestScene.Click(shown.gameObject);
+        Assert.True(shown == null);
+    }
+
+    [Fact]
+    public void UpgradeOfTheSelectedUnitPaysAndReplacesItOnlyWithEnoughResource()
+    {
+        UnityHost.Reset();
+        GameManager gm = TestScene.Battle();
+        TestScene.Field();
+        ResourceManager.Instance.CurrentResource = 30;
+        UnitValue ship = TestScene.Unit(UnitValue.TeamSide.PLAYER, 2, 1, uv => {
+            Tappable(uv);
+            uv.SkillList.Add(new Skill { Index = Skill.SkillIndex.Torpedo });
+        });
+        UnitValue upgraded = TestScene.Prefab("upgraded").AddComponent<UnitValue>();
+        upgraded.UnitName = "upgraded";
+        UnityHost.Step();
+        TestScene.Touch(ship.transform.position);
+        Assert.True(UnitSkillLayout.Instance.gameObject.activeSelf);
+
+        gm.TargetUnitUpgrade(upgraded.transform, 40);
+        UnityHost.Step();
+        Assert.True(ship != null);
+        Assert.Equal(30, ResourceManager.Instance.CurrentResource);
+
+        gm.TargetUnitUpgrade(upgraded.transform, 20);
+        UnityHost.Step();
+        Assert.True(ship == null);
+        Assert.Equal(10, ResourceManager.Instance.CurrentResource);
+        Transform replacement = gm.getPlayerUnitByName("upgraded");
+        Assert.True(new Vector3(2, 1, 0) == replacement.position);
+        Assert.False(UnitSkillLayout.Instance.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void SkillBarFiresButtonTabSkillsAtOnceAndLetsGoAChosenSkillOnSecondTapOrAfterItsUse()
+    {
+        UnityHost.Reset();
+        TestScene.Battle();
+        TestScene.Field();
+        Skill launch = new Skill { Index = Skill.SkillIndex.Torpedo, Method = Skill.SkillMethod.ButtonTab, CurrentDelay = 0, MaxChargingCount = 0 };
+        Skill once = new Skill { Index = Skill.SkillIndex.Animator, Method = Skill.SkillMethod.FieldTabAndInActive, CurrentDelay = 0, MaxChargingCount = 0, TriggerName = "fire", DefaultSpriteName = "off", OnSpriteName = "on" };
+        UnitValue ship = TestScene.Unit(UnitValue.TeamSide.PLAYER, 0, 0, uv => {
+            Tappable(uv);
+            uv.SkillList.Add(launch);
+            uv.SkillList.Add(once);
+            launch.LaunchVehiclePrefab = TestScene.Prefab("torpedo").transform;
+            once.TargetAnimator = uv.transform.Find("torpedo").gameObject.AddComponent<Animator>();
+        }, "torpedo");
+        GameObject[] slots = new GameObject[2];
+        for (int i = 0; i < 2; i++) {
+            slots[i] = new GameObject("skill button");
+            slots[i].transform.parent = UnitSkillLayout.Instance.transform;
+            slots[i].transform.position = new Vector3(-6 + 2 * i, -4, 0);
+            slots[i].AddComponent<BoxCollider>();
+            UnitSkillLayout.Instance.SkillButtonList.Add(slots[i].AddComponent<UISprite>());
+        }
+        UnityHost.Step();
+        TestScene.Touch(Vector3.zero);
+
+        TestScene.Touch(slots[0].transform.position);
+        Assert.NotNull(GameObject.Find("torpedo(Clone)"));
+        Assert.Equal(-1, ship.unit.CurrentSkillIndex);
+        TestScene.Touch(slots[1].transform.position);
+        TestScene.Touch(slots[1].transform.position);
+        Assert.Equal(-1, ship.unit.CurrentSkillIndex);
+        Assert.Equal("off", slots[1].GetComponent<UISprite>().spriteName);
+
+        TestScene.Touch(slots[1].transform.position);
+        TestScene.Touch(new Vector3(3, 1, 0));
+        Assert.True(once.TargetAnimator.GetTrigger("fire"));
+        Assert.Equal(-1, ship.unit.CurrentSkillIndex);
+        Assert.Equal("off", slots[1].GetComponent<UISprite>().spriteName);
+    }
+
+    [Fact]
+    public void FsmListenersHearTheFieldTapAndTheTapSelectingTheirUnit()
+    {
+        UnityHost.Reset();
+        TestScene.Battle();
+        TestScene.Field();
+        TestScene.Unit(UnitValue.TeamSide.PLAYER, 0, 0, uv => {
+            Tappable(uv);
+            uv.UnitName = "scout";
+        });
+        FieldUnitTapListener fieldTap = new FieldUnitTapListener { WaitUnitTap = false };
+        FieldUnitTapListener unitTap = new FieldUnitTapListener { WaitUnitTap = true };
+        UnitSelectEventListener scoutSelected = new UnitSelectEventListener { UnitName = "scout" };
+        TestScene.RunFsm(null, fieldTap, unitTap, scoutSelected);
+
+        TestScene.Touch(new Vector3(-3, 2, 0));
+        Assert.True(fieldTap.Finished);
+        Assert.False(unitTap.Finished || scoutSelected.Finished);
+        TestScene.Touch(Vector3.zero);
+        Assert.True(unitTap.Finished && scoutSelected.Finished);
+    }
 }
