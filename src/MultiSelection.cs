@@ -38,7 +38,6 @@ public static class MultiSelection
                 continue;
             }
             mSelectedUnitList.Add(unit);
-            unit.touchControl.setTraceLineColor(Refs.Instance.TranceLineSelectedColor);
         }
         if (isSelected()) {
             call(mOnSelectList);
@@ -47,14 +46,10 @@ public static class MultiSelection
 
     public static void clear()
     {
-        if (!isSelected()) {
-            return;
+        if (isSelected()) {
+            mSelectedUnitList.Clear();
+            call(mOnDeselectList);
         }
-        foreach (Unit unit in getSelectedUnitList()) {
-            unit.touchControl.setTraceLineColor(Refs.Instance.TranceLineDefaultColor);
-        }
-        mSelectedUnitList.Clear();
-        call(mOnDeselectList);
     }
 
     public static bool isSelected()

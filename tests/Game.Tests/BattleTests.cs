@@ -167,11 +167,26 @@ public class BattleTests
         GameObject image = new GameObject("image");
         image.transform.parent = panel.transform;
         image.AddComponent<SpriteRenderer>();
-        GameObject go = new GameObject("group button");
-        go.AddComponent<UIWidget>();
-        go.AddComponent<UIDragObject>();
-        GroupButton button = TestScene.Ui<GroupButton>(go);
-        button.GroupPanelPrefab = panel;
+        // Two group buttons that slide in (scale 0 to 1) while a selection stands.
+        GroupButtons bar = new GameObject("group buttons").AddComponent<GroupButtons>();
+        GroupButton[] buttons = new GroupButton[2];
+        for (int i = 0; i < 2; i++) {
+            GameObject slot = new GameObject("slot");
+            slot.transform.parent = bar.transform;
+            slot.transform.localScale = Vector3.zero;
+            TweenScale slide = slot.AddComponent<TweenScale>();
+            slide.from = Vector3.zero;
+            slide.duration = 0.1f;
+            slide.enabled = false;
+            bar.ShowGroupList.Add(slot.AddComponent<UIPlayTween>());
+            GameObject go = new GameObject("group button");
+            go.transform.parent = slot.transform;
+            go.AddComponent<UIWidget>();
+            go.AddComponent<UIDragObject>();
+            buttons[i] = TestScene.Ui<GroupButton>(go);
+            buttons[i].GroupPanelPrefab = panel;
+        }
+        GroupButton button = buttons[0];
         UnityHost.Run(0.5f);
 
         Input.SetKey(KeyCode.LeftControl, true);
@@ -180,10 +195,15 @@ public class BattleTests
         Assert.Equal(4, MultiSelection.getSelectedUnitList().Count);
         Assert.DoesNotContain(outside.unit, MultiSelection.getSelectedUnitList());
         Assert.DoesNotContain(enemy.unit, MultiSelection.getSelectedUnitList());
+        UnityHost.Run(0.5f);
+        Assert.True(Vector3.one == bar.ShowGroupList[1].transform.localScale);
 
         // The group button's UIButton calls click; ships that can't serve under a flagship stay out.
+        // Gathered, the selection is over: the empty group button slides out again.
         button.click();
-        UnityHost.Step();
+        UnityHost.Run(0.5f);
+        Assert.True(Vector3.one == bar.ShowGroupList[0].transform.localScale);
+        Assert.True(Vector3.zero == bar.ShowGroupList[1].transform.localScale);
         FlagShip flagship = UnityEngine.Object.FindObjectOfType<FlagShip>();
         Assert.True(new Vector3(4 / 3f, 4 / 3f, 0) == flagship.transform.position);
         Assert.Equal(3, flagship.UnderCommandUnitList.Count);
