@@ -8,13 +8,10 @@ using UnityEngine;
 [AddComponentMenu("StarRaid/Movement")]
 public class Movement : MonoBehaviour
 {
-    /// <summary>
-    /// FowardMove sails along the heading while turning to the destination; DirectMove slides
-    /// straight to it while turning to the destination's LookAngle.
-    /// </summary>
+    // FowardMove sails along the heading while turning to the destination.
     public enum MOVE
     {
-        FowardMove, DirectMove
+        FowardMove
     }
 
     public float MoveSpeed;
@@ -49,14 +46,11 @@ public class Movement : MonoBehaviour
         float goalSpeed = 0f;
 
         if (distance > dest.DistanceTolerance) {
-            float targetAngle = AttributeUtil.getAngle(pos, dest.TargetPos);
-            // Never faster than allows stopping on the spot with Deceleration.
-            goalSpeed = Mathf.Min(MoveSpeed, Mathf.Sqrt(2f * Deceleration * distance));
-            if (CurrentMove == MOVE.FowardMove) {
-                goalAngle = targetAngle;
-                // Slows while the destination is off the bow and stops to turn when it is abeam.
-                goalSpeed *= Mathf.Max(0f, Mathf.Cos(deltaAngle(TowardAngle, targetAngle) * Mathf.Deg2Rad));
-            }
+            goalAngle = AttributeUtil.getAngle(pos, dest.TargetPos);
+            // Never faster than allows stopping on the spot with Deceleration; slows while the
+            // destination is off the bow and stops to turn when it is abeam.
+            goalSpeed = Mathf.Min(MoveSpeed, Mathf.Sqrt(2f * Deceleration * distance))
+                * Mathf.Max(0f, Mathf.Cos(deltaAngle(TowardAngle, goalAngle) * Mathf.Deg2Rad));
         }
 
         if (distance <= dest.DistanceTolerance) {
@@ -82,7 +76,7 @@ public class Movement : MonoBehaviour
             setPosition(new Vector3(dest.TargetPos.x, dest.TargetPos.y, pos.z));
             return;
         }
-        Vector3 dir = CurrentMove == MOVE.FowardMove ? transform.up : (dest.TargetPos - pos);
+        Vector3 dir = transform.up;
         dir.z = 0f;
         transform.position = pos + dir.normalized * step;
     }

@@ -9,7 +9,7 @@ public class Weapons : MonoBehaviour
     public float LeveledAttackRange;
     public LevelData AttackRangeLevel = new LevelData();
 
-    public virtual void SetLevel(int level)
+    public void SetLevel(int level)
     {
         AttackRangeLevel.setLevel(AttackRange, ref LeveledAttackRange, level, true);
     }

@@ -44,18 +44,6 @@ public static class NGUITools
         return null;
     }
 
-    // Plays the clip once on the listener's object (or the main camera's), unless the sound is muted.
-    public static void PlaySound(AudioClip clip)
-    {
-        if (clip == null || AudioListener.volume <= 0.01f) return;
-        AudioListener listener = Object.FindObjectOfType<AudioListener>();
-        GameObject go = listener != null ? listener.gameObject : Camera.main != null ? Camera.main.gameObject : null;
-        if (go == null) return;
-        AudioSource source = go.GetComponent<AudioSource>();
-        if (source == null) source = go.AddComponent<AudioSource>();
-        source.PlayOneShot(clip);
-    }
-
     internal static List<Transform> ActiveChildren(Transform parent)
     {
         var list = new List<Transform>();
@@ -65,29 +53,18 @@ public static class NGUITools
     }
 }
 
-// Texts by language; the host loads them with Set. Get gives the key back when the current language has no text for it.
+// No text files reach the host, so no key has a text: Get gives the key back.
 public static class Localization
 {
-    static readonly Dictionary<string, Dictionary<string, string>> mTexts = new Dictionary<string, Dictionary<string, string>>();
-
     public static string language { get; set; } = "English";
 
-    public static void Set(string languageName, Dictionary<string, string> dictionary)
-    {
-        mTexts[languageName] = dictionary;
-        language = languageName;
-    }
+    public static bool Exists(string key) { return false; }
 
-    static Dictionary<string, string> current { get { Dictionary<string, string> d; return mTexts.TryGetValue(language, out d) ? d : null; } }
-
-    public static bool Exists(string key) { return key != null && current != null && current.ContainsKey(key); }
-
-    public static string Get(string key) { return Exists(key) ? current[key] : key; }
+    public static string Get(string key) { return key; }
 }
 
+// No audio device here: playing makes no sound.
 public class UIPlaySound : MonoBehaviour
 {
-    public AudioClip audioClip;
-
-    public void Play() { NGUITools.PlaySound(audioClip); }
+    public void Play() { }
 }

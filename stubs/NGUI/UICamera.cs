@@ -9,12 +9,10 @@ public class UICamera : MonoBehaviour
     public enum EventType { UI_3D, World_3D }
     public EventType eventType = EventType.UI_3D;
 
-    // The camera whose raycast found the object being notified (read by UIDragObject).
-    internal static Camera currentCamera;
     static readonly List<UICamera> list = new List<UICamera>();
     const float ClickThreshold = 10f, DoubleClickTime = 0.25f;
 
-    class Press { public GameObject go; public Camera cam; public Vector2 start, last; public bool dragged; }
+    class Press { public GameObject go; public Vector2 start, last; public bool dragged; }
     readonly Dictionary<int, Press> mPresses = new Dictionary<int, Press>();
     GameObject mLastClick;
     float mLastClickTime = float.NegativeInfinity;
@@ -58,7 +56,7 @@ public class UICamera : MonoBehaviour
         if (held && p == null)
         {
             p = new Press { start = pos, last = pos };
-            p.go = Raycast(pos, out p.cam);
+            p.go = Raycast(pos);
             mPresses[id] = p;
             Notify(p, "OnPress", true);
         }
@@ -74,8 +72,7 @@ public class UICamera : MonoBehaviour
         {
             mPresses.Remove(id);
             Notify(p, "OnPress", false);
-            Camera c;
-            if (p.dragged || p.go == null || Raycast(pos, out c) != p.go) return;
+            if (p.dragged || p.go == null || Raycast(pos) != p.go) return;
             Notify(p, "OnClick", null);
             if (mLastClick == p.go && Time.unscaledTime - mLastClickTime < DoubleClickTime) Notify(p, "OnDoubleClick", null);
             mLastClick = p.go;
@@ -84,25 +81,22 @@ public class UICamera : MonoBehaviour
     }
 
     // Nearest collider under the screen point, trying the UI cameras before the world ones.
-    static GameObject Raycast(Vector2 pos, out Camera cam)
+    static GameObject Raycast(Vector2 pos)
     {
         foreach (UICamera uc in list.Where(u => u.enabled && u.gameObject.activeInHierarchy && u.cachedCamera != null).OrderBy(u => u.eventType))
         {
-            cam = uc.cachedCamera;
+            Camera cam = uc.cachedCamera;
             RaycastHit hit;
             if (Physics.Raycast(cam.ScreenPointToRay(new Vector3(pos.x, pos.y, 0f)), out hit, float.PositiveInfinity, cam.cullingMask))
                 return hit.collider.gameObject;
         }
-        cam = null;
         return null;
     }
 
     static void Notify(Press p, string message, object arg)
     {
         if (p.go == null || !p.go.activeInHierarchy) return;
-        currentCamera = p.cam;
         p.go.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
-        currentCamera = null;
     }
 }
 
@@ -120,18 +114,5 @@ public class UIButton : MonoBehaviour
     }
 }
 
-// Moves the target by the drag deltas (turned into world units through the camera), scaled per axis by dragMovement.
-public class UIDragObject : MonoBehaviour
-{
-    public Transform target;
-    public Vector3 dragMovement = Vector3.one;
-
-    void OnDrag(Vector2 delta)
-    {
-        if (!enabled || target == null) return;
-        Camera cam = UICamera.currentCamera != null ? UICamera.currentCamera : Camera.main;
-        if (cam == null) return;
-        Vector3 d = cam.ScreenToWorldPoint(new Vector3(delta.x, delta.y, 0f)) - cam.ScreenToWorldPoint(Vector3.zero);
-        target.position += new Vector3(d.x * dragMovement.x, d.y * dragMovement.y, d.z * dragMovement.z);
-    }
-}
+// The game only turns it on and off; no drag target is ever set here.
+public class UIDragObject : MonoBehaviour { }

@@ -3,11 +3,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
-namespace AnimationOrTween
-{
-    public enum Direction { Reverse = -1, Forward = 1 }
-}
-
 public abstract class UITweener : MonoBehaviour
 {
     public int tweenGroup;
@@ -69,20 +64,17 @@ public class TweenScale : UITweener
     protected override void OnUpdate(float f) { transform.localScale = Vector3.Lerp(from, to, f); }
 }
 
-// Plays the tweens of one group on the target (itself when none is set); nothing happens while the target is inactive.
+// Plays the tweens of group 0 on the target (itself when none is set); nothing happens while the target is inactive.
 public class UIPlayTween : MonoBehaviour
 {
     public GameObject tweenTarget;
-    public int tweenGroup;
-    public AnimationOrTween.Direction playDirection = AnimationOrTween.Direction.Forward;
 
     public void Play(bool forward)
     {
         GameObject go = tweenTarget != null ? tweenTarget : gameObject;
         if (!go.activeInHierarchy) return;
-        if (playDirection == AnimationOrTween.Direction.Reverse) forward = !forward;
         foreach (UITweener tw in go.GetComponents<UITweener>())
-            if (tw.tweenGroup == tweenGroup) tw.Play(forward);
+            if (tw.tweenGroup == 0) tw.Play(forward);
     }
 }
 

@@ -72,8 +72,6 @@ public class iTween : MonoBehaviour
     static Vector3 Axes(Hashtable args, Vector3 v)
     {
         if (args.ContainsKey("x")) v.x = Convert.ToSingle(args["x"]);
-        if (args.ContainsKey("y")) v.y = Convert.ToSingle(args["y"]);
-        if (args.ContainsKey("z")) v.z = Convert.ToSingle(args["z"]);
         return v;
     }
 

@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     static class Cloner
     {
-        internal static Object Clone(Object original, Transform parent, Vector3? pos, Quaternion? rot, bool worldStays)
+        internal static Object Clone(Object original, Vector3? pos, Quaternion? rot)
         {
             if (Object.IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             var srcGo = original as GameObject ?? (original is Component ? ((Component)original).gameObject : null);
@@ -24,19 +24,11 @@ namespace UnityEngine
             root.name = srcGo.name + "(Clone)";
             var st = srcGo.transform; var rt = root.transform;
             rt.localScale = st.localScale;
-            if (pos != null) { rt.localPosition = pos.Value; rt.localRotation = rot.Value; }
-            else if (parent == null || worldStays) { rt.localPosition = st.position; rt.localRotation = st.rotation; }
-            else { rt.localPosition = st.localPosition; rt.localRotation = st.localRotation; }
+            rt.localPosition = pos ?? st.position; rt.localRotation = rot ?? st.rotation;
             foreach (var kv in map.ToList())
             {
                 var c = kv.Key as Component;
                 if (c != null && !(c is Transform)) CopyFields(c, kv.Value, c.GetType(), map);
-            }
-            if (parent != null)
-            {
-                rt.parentT = parent; parent.children.Add(rt);
-                if (pos != null) { rt.position = pos.Value; rt.rotation = rot.Value; }
-                else if (worldStays) { rt.position = st.position; rt.rotation = st.rotation; }
             }
             root.prefab = false;
             rt.RefreshTree();

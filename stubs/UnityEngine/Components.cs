@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: renderers, materials, colliders, audio and animation as plain data holders (no renderer, no audio device).
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -61,14 +60,13 @@ namespace UnityEngine
     public class LineRenderer : Renderer
     {
         public bool useWorldSpace = true;
-        public float startWidth = 1, endWidth = 1;
         public Color startColor = Color.white, endColor = Color.white;
         [SerializeField] Vector3[] positions = new Vector3[0];
         public int positionCount { get { return positions.Length; } set { Array.Resize(ref positions, value); } }
         public void SetVertexCount(int count) { positionCount = count; }
         public void SetPosition(int index, Vector3 p) { positions[index] = p; }
         public Vector3 GetPosition(int index) { return positions[index]; }
-        public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
+        public void SetWidth(float start, float end) { }
     }
     public class TrailRenderer : Renderer { public float startWidth = 1, endWidth = 1; }
     public class TextMesh : Component { public string text = ""; }
@@ -79,7 +77,6 @@ namespace UnityEngine
         [SerializeField] bool m_Enabled = true;
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
-        internal virtual bool Hit(Ray ray, out float d) { return bounds.IntersectRay(ray, out d); }
         // world-space box around a local box, through the transform's rotation and scale
         protected Bounds WorldBox(Vector3 center, Vector3 size)
         {
@@ -91,45 +88,20 @@ namespace UnityEngine
     }
     public class BoxCollider : Collider
     {
-        public Vector3 center, size = Vector3.one;
-        public override Bounds bounds { get { return WorldBox(center, size); } }
-    }
-    public class SphereCollider : Collider
-    {
-        public Vector3 center;
-        public float radius = 0.5f;
-        float WorldRadius { get { var s = transform.lossyScale; return radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))); } }
-        public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Vector3.one * WorldRadius * 2); } }
-        internal override bool Hit(Ray ray, out float d)
-        {
-            var oc = ray.origin - transform.TransformPoint(center);
-            float r = WorldRadius, b = Vector3.Dot(oc, ray.direction), c = oc.sqrMagnitude - r * r, disc = b * b - c;
-            d = 0;
-            if (disc < 0) return false;
-            float s = (float)Math.Sqrt(disc), t = -b - s;
-            if (t < 0) t = -b + s;
-            if (t < 0) return false;
-            d = c <= 0 ? 0 : t; return true;
-        }
+        public Vector3 size = Vector3.one;
+        public override Bounds bounds { get { return WorldBox(Vector3.zero, size); } }
     }
     public class CapsuleCollider : Collider
     {
         public Vector3 center;
-        public float radius = 0.5f, height = 2;
-        public int direction = 1;
-        public override Bounds bounds
-        {
-            get { var s = Vector3.one * radius * 2; s[direction] = Math.Max(height, radius * 2); return WorldBox(center, s); }
-        }
+        public float radius = 0.5f;
+        public override Bounds bounds { get { return WorldBox(center, new Vector3(radius * 2, Math.Max(2, radius * 2), radius * 2)); } } // height 2 along y
     }
 
     public class AudioClip : Object { }
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = clip != null; }
-        public void PlayOneShot(AudioClip c) { }
+        public void Play() { }
     }
     public class AudioListener : Behaviour
     {
@@ -147,27 +119,14 @@ namespace UnityEngine
         public bool GetBool(string name) { object v; return triggers.Contains(name) || parameters.TryGetValue(name, out v) && v is bool && (bool)v; }
         // not Unity API: a trigger stays set until reset or read here
         public bool GetTrigger(string name) { return triggers.Remove(name); }
-        public int GetInteger(string name) { object v; return parameters.TryGetValue(name, out v) && v is int ? (int)v : 0; }
     }
-    public class AnimationClip : Object { public float length; }
+    // clips are editor data the host never gets, so none plays
     public class Animation : Behaviour
     {
-        [SerializeField] List<AnimationClip> clips = new List<AnimationClip>();
-        readonly List<KeyValuePair<string, Vector2>> runs = new List<KeyValuePair<string, Vector2>>(); // clip, (start, end) in game time
-        AnimationClip Clip(string name) { return clips.FirstOrDefault(a => a != null && a.name == name); }
-        public void AddClip(AnimationClip c, string newName) { c.name = newName; clips.Add(c); }
-        public bool Play(string name) { runs.Clear(); return PlayQueued(name); }
-        public bool PlayQueued(string name)
-        {
-            var c = Clip(name);
-            if (c == null) return false;
-            float start = isPlaying ? runs.Max(r => r.Value.y) : Time.time;
-            runs.Add(new KeyValuePair<string, Vector2>(name, new Vector2(start, start + c.length)));
-            return true;
-        }
-        public void Stop() { runs.Clear(); }
-        public bool IsPlaying(string name) { return runs.Any(r => r.Key == name && r.Value.x <= Time.time && Time.time < r.Value.y); }
-        bool isPlaying { get { return runs.Any(r => Time.time < r.Value.y); } }
+        public bool Play(string name) { return false; }
+        public bool PlayQueued(string name) { return false; }
+        public void Stop() { }
+        public bool IsPlaying(string name) { return false; }
     }
 
     public static class GL

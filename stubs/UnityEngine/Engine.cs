@@ -9,9 +9,8 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public float orthographicSize = 5, nearClipPlane = 0.3f;
+        public float orthographicSize = 5;
         public int cullingMask = -1;
-        public float aspect { get { return Screen.width / (float)Screen.height; } }
         public static Camera main
         {
             get
@@ -22,7 +21,7 @@ namespace UnityEngine
         }
         public static Camera[] allCameras { get { return UnityHost.FindObjects(typeof(Camera)).Cast<Camera>().Where(c => c.enabled).ToArray(); } }
 
-        Vector3 HalfSize { get { return new Vector3(orthographicSize * aspect, orthographicSize, 1); } }
+        Vector3 HalfSize { get { return new Vector3(orthographicSize * (Screen.width / (float)Screen.height), orthographicSize, 1); } }
         public Vector3 ViewportToWorldPoint(Vector3 v)
         {
             var h = HalfSize;
@@ -39,7 +38,7 @@ namespace UnityEngine
             var v = WorldToViewportPoint(w);
             return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
         }
-        public Ray ScreenPointToRay(Vector3 s) { return new Ray(ScreenToWorldPoint(new Vector3(s.x, s.y, nearClipPlane)), transform.forward); }
+        public Ray ScreenPointToRay(Vector3 s) { return new Ray(ScreenToWorldPoint(new Vector3(s.x, s.y, 0.3f)), transform.forward); }
     }
 
     public static class Screen
@@ -101,7 +100,6 @@ namespace UnityEngine
         static string Get(string key, string kind) { string v; return Store.TryGetValue(key, out v) && v.StartsWith(kind) ? v.Substring(1) : null; }
         public static void SetInt(string key, int v) { Set(key, "i", v.ToString(CultureInfo.InvariantCulture)); }
         public static void SetString(string key, string v) { Set(key, "s", v); }
-        public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int def) { var v = Get(key, "i"); return v == null ? def : int.Parse(v, CultureInfo.InvariantCulture); }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string def) { return Get(key, "s") ?? def; }
@@ -125,9 +123,7 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
         public float distance { get; internal set; }
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
     }
     public static class Physics
     {
@@ -138,8 +134,8 @@ namespace UnityEngine
             foreach (Collider c in UnityHost.FindObjects(typeof(Collider)))
             {
                 float d;
-                if (c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0 && c.Hit(ray, out d) && d <= maxDistance)
-                    hits.Add(new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d) });
+                if (c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0 && c.bounds.IntersectRay(ray, out d) && d <= maxDistance)
+                    hits.Add(new RaycastHit { collider = c, distance = d });
             }
             hit = hits.OrderBy(h => h.distance).FirstOrDefault();
             return hits.Count > 0;

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: GameObject and Transform (hierarchy, active state, lookups, messages).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -13,7 +12,6 @@ namespace UnityEngine
         string goTag = "Untagged";
         public int layer;
         public Transform transform { get; private set; }
-        public GameObject gameObject { get { return this; } }
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name)
@@ -69,15 +67,8 @@ namespace UnityEngine
 
         public void SendMessage(string method, object value, SendMessageOptions o)
         {
-            if (!Deliver(method, value) && o == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + method + " has no receiver!");
-        }
-        bool Deliver(string method, object value)
-        {
-            bool any = false;
             foreach (var c in components.OfType<MonoBehaviour>().ToList())
-                if (!c.destroyed) any |= UnityHost.Message(c, method, value);
-            return any;
+                if (!c.destroyed) UnityHost.Message(c, method, value);
         }
 
         public static GameObject Find(string name)
@@ -102,7 +93,7 @@ namespace UnityEngine
         }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentT;
         internal readonly List<Transform> children = new List<Transform>();
@@ -110,25 +101,21 @@ namespace UnityEngine
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
 
-        public Transform parent { get { return parentT; } set { SetParent(value, true); } }
+        public Transform parent { get { return parentT; } set { SetParent(value); } }
         public Transform root { get { var t = this; while ((object)t.parentT != null) t = t.parentT; return t; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int i) { return children[i]; }
-        public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
-        public void SetParent(Transform p) { SetParent(p, true); }
-        public void SetParent(Transform p, bool worldPositionStays)
+        // the world position, rotation and scale stay
+        public void SetParent(Transform p)
         {
             Vector3 pos = position, scale = lossyScale; Quaternion rot = rotation;
             if ((object)parentT != null) parentT.children.Remove(this);
             parentT = p;
             if (p != null) p.children.Add(this);
-            if (worldPositionStays)
-            {
-                position = pos; rotation = rot;
-                Vector3 ps = p == null ? Vector3.one : p.lossyScale;
-                localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
-            }
+            position = pos; rotation = rot;
+            Vector3 ps = p == null ? Vector3.one : p.lossyScale;
+            localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
             RefreshTree();
         }
         static float Div(float a, float b) { return b == 0 ? 0 : a / b; }

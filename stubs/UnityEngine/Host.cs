@@ -12,7 +12,7 @@ namespace UnityEngine
         public static float FrameTime = 1f / 30;
         static List<GameObject> objects = new List<GameObject>();
         static List<Coroutine> coroutines = new List<Coroutine>();
-        static List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
+        static List<Object> pendingDestroy = new List<Object>();
         internal static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         internal static Dictionary<string, Object> resources = new Dictionary<string, Object>();
         internal static string sceneName = "", pendingScene;
@@ -56,10 +56,10 @@ namespace UnityEngine
             Resume(c => c.waitFrame < Time.frameCount && (c.wait == null || c.wait is WaitForSeconds && c.waitUntil <= Time.time));
             Each(b => Call(b, "LateUpdate"), true);
             Each(b => { if (b.GetComponent<Camera>() != null) Call(b, "OnPostRender"); }, true);
-            foreach (var d in pendingDestroy.Where(d => d.Value <= Time.time).ToList())
+            foreach (var d in pendingDestroy.ToList())
             {
                 pendingDestroy.Remove(d);
-                if (!d.Key.destroyed) DestroyNow(d.Key);
+                if (!d.destroyed) DestroyNow(d);
             }
         }
 
@@ -105,7 +105,7 @@ namespace UnityEngine
             return live.SelectMany(g => g.components.Where(c => GameObject.Is(c, t))).Cast<Object>();
         }
 
-        internal static void ScheduleDestroy(Object o, float t) { pendingDestroy.Add(new KeyValuePair<Object, float>(o, Time.time + t)); }
+        internal static void ScheduleDestroy(Object o) { pendingDestroy.Add(o); }
         internal static void DestroyNow(Object o)
         {
             var go = o as GameObject;
@@ -149,14 +149,12 @@ namespace UnityEngine
             var m = b is MonoBehaviour ? FindMethod(b.GetType(), name, 0) : null;
             return m == null ? null : Invoke(m, b, null);
         }
-        internal static bool Message(MonoBehaviour b, string name, object value)
+        internal static void Message(MonoBehaviour b, string name, object value)
         {
             var m = FindMethod(b.GetType(), name, 1);
             if (m != null && (value == null ? !m.GetParameters()[0].ParameterType.IsValueType : m.GetParameters()[0].ParameterType.IsInstanceOfType(value)))
                 Invoke(m, b, new[] { value });
             else if ((m = FindMethod(b.GetType(), name, 0)) != null) Invoke(m, b, null);
-            else return false;
-            return true;
         }
         // as in Unity, an exception in a script is logged and the frame goes on
         static object Invoke(MethodInfo m, object target, object[] args)

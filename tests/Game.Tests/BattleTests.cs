@@ -12,19 +12,20 @@ public class BattleTests
         uv.gameObject.AddComponent<BoxCollider>();
     }
 
-    static void Mobile(UnitValue uv)
+    // A skill bar button at x (row y = -4) that a tap can hit.
+    static GameObject SkillButton(float x)
     {
-        Tappable(uv);
-        uv.MoveSpeed = 2;
-        uv.RotateSpeed = 3;
-        uv.Acceleration = uv.Deceleration = 2;
+        GameObject slot = TestScene.Child(UnitSkillLayout.Instance.gameObject, "skill button");
+        slot.transform.position = new Vector3(x, -4, 0);
+        slot.AddComponent<BoxCollider>();
+        UnitSkillLayout.Instance.SkillButtonList.Add(slot.AddComponent<UISprite>());
+        return slot;
     }
 
     // A build button for a 10-resource ship built in 2 s by a 1 s builder, and a warp region of
     // radius 2 at (3, 0).
     static BuildButton BuildScene(float resource)
     {
-        UnityHost.Reset();
         WarpRegion.RegionList.Clear();
         TestScene.Battle();
         TestScene.Field();
@@ -48,13 +49,9 @@ public class BattleTests
         go.AddComponent<BoxCollider>();
         go.AddComponent<UIButton>();
         go.transform.position = new Vector3(-6, -4, 0);
-        foreach (string child in new[] { "Overlay", "ResourcePrice", "Selected" }) {
-            GameObject c = new GameObject(child);
-            c.transform.parent = go.transform;
-        }
-        go.transform.Find("Overlay").gameObject.AddComponent<UISprite>();
-        go.transform.Find("ResourcePrice").gameObject.AddComponent<UILabel>();
-        go.transform.Find("Selected").gameObject.SetActive(false);
+        TestScene.Child(go, "Overlay").AddComponent<UISprite>();
+        TestScene.Child(go, "ResourcePrice").AddComponent<UILabel>();
+        TestScene.Child(go, "Selected").SetActive(false);
         BuildButton button = go.AddComponent<BuildButton>();
         button.BuildUnit = builder;
         UnityHost.Step();
@@ -64,6 +61,7 @@ public class BattleTests
     [Fact]
     public void BuildButtonThenFieldTapInWarpRegionPaysWarpsAndBuildsTheUnit()
     {
+        UnityHost.Reset();
         BuildButton button = BuildScene(25);
 
         TestScene.Click(button.gameObject);
@@ -86,6 +84,7 @@ public class BattleTests
     [Fact]
     public void BuildWithinTheCoolTimeWaitsDisablesThePoorButtonAndCancellingRefunds()
     {
+        UnityHost.Reset();
         BuildButton button = BuildScene(25);
         TestScene.Click(button.gameObject);
         TestScene.Touch(new Vector3(3, 1, 0));
@@ -116,7 +115,8 @@ public class BattleTests
         GameManager gm = TestScene.Battle();
         TestScene.Field();
         UnitValue ship = TestScene.Unit(UnitValue.TeamSide.PLAYER, 0, 0, uv => {
-            Mobile(uv);
+            Tappable(uv);
+            TestScene.Mobile(uv);
             uv.ShipRangeCircleList.Add(new ShipRangeCircle { Radius = 3 });
             uv.SkillList.Add(new Skill { Index = Skill.SkillIndex.Torpedo });
         });
@@ -146,6 +146,11 @@ public class BattleTests
         TestScene.Touch(enemy.transform.position);
         Assert.Equal(enemy.transform, ship.unit.AttackTarget);
         Assert.Equal(enemy.transform, ship.unit.touchControl.AttackTargetCircle.GetComponent<TargetCircle>().Target);
+        // Its death clears it from the aiming ship (EnemyTouchControl).
+        enemy.HealthPoint = 0;
+        Assert.True(TestScene.RunUntil(() => enemy == null, 2));
+        UnityHost.Step();
+        Assert.True(ship.unit.touchControl.AttackTargetCircle == null);
     }
 
     [Fact]
@@ -164,23 +169,19 @@ public class BattleTests
         UnitValue enemy = TestScene.Unit(UnitValue.TeamSide.ENEMY, 2, 0.2f, Tappable);
 
         GameObject panel = TestScene.Prefab("group panel", typeof(GroupTouchPanel), typeof(FlagShip));
-        GameObject image = new GameObject("image");
-        image.transform.parent = panel.transform;
-        image.AddComponent<SpriteRenderer>();
+        TestScene.Child(panel, "image").AddComponent<SpriteRenderer>();
         // Two group buttons that slide in (scale 0 to 1) while a selection stands.
         GroupButtons bar = new GameObject("group buttons").AddComponent<GroupButtons>();
         GroupButton[] buttons = new GroupButton[2];
         for (int i = 0; i < 2; i++) {
-            GameObject slot = new GameObject("slot");
-            slot.transform.parent = bar.transform;
+            GameObject slot = TestScene.Child(bar.gameObject, "slot");
             slot.transform.localScale = Vector3.zero;
             TweenScale slide = slot.AddComponent<TweenScale>();
             slide.from = Vector3.zero;
             slide.duration = 0.1f;
             slide.enabled = false;
             bar.ShowGroupList.Add(slot.AddComponent<UIPlayTween>());
-            GameObject go = new GameObject("group button");
-            go.transform.parent = slot.transform;
+            GameObject go = TestScene.Child(slot, "group button");
             go.AddComponent<UIWidget>();
             go.AddComponent<UIDragObject>();
             buttons[i] = TestScene.Ui<GroupButton>(go);
@@ -233,11 +234,7 @@ public class BattleTests
             skill.LaunchVehiclePrefab = TestScene.Prefab("torpedo").transform;
             skill.TargetAnimator = uv.transform.Find("torpedo").gameObject.AddComponent<Animator>();
         }, "torpedo");
-        GameObject slot = new GameObject("skill button");
-        slot.transform.parent = UnitSkillLayout.Instance.transform;
-        slot.transform.position = new Vector3(-6, -4, 0);
-        slot.AddComponent<BoxCollider>();
-        UnitSkillLayout.Instance.SkillButtonList.Add(slot.AddComponent<UISprite>());
+        GameObject slot = SkillButton(-6);
         UnityHost.Step();
 
         TestScene.Touch(Vector3.zero);
@@ -280,6 +277,7 @@ public class BattleTests
     [Fact]
     public void QueuedShipIsRepairedInTheDockAndReturnsWhereItWas()
     {
+        UnityHost.Reset();
         UnitValue ship = DockScene();
         string id = ship.UniqueId;
 
@@ -302,6 +300,7 @@ public class BattleTests
     [Fact]
     public void ShipOfAFleetLeavesItForTheDockAndReturnsBesideItsTurnedFlagship()
     {
+        UnityHost.Reset();
         UnitValue ship = DockScene();
         UnitValue flag = TestScene.Unit(UnitValue.TeamSide.PLAYER, 3, 1, uv => uv.ShipControlType = UnitValue.ShipType.FlagShip);
         UnityHost.Step();
@@ -323,6 +322,7 @@ public class BattleTests
     [Fact]
     public void TagCountReachesItsListenersAndTheBuildCompleteOneOnlyWhenBuilt()
     {
+        UnityHost.Reset();
         BuildButton button = BuildScene(25);
         string tag = Guid.NewGuid().ToString();
         button.Prefab.GetComponent<UnitValue>().TagForCount = tag;
@@ -345,9 +345,7 @@ public class BattleTests
         GameManager gm = TestScene.Battle();
         TestScene.Field();
         GameObject dialog = TestScene.Prefab("alert", typeof(BoxCollider), typeof(AlertDialog));
-        GameObject label = new GameObject("label");
-        label.transform.parent = dialog.transform;
-        label.AddComponent<UILabel>();
+        TestScene.Child(dialog, "label").AddComponent<UILabel>();
         gm.AlertDialogPrefab = dialog;
 
         GameManager.showAlert("TP 1000 bought");
@@ -404,14 +402,7 @@ public class BattleTests
             launch.LaunchVehiclePrefab = TestScene.Prefab("torpedo").transform;
             once.TargetAnimator = uv.transform.Find("torpedo").gameObject.AddComponent<Animator>();
         }, "torpedo");
-        GameObject[] slots = new GameObject[2];
-        for (int i = 0; i < 2; i++) {
-            slots[i] = new GameObject("skill button");
-            slots[i].transform.parent = UnitSkillLayout.Instance.transform;
-            slots[i].transform.position = new Vector3(-6 + 2 * i, -4, 0);
-            slots[i].AddComponent<BoxCollider>();
-            UnitSkillLayout.Instance.SkillButtonList.Add(slots[i].AddComponent<UISprite>());
-        }
+        GameObject[] slots = { SkillButton(-6), SkillButton(-4) };
         UnityHost.Step();
         TestScene.Touch(Vector3.zero);
 

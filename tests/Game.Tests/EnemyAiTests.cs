@@ -185,11 +185,7 @@ public class EnemyAiTests
     static TextMesh NamedUnit(UnitValue.TeamSide side)
     {
         TextMesh mesh = null;
-        TestScene.Unit(side, 0, 0, uv => {
-            GameObject label = new GameObject("name");
-            label.transform.parent = uv.transform;
-            mesh = label.AddComponent<TextMesh>();
-        });
+        TestScene.Unit(side, 0, 0, uv => mesh = TestScene.Child(uv.gameObject, "name").AddComponent<TextMesh>());
         return mesh;
     }
 

@@ -20,13 +20,6 @@ public class LobbyTests
         return fsm;
     }
 
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        return go;
-    }
-
     static void Returned(string stage, bool clear, int reward)
     {
         GameManager.NextSceneName = stage;
@@ -86,7 +79,7 @@ public class LobbyTests
 
     static EventIcon Icon(GameObject parent, string stage, float x)
     {
-        GameObject go = Child(parent, stage);
+        GameObject go = TestScene.Child(parent, stage);
         go.transform.position = new Vector3(x, 0, 0);
         go.AddComponent<BoxCollider>();
         EventIcon icon = go.AddComponent<EventIcon>();
@@ -99,7 +92,7 @@ public class LobbyTests
 
     static MissionLevel Level(Transform tree)
     {
-        return Child(tree.gameObject, "level").AddComponent<MissionLevel>();
+        return TestScene.Child(tree.gameObject, "level").AddComponent<MissionLevel>();
     }
 
     [Fact]
@@ -110,7 +103,7 @@ public class LobbyTests
         GameObject map = new GameObject("MissionMap");
         map.SetActive(false);
         map.AddComponent<MissionMap>();
-        Transform tree = Child(map, "tree").transform;
+        Transform tree = TestScene.Child(map, "tree").transform;
         tree.gameObject.AddComponent<MissionTree>();
         MissionLevel first = Level(tree), second = Level(tree);
         EventIcon fixedIcon = Icon(first.gameObject, "Fixed", 0), doneOnce = Icon(first.gameObject, "DoneOnce", 1);
@@ -157,9 +150,7 @@ public class LobbyTests
         Assert.Equal("Ambush", brief.MainTitleLabel.text);
         Assert.Equal("Enemy fleet ahead", brief.ContentsLabel.text);
 
-        Input.SetKey(KeyCode.Escape, true);
-        UnityHost.Step();
-        Input.SetKey(KeyCode.Escape, false);
+        TestScene.Key(KeyCode.Escape);
         Assert.Contains("NGUI / ON CLICK", brief.CloseFSM.Events);
 
         brief.OnAccept();
@@ -175,10 +166,10 @@ public class LobbyTests
         Lobby();
         UnityHost.RegisterScene("Raid", () => new GameObject("Raid stage"));
         GameObject levelIcon = UnityHost.CreatePrefab("LevelIcon");
-        Child(levelIcon, "LV").AddComponent<UILabel>();
+        TestScene.Child(levelIcon, "LV").AddComponent<UILabel>();
         MVMBrief brief = TestScene.Ui<MVMBrief>(new GameObject("mvm"));
         brief.LevelIcon = levelIcon;
-        GameObject grid = Child(brief.gameObject, "grid");
+        GameObject grid = TestScene.Child(brief.gameObject, "grid");
         grid.AddComponent<UIGrid>();
         brief.CenterOnChild = grid.AddComponent<UICenterOnChild>();
         EventIcon icon = Icon(new GameObject("map"), "Raid", 0);
@@ -204,11 +195,11 @@ public class LobbyTests
     {
         (ship.GetComponent<UnitValue>() ?? ship.AddComponent<UnitValue>()).UnitName = "Flagship";
         PartsControl control = ship.AddComponent<PartsControl>();
-        PartsSlot slot = Child(ship, "slot").AddComponent<PartsSlot>();
+        PartsSlot slot = TestScene.Child(ship, "slot").AddComponent<PartsSlot>();
         slot.Category = PartsSlotCategory.Booster;
         slot.AnchorX_InUI = slot.AnchorY_InUI = 0.5f;
         foreach (string name in new[] { "Basic", "Turbo" }) {
-            GameObject go = Child(slot.gameObject, name);
+            GameObject go = TestScene.Child(slot.gameObject, name);
             go.AddComponent<WarpRegion>().IncreaseRate = 2;
             Parts parts = go.AddComponent<Parts>();
             parts.Name = name;
@@ -235,7 +226,7 @@ public class LobbyTests
         UnityHost.Reset();
         Lobby();
         GameObject alert = UnityHost.CreatePrefab("InfoAlert");
-        Child(alert, "box").AddComponent<UILabel>();
+        TestScene.Child(alert, "box").AddComponent<UILabel>();
         alert.AddComponent<InfoAlert>();
         UnityHost.RegisterResource("Prefabs/UI/InfoAlert", alert);
         UnityHost.RegisterResource("Prefabs/UI/WarpZone", UnityHost.CreatePrefab("WarpZone"));
@@ -245,14 +236,14 @@ public class LobbyTests
         GameObject detailPrefab = UiPrefab<PartsDetailDialog>("PartsDetail");
         PartsDetailDialog detailUi = detailPrefab.GetComponent<PartsDetailDialog>();
         foreach (string name in new[] { "BuyButton", "UpgradeButton", "EquipButton", "RightArrow" })
-            typeof(PartsDetailDialog).GetField(name).SetValue(detailUi, Child(detailPrefab, name));
-        detailUi.Specific = TestScene.Ui<SpecificationTable>(Child(detailPrefab, "Specific"));
+            typeof(PartsDetailDialog).GetField(name).SetValue(detailUi, TestScene.Child(detailPrefab, name));
+        detailUi.Specific = TestScene.Ui<SpecificationTable>(TestScene.Child(detailPrefab, "Specific"));
         GameObject rowPrefab = UiPrefab<PartDetail>("Row");
         rowPrefab.GetComponent<PartDetail>().PartsDetailDialogUI = detailPrefab;
         GameObject changePrefab = UnityHost.CreatePrefab("ChangeParts");
         ChangePartsDialog changeUi = changePrefab.AddComponent<ChangePartsDialog>();
         changeUi.PartsDetailPrefab = rowPrefab;
-        changeUi.AvailablePartsTable = Child(changePrefab, "rows").AddComponent<UITable>();
+        changeUi.AvailablePartsTable = TestScene.Child(changePrefab, "rows").AddComponent<UITable>();
         GameObject iconPrefab = UiPrefab<PartIconUI>("PartIcon");
         iconPrefab.GetComponent<PartIconUI>().ChangePartsDialogUI = changePrefab;
         ShipUpgradeDialog dialog = TestScene.Ui<ShipUpgradeDialog>(new GameObject("upgrade"));
@@ -353,7 +344,7 @@ public class LobbyTests
         Billing billing = new GameObject("billing").AddComponent<Billing>();
         billing.objectToEnbaleOnInit = new[] { shop };
         billing.objectToDisableOnInit = new GameObject[0];
-        ShopItem item = TestScene.Ui<ShopItem>(Child(shop, "item"));
+        ShopItem item = TestScene.Ui<ShopItem>(TestScene.Child(shop, "item"));
         item.ProductID = BillingManager.TECH_POINT_X_2200;
         item.DetailDialogPrefab = UiPrefab<ShopItemDetailDialog>("ShopDetail");
         UnityHost.Step();

@@ -64,10 +64,7 @@ public class PluginJobTests
     public void CameraMoveTo_ScrollsTheCameraToTheTargetObject_AndTheCheckedBackgroundFollowsByItsDepth()
     {
         UnityHost.Reset();
-        GameObject cam = new GameObject("Main Camera");
-        cam.tag = "MainCamera";
-        cam.transform.position = new Vector3(0, 0, -10);
-        cam.AddComponent<Camera>();
+        GameObject cam = TestScene.MainCamera();
         FieldScroll scroll = cam.AddComponent<FieldScroll>();
         cam.AddComponent<CameraMove>().scroll = scroll;
         GameObject background = new GameObject("star");
@@ -94,7 +91,7 @@ public class PluginJobTests
         new GameObject("HUD").AddComponent<HUDRoot>();
         GameObject grid = new GameObject("grid");
         grid.AddComponent<UIGrid>().cellWidth = 50;
-        new GameObject("first").transform.parent = grid.transform;
+        TestScene.Child(grid, "first");
         GameObject widget = TestScene.Prefab("widget", typeof(UISprite));
 
         AddNGUI_Widget inGrid = new AddNGUI_Widget { parent = grid, childReference = widget, childInstance = new FsmGameObject() };
@@ -168,7 +165,7 @@ public class PluginJobTests
         GameObject root = new GameObject("BuildButtons");
         root.transform.position = new Vector3(0, 2, 0);
         foreach (string name in new[] { "BattleBuildButtonLayout", "TacticsBuildButtonLayout", "GrandBuildButtonLayout", "ResourceBuildButtonLayout" })
-            new GameObject(name).transform.parent = root.transform;
+            TestScene.Child(root, name);
         BuildButtonLayout layout = root.AddComponent<BuildButtonLayout>();
         // the root sinks 1.5 on waking; the first tab is shown at the root's first place, the others below
         layout.BattleBuildButtonLayout.position = new Vector3(0, 2, 0);
@@ -190,20 +187,12 @@ public class PluginJobTests
         AndroidToast.Shown.Clear();
         Debug.Messages.Clear();
 
-        PressBack();
+        TestScene.Key(KeyCode.Escape);
         UnityHost.Run(3f);
-        PressBack();
+        TestScene.Key(KeyCode.Escape);
         Assert.Equal(2, AndroidToast.Shown.Count);
         Assert.DoesNotContain("Application.Quit", Debug.Messages);
-        PressBack();
+        TestScene.Key(KeyCode.Escape);
         Assert.Contains("Application.Quit", Debug.Messages);
-    }
-
-    static void PressBack()
-    {
-        Input.SetKey(KeyCode.Escape, true);
-        UnityHost.Step();
-        Input.SetKey(KeyCode.Escape, false);
-        UnityHost.Step();
     }
 }

@@ -22,11 +22,7 @@ public static class TestScene
         GameObject go = new GameObject(side + " unit");
         go.SetActive(false);
         go.transform.position = new Vector3(x, y, 0);
-        foreach (string name in bones) {
-            GameObject bone = new GameObject(name);
-            bone.transform.parent = go.transform;
-            bone.transform.localPosition = Vector3.zero;
-        }
+        foreach (string name in bones) Child(go, name).transform.localPosition = Vector3.zero;
         UnitValue uv = go.AddComponent<UnitValue>();
         uv.Side = side;
         uv.ExposureSize = new Vector3(1, 1, 0);
@@ -78,19 +74,11 @@ public static class TestScene
         return c;
     }
 
-    // The player's mouse click on the object's collider through the main camera (one is made when the scene has none).
+    // The player's click on the object's collider through the main camera (one is made when the scene has none).
     public static void Click(GameObject target)
     {
-        if (Camera.main == null) {
-            GameObject cam = new GameObject("Main Camera");
-            cam.tag = "MainCamera";
-            cam.AddComponent<Camera>().transform.position = new Vector3(0, 0, -10);
-        }
-        Vector3 screen = Camera.main.WorldToScreenPoint(target.transform.position);
-        Input.SetMouse(screen, true);
-        UnityHost.Step();
-        Input.SetMouse(screen, false);
-        UnityHost.Step();
+        if (Camera.main == null) MainCamera();
+        Touch(target.transform.position);
     }
 
     // The battle's input and selection (after Battle): a main camera with NGUI's UICamera, a field
@@ -98,11 +86,7 @@ public static class TestScene
     // ring, skill bar and leave-fleet button, and the marker and effect prefabs in Refs.
     public static GameObject Field()
     {
-        GameObject cam = new GameObject("Main Camera");
-        cam.tag = "MainCamera";
-        cam.transform.position = new Vector3(0, 0, -10);
-        cam.AddComponent<Camera>();
-        cam.AddComponent<UICamera>().eventType = UICamera.EventType.World_3D;
+        MainCamera().AddComponent<UICamera>().eventType = UICamera.EventType.World_3D;
         new GameObject("HUD").AddComponent<HUDRoot>();
         GameManager.Instance.gameObject.AddComponent<ResourceManager>();
         Refs refs = Refs.Instance;
@@ -136,6 +120,40 @@ public static class TestScene
             UnityHost.Step();
         }
         Input.SetMouse(screen, false);
+        UnityHost.Step();
+    }
+
+    // The orthographic main camera at (0, 0, -10).
+    public static GameObject MainCamera()
+    {
+        GameObject cam = new GameObject("Main Camera");
+        cam.tag = "MainCamera";
+        cam.transform.position = new Vector3(0, 0, -10);
+        cam.AddComponent<Camera>();
+        return cam;
+    }
+
+    public static GameObject Child(GameObject parent, string name)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        return go;
+    }
+
+    // The unit moves at speed 2, turns at 3, speeds up and slows down at 2.
+    public static void Mobile(UnitValue uv)
+    {
+        uv.MoveSpeed = 2;
+        uv.RotateSpeed = 3;
+        uv.Acceleration = uv.Deceleration = 2;
+    }
+
+    // A key pressed for one frame and released the next.
+    public static void Key(KeyCode key)
+    {
+        Input.SetKey(key, true);
+        UnityHost.Step();
+        Input.SetKey(key, false);
         UnityHost.Step();
     }
 }

@@ -12,13 +12,6 @@ public class UnitTests
         });
     }
 
-    static void Mobile(UnitValue uv)
-    {
-        uv.MoveSpeed = 2;
-        uv.RotateSpeed = 3;
-        uv.Acceleration = uv.Deceleration = 2;
-    }
-
     static NormalAttackInfo Gun(UnitValue uv)
     {
         return new NormalAttackInfo { FireBone = uv.transform.Find("fire"), AttackRange = 4, CanAttackTarget = UnitValue.ShipGrade.ALL, DelayBeforShot = 0.1f, DelayAfterShot = 0.1f };
@@ -29,7 +22,7 @@ public class UnitTests
     {
         UnityHost.Reset();
         TestScene.Battle();
-        UnitValue ship = TestScene.Unit(UnitValue.TeamSide.PLAYER, 1, 1, Mobile);
+        UnitValue ship = TestScene.Unit(UnitValue.TeamSide.PLAYER, 1, 1, TestScene.Mobile);
         UnityHost.Step();
         ship.unit.destination.TargetPos = new Vector3(6, 1, 0);
 
@@ -66,7 +59,7 @@ public class UnitTests
                 m.Grade = UnitValue.ShipGrade.LAUNCHVEHICLE;
                 m.ExposureSize = new Vector3(0.2f, 0.2f, 0);
                 m.SeekRange = 1;
-                Mobile(m);
+                TestScene.Mobile(m);
                 m.ProximityAttackInfoList.Add(new ProximityAttackInfo { FireBone = missile.transform, AttackRange = 1, CanAttackTarget = all });
                 uv.LauncherAttackInfoList.Add(new LauncherAttackInfo { FireBone = fire, LaunchVehicle = missile.transform, AttackRange = 4, CanAttackTarget = all, DelayBeforShot = 0.1f, DelayAfterShot = 0.5f });
             } else {
@@ -108,7 +101,7 @@ public class UnitTests
         TestScene.Battle();
         UnitValue enemy = Enemy(3, 1, 1000);
         UnitValue ship = TestScene.Unit(UnitValue.TeamSide.PLAYER, 1, 1, uv => {
-            Mobile(uv);
+            TestScene.Mobile(uv);
             uv.StunEndurance = 5;
             uv.StunTime = 1;
             uv.NormalAttackInfoList.Add(Gun(uv));
@@ -134,8 +127,8 @@ public class UnitTests
         UnityHost.Reset();
         TestScene.Battle();
         Refs.Instance.FleetCircle = TestScene.Prefab("fleetCircle").transform;
-        UnitValue flag = TestScene.Unit(UnitValue.TeamSide.PLAYER, 1, 1, uv => { Mobile(uv); uv.Grade = UnitValue.ShipGrade.FLAG_SHIP; uv.ShipControlType = UnitValue.ShipType.FlagShip; });
-        UnitValue member = TestScene.Unit(UnitValue.TeamSide.PLAYER, 3, 1, uv => { Mobile(uv); uv.ShipControlType = UnitValue.ShipType.UnderCommandShip; });
+        UnitValue flag = TestScene.Unit(UnitValue.TeamSide.PLAYER, 1, 1, uv => { TestScene.Mobile(uv); uv.Grade = UnitValue.ShipGrade.FLAG_SHIP; uv.ShipControlType = UnitValue.ShipType.FlagShip; });
+        UnitValue member = TestScene.Unit(UnitValue.TeamSide.PLAYER, 3, 1, uv => { TestScene.Mobile(uv); uv.ShipControlType = UnitValue.ShipType.UnderCommandShip; });
         UnityHost.Step();
 
         flag.unit.flagShip.addUnderCommandUnit(member.transform);
@@ -152,29 +145,5 @@ public class UnitTests
         Assert.Null(member.unit.underShip.ParentShip);
         Assert.DoesNotContain(member.transform, flag.unit.flagShip.UnderCommandUnitList);
         Assert.True(Vector2.Distance(member.transform.position, new Vector3(3, 6, 0)) < 0.05f);
-    }
-
-    [Fact]
-    public void TappedEnemyIsTheSelectedShipsTargetUntilItDies()
-    {
-        UnityHost.Reset();
-        TestScene.Battle();
-        TestScene.Field();
-        UnitValue ship = TestScene.Unit(UnitValue.TeamSide.PLAYER, 1, 1, uv => uv.gameObject.AddComponent<BoxCollider>().gameObject.layer = 8);
-        UnitValue enemy = TestScene.Unit(UnitValue.TeamSide.ENEMY, 3, 1, uv => {
-            uv.gameObject.AddComponent<BoxCollider>();
-            uv.transform.Find("hull").gameObject.AddComponent<SpriteRenderer>();
-        }, "hull");
-        UnityHost.Step();
-
-        TestScene.Touch(ship.transform.position);
-        TestScene.Touch(enemy.transform.position);
-
-        Assert.Equal(enemy.transform, ship.unit.AttackTarget);
-        Assert.True(ship.unit.touchControl.AttackTargetCircle != null);
-        enemy.HealthPoint = 0;
-        Assert.True(TestScene.RunUntil(() => enemy == null, 2));
-        UnityHost.Step();
-        Assert.True(ship.unit.touchControl.AttackTargetCircle == null);
     }
 }

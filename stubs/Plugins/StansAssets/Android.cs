@@ -1,6 +1,6 @@
 // Stand-in for Stan's Assets' Android native parts: analytics, toasts, message boxes, the rating
-// page, mail and the external storage path. There is no device here: each keeps what it was asked
-// in a public list so it can be read back.
+// page, mail and the external storage path. There is no device here: toasts, mails and opened pages
+// are kept in a public list so they can be read back; analytics and message boxes go nowhere.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -9,12 +9,8 @@ using SA.Common.Pattern;
 
 public class AndroidGoogleAnalytics : Singleton<AndroidGoogleAnalytics>
 {
-    public List<string> Sent = new List<string>();
-    public void SendView(string screen) { Sent.Add("view " + screen); }
-    public void SendEvent(string category, string action, string label, long value = 0)
-    {
-        Sent.Add(category + "/" + action + "/" + label + "/" + value);
-    }
+    public void SendView(string screen) { }
+    public void SendEvent(string category, string action, string label, long value = 0) { }
 }
 
 public static class AndroidToast
@@ -23,16 +19,9 @@ public static class AndroidToast
     public static void ShowToastNotification(string text, int duration) { Shown.Add(text); }
 }
 
-public class AndroidMessage
+public static class AndroidMessage
 {
-    public static readonly List<AndroidMessage> Shown = new List<AndroidMessage>();
-    public string title, message;
-    public static AndroidMessage Create(string title, string message)
-    {
-        var m = new AndroidMessage { title = title, message = message };
-        Shown.Add(m);
-        return m;
-    }
+    public static void Create(string title, string message) { }
 }
 
 public static class AndroidSocialGate
