@@ -166,7 +166,7 @@ public class Skill
 
 				if (weapons != null)
 				{
-					weapons.SetLevel(1);
+					weapons.SetLevel(level);
 				}
 
 			}
@@ -197,7 +197,7 @@ public class Skill
 
 				if (weapons != null)
 				{
-					weapons.SetLevel(1);
+					weapons.SetLevel(level);
 				}
 			}
 		}

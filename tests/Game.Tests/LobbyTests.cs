@@ -293,12 +293,12 @@ public class LobbyTests
         UnityHost.RegisterResource("Prefabs/UI/WarpZone", UnityHost.CreatePrefab("WarpZone"));
         SaveLoadManager.setPartsLevel("Flagship/Basic", 3);
         FlagShipPartsLevelSetter first = null, later = null;
-        TestScene.Unit(UnitValue.TeamSide.PLAYER, 0, 0, uv => {
+        UnitValue flagship = TestScene.Unit(UnitValue.TeamSide.PLAYER, 0, 0, uv => {
             Flagship(uv.gameObject);
             first = uv.gameObject.AddComponent<FlagShipPartsLevelSetter>();
             first.Level1FlagShipName = "Flagship";
             first.PresentDetail = new[] { "Warp range x4" };
-        });
+        }, "torpedo");
         SaveLoadManager.setPartsLevel("Flagship/Basic", 1);
         TestScene.Unit(UnitValue.TeamSide.PLAYER, 5, 0, uv => {
             Flagship(uv.gameObject);
@@ -316,6 +316,13 @@ public class LobbyTests
             Assert.False(setter.PresentPartsSlot.PartsLevelList[1].Parts.gameObject.activeSelf);
         }
         Assert.Equal("Warp range x4", first.PresentPartsSlot.DefaultParts.getPartsStatus());
+
+        // The flagship's torpedoes are launched at its part's level: range 2 doubled twice.
+        ProximityWeapon weapon = TestScene.Prefab("torpedo", typeof(ProximityWeapon)).GetComponent<ProximityWeapon>();
+        weapon.AttackRange = 2f;
+        weapon.AttackRangeLevel.IncreaseRate = 2f;
+        new Skill().launchWithPos(Vector3.up, flagship, weapon.transform);
+        Assert.Equal(8f, GameObject.Find("torpedo(Clone)").GetComponent<ProximityWeapon>().LeveledAttackRange);
     }
 
     [Fact]
