@@ -468,10 +468,10 @@ public class Destroyable : MonoBehaviour
             if (unit.unitValue.ShieldPoint > damage)
             {
                 unit.unitValue.ShieldPoint -= damage;
+                unit.unitValue.showDamage(unit.unitValue.ShieldHitDamageNumberColor, damage);
                 damage = 0f;
 
                 bNormalHit = true;
-                unit.unitValue.showDamage(unit.unitValue.ShieldHitDamageNumberColor, damage);
             }
             else
             {

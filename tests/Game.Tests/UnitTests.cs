@@ -78,6 +78,24 @@ public class UnitTests
     }
 
     [Fact]
+    public void ShieldHitShowsTheDamageItAbsorbedOnTheHud()
+    {
+        UnityHost.Reset();
+        TestScene.Battle();
+        new GameObject("HUD").AddComponent<HUDRoot>();
+        GameManager.TurnOnDamageNumber = true;
+        GameObject number = TestScene.Prefab("DamageNumber", typeof(HUDText), typeof(UIFollowTarget));
+        UnitValue enemy = TestScene.Unit(UnitValue.TeamSide.ENEMY, 3, 1, uv => {
+            uv.ShieldPoint = uv.MaxShieldPoint = 10;
+            uv.DamageNumberPrefab = number.transform;
+        });
+
+        enemy.unit.destroyable.applyToUnit(4, 0);
+        Assert.Equal(6, enemy.ShieldPoint);
+        Assert.Equal("-4", enemy.DamageNumber.GetComponentInChildren<UILabel>().text);
+    }
+
+    [Fact]
     public void RepairShipRaisesADamagedAllyToItsMaximum()
     {
         UnityHost.Reset();
