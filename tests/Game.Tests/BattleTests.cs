@@ -175,6 +175,7 @@ public class BattleTests
         GroupButton[] buttons = new GroupButton[2];
         for (int i = 0; i < 2; i++) {
             GameObject slot = TestScene.Child(bar.gameObject, "slot");
+            slot.transform.position = new Vector3(-20, 3 * i, -1);
             slot.transform.localScale = Vector3.zero;
             TweenScale slide = slot.AddComponent<TweenScale>();
             slide.from = Vector3.zero;
@@ -186,6 +187,8 @@ public class BattleTests
             go.AddComponent<UIDragObject>();
             buttons[i] = TestScene.Ui<GroupButton>(go);
             buttons[i].GroupPanelPrefab = panel;
+            go.AddComponent<BoxCollider>();
+            go.AddComponent<UIButton>().onClick.Add(new EventDelegate(buttons[i], "click"));
         }
         GroupButton button = buttons[0];
         UnityHost.Run(0.5f);
@@ -201,7 +204,7 @@ public class BattleTests
 
         // The group button's UIButton calls click; ships that can't serve under a flagship stay out.
         // Gathered, the selection is over: the empty group button slides out again.
-        button.click();
+        TestScene.Touch(button.transform.position);
         UnityHost.Run(0.5f);
         Assert.True(Vector3.one == bar.ShowGroupList[0].transform.localScale);
         Assert.True(Vector3.zero == bar.ShowGroupList[1].transform.localScale);
