@@ -112,6 +112,8 @@ namespace UnityEngine
             if (o is Transform) { Debug.LogError("Destroying the transform component is not permitted."); return; }
             if (go != null)
             {
+                // As in Unity, every script of the hierarchy gets OnDisable before any is destroyed.
+                DisableAll(go);
                 foreach (var ch in go.transform.children.ToList()) DestroyNow(ch.go);
                 foreach (var c in go.components.ToList()) if (!(c is Transform)) DestroyNow(c);
                 go.destroyed = go.transform.destroyed = true;
@@ -130,6 +132,13 @@ namespace UnityEngine
             var comp = o as Component;
             if (comp is Component)
                 comp.go.components.Remove(comp);
+        }
+
+        static void DisableAll(GameObject go)
+        {
+            foreach (var b in go.components.OfType<Behaviour>().ToList())
+                if (b.enabledNotified && !b.destroyed) { b.enabledNotified = false; Call(b, "OnDisable"); }
+            foreach (var ch in go.transform.children.ToList()) DisableAll(ch.go);
         }
 
         // script methods, found by name through the class chain (private ones too)
