@@ -205,9 +205,8 @@ public class FlagShip : MonoBehaviour
         else
         {
             // Only reached when the unit is farther than the leave range from originPos; the
-            // offset is then taken as a point at most half the leave range from originPos toward
-            // relativePos.
-            UnderCommandUnitRelativePos[UnderCommandUnitList.IndexOf(unit)] = Vector3.MoveTowards(originPos, relativePos, getFleetLeaveRange() * 0.5f);
+            // offset is then taken as at most half the leave range long, toward relativePos.
+            UnderCommandUnitRelativePos[UnderCommandUnitList.IndexOf(unit)] = Vector3.MoveTowards(Vector3.zero, relativePos, getFleetLeaveRange() * 0.5f);
         }
 
         Unit unitComponent = unit.GetComponent<Unit>();

@@ -50,7 +50,7 @@ public class MVMBrief : MonoBehaviour
             
             // RewardResource is overwritten with the scaled value, so this scaling must run only
             // once per mission.
-            GameManager.RewardResource=(int)currentReward;
+            GameManager.RewardResource=Mathf.RoundToInt(currentReward);
             
             MissionRewardLabel.text=GameManager.RewardResource + " TP";
         }
@@ -91,7 +91,7 @@ public class MVMBrief : MonoBehaviour
                 currentReward*=1.0f + (temp-5) * ResourceIncreaseRate;
             }
             
-            MissionRewardLabel.text=(int)currentReward + " TP";
+            MissionRewardLabel.text=Mathf.RoundToInt(currentReward) + " TP";
         }
         catch(System.Exception ex)
         {

@@ -133,8 +133,8 @@ public class ProximityAttackInfo : AttackInfo {
                 // The unit is removed from both side lists before it is destroyed, so nothing
                 // keeps a reference to it.
                 if (IsSelfDestruction) {
-                    GameManager.PlayerUnitList.Remove(attacker);
-                    GameManager.EnemyUnitList.Remove(attacker);
+                    GameManager.removePlayerUnit(attacker);
+                    GameManager.removeEnemyUnit(attacker);
                     UnityEngine.Object.Destroy(attacker.gameObject);
                 }
             }

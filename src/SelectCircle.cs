@@ -10,6 +10,8 @@ public class SelectCircle : MonoBehaviour
 
     Transform mTarget;
 
+    public Transform Target { get { return mTarget; } }
+
     void Awake()
     {
         Instance = this;

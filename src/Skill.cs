@@ -118,7 +118,7 @@ public class Skill
 		switch( Index )
 		{
 		case SkillIndex.Torpedo:
-			torpedoLauncher(unitValue.transform.position + unitValue.transform.forward, unitValue);
+			torpedoLauncher(unitValue.transform.position + unitValue.transform.up, unitValue);
 			break;
 		case SkillIndex.Animator:
 			animatorTrigger(unitValue);

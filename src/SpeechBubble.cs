@@ -21,8 +21,8 @@ public class SpeechBubble : MonoBehaviour
             mBubble = NGUITools.AddChild(HUDRoot.go, BubblePrefab);
             mBubble.AddComponent<UIFollowTarget>().target = transform;
         }
-        mBubble.GetComponentInChildren<UILabel>().text = Localization.Get(textId);
         mBubble.SetActive(true);
+        mBubble.GetComponentInChildren<UILabel>().text = Localization.Get(textId);
         mRemainTime = ShowTime;
     }
 

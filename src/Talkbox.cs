@@ -35,6 +35,7 @@ public class Talkbox : MonoBehaviour
             mInstance.gameObject.GetComponent<TweenScale>().PlayForward();
 
         mInstance.mLogID = logID;
+        mInstance.mIsSkip = false;
 
         mInstance.StartCoroutine(mInstance.show(charIconSpriteName, charName, message, delayNext));
     }

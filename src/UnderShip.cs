@@ -29,6 +29,10 @@ public class UnderShip : MonoBehaviour
             unit.destination.TargetObject = ParentShip;
             NeedAlign = false;
         }
+        // The fleet ring belongs to a ship serving under a flagship: it goes once ParentShip is gone.
+        if (ParentShip == null) {
+            hideFleetCircle();
+        }
     }
 
     public void setMove(Vector3 pos)

@@ -70,7 +70,15 @@ namespace UnityEngine
                 if (v != Skip) f.SetValue(dst, v);
             }
         }
-        // what Unity serializes: values, strings, Object references (remapped into the copy), arrays and Lists, [Serializable] classes
+        // a [Serializable] class outside the runtime, or one derived from such a plug-in class (PlayMaker's FSM actions)
+        static bool Serializable(Type t)
+        {
+            for (; t != null && t.Assembly != typeof(object).Assembly; t = t.BaseType)
+                if (t.IsDefined(typeof(SerializableAttribute), false)) return true;
+            return false;
+        }
+        // what Unity serializes: values, strings, Object references (remapped into the copy), arrays and Lists, [Serializable] classes;
+        // a class instance shared within the original is shared within the copy, as an FSM's actions share its variables
         static object Copy(object v, Dictionary<object, object> map, int depth)
         {
             if (v == null) return null;
@@ -91,9 +99,11 @@ namespace UnityEngine
                 foreach (var e in (IList)v) { var c = Copy(e, map, depth + 1); n.Add(c == Skip ? null : c); }
                 return n;
             }
-            if (!t.IsDefined(typeof(SerializableAttribute), false) || t.Assembly == typeof(object).Assembly || typeof(Delegate).IsAssignableFrom(t)) return Skip;
+            if (!Serializable(t) || typeof(Delegate).IsAssignableFrom(t)) return Skip;
+            if (map.TryGetValue(v, out m)) return m;
             var o = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
                 ? Activator.CreateInstance(t, true) : System.Runtime.Serialization.FormatterServices.GetUninitializedObject(t);
+            map[v] = o;
             CopyFields(v, o, t, map);
             return o;
         }

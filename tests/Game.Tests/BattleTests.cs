@@ -167,6 +167,7 @@ public class BattleTests
         UnitValue loner = TestScene.Unit(UnitValue.TeamSide.PLAYER, 2, 2, Tappable);
         UnitValue outside = underShip(5, 3);
         UnitValue enemy = TestScene.Unit(UnitValue.TeamSide.ENEMY, 2, 0.2f, Tappable);
+        TestScene.Touch(loner.transform.position);
 
         GameObject panel = TestScene.Prefab("group panel", typeof(GroupTouchPanel), typeof(FlagShip));
         TestScene.Child(panel, "image").AddComponent<SpriteRenderer>();
@@ -217,6 +218,44 @@ public class BattleTests
         Assert.Equal("3", button.CountLabel.text);
         Assert.False(MultiSelection.isSelected());
         Assert.True(SelectCircle.Instance.transform.position == flagship.transform.position);
+
+        // With the group selected, a tapped enemy is its ships' target, not the lone ship's tapped before.
+        TestScene.Touch(enemy.transform.position);
+        foreach (UnitValue uv in fleet) {
+            Assert.Equal(enemy.transform, uv.unit.AttackTarget);
+        }
+        Assert.Null(loner.unit.AttackTarget);
+    }
+
+    [Fact]
+    public void ShipDroppedOnAFarFlagshipTakesASlotBesideIt_AndDraggedOutOfRangeLosesItsFleetRing()
+    {
+        UnityHost.Reset();
+        TestScene.Battle();
+        TestScene.Field();
+        UnitValue flag = TestScene.Unit(UnitValue.TeamSide.PLAYER, 7, 3, uv => {
+            Tappable(uv);
+            uv.Grade = UnitValue.ShipGrade.FLAG_SHIP;
+            uv.ShipControlType = UnitValue.ShipType.FlagShip;
+        });
+        UnitValue ship = TestScene.Unit(UnitValue.TeamSide.PLAYER, -7, -3, uv => {
+            Tappable(uv);
+            TestScene.Mobile(uv);
+            uv.ShipControlType = UnitValue.ShipType.UnderCommandShip;
+        });
+        UnityHost.Step();
+
+        TestScene.Touch(ship.transform.position, flag.transform.position);
+        Assert.Equal(flag.transform, ship.unit.underShip.ParentShip);
+        Assert.NotNull(ship.transform.Find("fleet circle(Clone)"));
+        UnityHost.Run(12);
+        // At most half the leave range (5) away, on the side it came from.
+        Assert.True(Vector2.Distance(ship.transform.position, flag.transform.position) < 2.6f);
+        Assert.True(ship.transform.position.x < flag.transform.position.x);
+
+        TestScene.Touch(ship.transform.position, new Vector3(-2, -3, 0));
+        Assert.Null(ship.unit.underShip.ParentShip);
+        Assert.True(TestScene.RunUntil(() => ship.transform.Find("fleet circle(Clone)") == null, 0.5f));
     }
 
     // A ship with a skill bar of one button; its skill is chosen there, then the field is tapped.
@@ -410,7 +449,8 @@ public class BattleTests
         TestScene.Touch(Vector3.zero);
 
         TestScene.Touch(slots[0].transform.position);
-        Assert.NotNull(GameObject.Find("torpedo(Clone)"));
+        // It leaves along the ship's heading.
+        Assert.True(Vector3.Distance(ship.transform.up, GameObject.Find("torpedo(Clone)").transform.up) < 0.01f);
         Assert.Equal(-1, ship.unit.CurrentSkillIndex);
         TestScene.Touch(slots[1].transform.position);
         TestScene.Touch(slots[1].transform.position);

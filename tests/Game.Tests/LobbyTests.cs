@@ -57,6 +57,45 @@ public class LobbyTests
         Assert.True(TestScene.RunUntil(() => updater.TPLabel.text == "300", 12));
     }
 
+    [Fact]
+    public void AnAfterMissionFsm_TakesTheResultScreensPlace_AndItsCopyInTheLobbyRunsItsActions()
+    {
+        UnityHost.Reset();
+        Lobby();
+        GameObject after = UnityHost.CreatePrefab("after mission");
+        HutongGames.PlayMaker.FsmState state = new HutongGames.PlayMaker.FsmState { Name = "Reward" };
+        state.Actions.Add(new AddTechnicalPoint { Amount = 50 });
+        after.AddComponent<PlayMakerFSM>().States.Add(state);
+        GameManager.AfterMissionFsmPrefab = after;
+        Returned("Stage4", true, 300);
+
+        UnityHost.Run(0.5f);
+        Assert.Equal(50, SaveLoadManager.getTechnicalPoint());
+    }
+
+    [Fact]
+    public void TheTalkBox_ClosesItselfAfterItsDelay_AlsoOnceAnEarlierMessageWasSkipped()
+    {
+        UnityHost.Reset();
+        Lobby();
+        Talkbox box = TestScene.Ui<Talkbox>(TestScene.Child(LobyUI.Instance.gameObject, "talk box"));
+        TweenScale open = box.gameObject.AddComponent<TweenScale>();
+        open.from = box.transform.localScale = new Vector3(1, 0, 1);
+        open.duration = 0.2f;
+        open.enabled = false;
+
+        Talkbox.Show("captain", "Captain", "Enemy ahead", 2, 1);
+        UnityHost.Run(0.5f);
+        box.Skip();
+        UnityHost.Run(0.5f);
+        Assert.Equal(0, box.transform.localScale.y, 2);
+        Talkbox.Show("captain", "Captain", "Well done", 2, 2);
+        UnityHost.Run(1);
+        Assert.Equal(1, box.transform.localScale.y);
+        UnityHost.Run(2.5f);
+        Assert.Equal(0, box.transform.localScale.y);
+    }
+
     [Theory]
     [InlineData(1050f, 350)]
     [InlineData(200f, 0)]
@@ -182,11 +221,15 @@ public class LobbyTests
         Assert.Equal(8, grid.transform.childCount);
         Assert.Equal("8", brief.CenterOnChild.centeredObject.name);
         Assert.Equal("130 TP", brief.MissionRewardLabel.text);
+        // Level 1 pays 20 %.
+        brief.CenterOnChild.CenterOn(grid.transform.Find("1"));
+        UnityHost.Step();
+        Assert.Equal("20 TP", brief.MissionRewardLabel.text);
 
         brief.OnAccept();
         UnityHost.Step();
-        Assert.Equal(8, GameManager.EnemyLevel);
-        Assert.Equal(130, GameManager.RewardResource);
+        Assert.Equal(1, GameManager.EnemyLevel);
+        Assert.Equal(20, GameManager.RewardResource);
         Assert.NotNull(GameObject.Find("Raid stage"));
     }
 

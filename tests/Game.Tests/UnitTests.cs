@@ -164,4 +164,47 @@ public class UnitTests
         Assert.DoesNotContain(member.transform, flag.unit.flagShip.UnderCommandUnitList);
         Assert.True(Vector2.Distance(member.transform.position, new Vector3(3, 6, 0)) < 0.05f);
     }
+
+    [Fact]
+    public void ASpeakingShipsBubbleShowsItsNextLineAfterHiding_SoItsDeathStillRemovesIt()
+    {
+        UnityHost.Reset();
+        TestScene.Battle();
+        new GameObject("HUD").AddComponent<HUDRoot>();
+        GameManager.TurnOnSpeechBubble = true;
+        GameObject bubble = TestScene.Prefab("bubble");
+        TestScene.Child(bubble, "line").AddComponent<UILabel>();
+        UnitValue enemy = TestScene.Unit(UnitValue.TeamSide.ENEMY, 3, 1, uv => {
+            uv.ShieldPoint = 0;
+            SpeechBubble speech = uv.gameObject.AddComponent<SpeechBubble>();
+            speech.BubblePrefab = bubble;
+            speech.ShowTime = 0.5f;
+        });
+
+        enemy.unit.destroyable.applyDamage(1, null, null);
+        Assert.Equal("ATTACKED", HUDRoot.go.GetComponentInChildren<UILabel>().text);
+        UnityHost.Run(1);
+        Assert.Null(HUDRoot.go.GetComponentInChildren<UILabel>());
+
+        enemy.unit.destroyable.applyDamage(1000, null, null);
+        Assert.True(TestScene.RunUntil(() => enemy == null, 2));
+    }
+
+    [Fact]
+    public void ASelfDestructingWeaponLeavesTheSearchListsAndUnitCountsWhenItGoes()
+    {
+        UnityHost.Reset();
+        TestScene.Battle();
+        Enemy(3, 1, 100);
+        UnitValue mine = TestScene.Unit(UnitValue.TeamSide.PLAYER, 2, 1, uv => {
+            uv.UnitLimitValue = 2;
+            uv.ProximityAttackInfoList.Add(new ProximityAttackInfo { FireBone = uv.transform, AttackRange = 2, CanAttackTarget = UnitValue.ShipGrade.ALL, CollisionSizeUseAttackRange = true, Damage = 2 });
+        });
+        Assert.Equal(2, GameManager.CurrentPlayerUnitCount);
+
+        Assert.True(TestScene.RunUntil(() => mine == null, 5));
+        Assert.Equal(0, GameManager.CurrentPlayerUnitCount);
+        Assert.Empty(GameManager.PlayerSearchList);
+        Assert.Single(GameManager.UnitValueList);
+    }
 }

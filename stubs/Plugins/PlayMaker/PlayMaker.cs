@@ -36,6 +36,8 @@ namespace HutongGames.PlayMaker
     }
     [Serializable] public class FsmTransition { public string EventName, ToState; }
 
+    // Kept with its derived actions in every copy of an FSM, as PlayMaker does.
+    [Serializable]
     public abstract class FsmStateAction
     {
         public GameObject Owner { get; internal set; }
