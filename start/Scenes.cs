@@ -124,8 +124,10 @@ public static class Scenes
         billing.objectToDisableOnInit = new GameObject[0];
 
         Activate();
-        // The lobby opens its upgrade dialog on the player's flagship.
-        upgrade.Show(Flagship().GetComponent<PartsControl>());
+        // The lobby opens its upgrade dialog on the player's flagship, its parts equipped and at their saved levels.
+        PartsControl parts = Flagship().GetComponent<PartsControl>();
+        parts.PartsUpdate(null);
+        upgrade.Show(parts);
     }
 
     // ---- a battle: managers, camera, field, HUD with build buttons, fleets and the enemy AI ----
@@ -196,6 +198,7 @@ public static class Scenes
         mainAi.IsDebug = false;
         mainAi.SpwanRate.Add(new UnitSpwanRate { UnitPrefab = enemy });
         Obj("EnemySpawner", null, 0, 16).AddComponent<EnemySpwaner>().UnitPrefabList.Add(enemy);
+        Obj("StageFsm", null, typeof(StageFsm));
 
         Activate();
         Place(flagship, 0, -6, 0);

@@ -21,4 +21,31 @@ public class StartTests
         Assert.Contains("unit Flagship PLAYER HP 600/600", text);
         Assert.Single(text.Split('\n'), l => l.StartsWith("unit Flagship"));
     }
+
+    // With WarpCoreII bought and equipped, a mission played from the lobby ends in it: the enemy
+    // wiped out, the stage is recorded, the success screen pays its TP, and the flagship's part icon
+    // reads the equipped part's warp range.
+    [Fact]
+    public void Start_PlaysAMissionFromTheLobbyToItsResultScreen_AndBackInTheLobbyPaysTheTP()
+    {
+        UnityHost.Reset();
+        PlayerPrefs.DeleteAll();
+        SaveLoadManager.setPartsLevel("Flagship/WarpCoreII", 1);
+        SaveLoadManager.setEquipedParts("Flagship/WarpCoreII", true);
+        SaveLoadManager.SaveSaveData();
+        StringWriter output = new StringWriter();
+
+        // Both frigates join the flagship's fleet, which sails to the outpost through the raiders.
+        StartProgram.Run(new StringReader("click Stage01\nclick MissionBrief/Accept\ndrag 2.5 -7 0 -6\ndrag -2.5 -7 0 -6\ndrag 0 -6 0 12\n"
+            + "wait 130\nclick MissionSuccess/Close\nwait 15\nquit\n"), output);
+
+        string text = output.ToString();
+        Assert.Contains("scene Stage01", text);
+        Assert.Contains("scene Loby", text.Substring(text.IndexOf("scene Stage01")));
+        Assert.Contains("[UIRoot/LobyUI/MissionSuccess/RewardsTPLabel] TP 300", text);
+        Assert.Contains("PartIcon(Clone)/PartStatusBottomLeft] ID_PARTS_WARPRANGE : 7", text);
+        Assert.EndsWith("[UIRoot/TP/TPLabel] 300", text.Trim());
+        Assert.Equal(300, SaveLoadManager.getTechnicalPoint());
+        Assert.True(SaveLoadManager.isClearStage("Stage01"));
+    }
 }
