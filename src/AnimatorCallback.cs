@@ -23,6 +23,15 @@ public class AnimatorCallback : MonoBehaviour {
         }
 	}
 
+    void OnDestroy()
+    {
+        if (TargetUnit != null)
+        {
+            TargetUnit.unit.destroyable.OnShieldHit -= ShieldHit;
+            TargetUnit.unit.destroyable.OnShieldNormalHit -= ShieldNormalHit;
+        }
+    }
+
     public void ShieldHit()
     {
         mAnimator.SetTrigger(ShieldHitTriggerName);

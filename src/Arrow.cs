@@ -32,7 +32,7 @@ public class Arrow : MonoBehaviour {
 			
 			float degree = AttributeUtil.getAngle(arrowBody.localPosition, _target.localPosition);
 			
-			transform.localRotation = Quaternion.AngleAxis(degree + 90, new Vector3(0,0,1));
+			transform.localRotation = Quaternion.AngleAxis(degree - 90, new Vector3(0,0,1));
 		}
 	}
 }

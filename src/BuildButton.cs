@@ -43,7 +43,7 @@ public class BuildButton : MonoBehaviour
 		if( ResourceManager.Instance == null )
 			return;
 
-		bool isEnough = ResourceManager.Instance.CurrentResource > ConsumeResource;
+		bool isEnough = ResourceManager.Instance.CurrentResource >= ConsumeResource;
 
 		if( mIsEnough != isEnough ) {
 			mIsEnough = isEnough;

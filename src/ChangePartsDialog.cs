@@ -43,6 +43,7 @@ public class ChangePartsDialog : MonoBehaviour {
         {
             Destroy(part);
         }
+        mPartsList.Clear();
         show(mSlot);
     }
 }

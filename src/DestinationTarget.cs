@@ -52,6 +52,7 @@ public class DestinationTarget
             KeepDistance = target.KeepDistance;
             IsTargetObject = target.IsTargetObject;
             HasOffset = target.HasOffset;
+            Offset = target.Offset;
             DestAngle = target.DestAngle;
         }
         else {
@@ -82,7 +83,7 @@ public class DestinationTarget
 
         if (HasOffset)
         {
-            TargetPos = TargetPos + Offset;
+            return TargetPos + Offset;
         }
 
         return TargetPos;

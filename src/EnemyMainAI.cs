@@ -320,9 +320,10 @@ public class EnemyMainAI : MonoBehaviour {
 						if (sInfo.Grade == UnitValue.ShipGrade.LAUNCHVEHICLE) continue;
 
 						// With xMin -50, width 10 and x = 3: (-50 - 3 - 5) / 10 = -5.8, which
-						// truncates to -5, giving column 5. That column's rect spans -5..5.
-						int x = Math.Abs ((int)((Area.xMin - sInfo.FixPosition.x - mGridWidthHalf) / mGridWidth));
-						int y = Math.Abs ((int)((Area.yMin - sInfo.FixPosition.y - mGridHeightHalf) / mGridHeight));
+						// truncates to -5, giving column 5. That column's rect spans -5..5. A unit
+						// more than a cell left of or below the area gets a negative column or row.
+						int x = -((int)((Area.xMin - sInfo.FixPosition.x - mGridWidthHalf) / mGridWidth));
+						int y = -((int)((Area.yMin - sInfo.FixPosition.y - mGridHeightHalf) / mGridHeight));
 						
 						if (x < 0 || y < 0) {
 								continue;
@@ -338,8 +339,8 @@ public class EnemyMainAI : MonoBehaviour {
 				foreach (var sInfo in PlayerSearchInfoList) {
 						if (sInfo.Grade == UnitValue.ShipGrade.LAUNCHVEHICLE) continue;
 
-						int x = Math.Abs ((int)((Area.xMin - sInfo.FixPosition.x - mGridWidthHalf) / mGridWidth));
-						int y = Math.Abs ((int)((Area.yMin - sInfo.FixPosition.y - mGridHeightHalf) / mGridHeight));
+						int x = -((int)((Area.xMin - sInfo.FixPosition.x - mGridWidthHalf) / mGridWidth));
+						int y = -((int)((Area.yMin - sInfo.FixPosition.y - mGridHeightHalf) / mGridHeight));
 
 						if (x < 0 || y < 0) {
 								continue;
@@ -421,8 +422,9 @@ public class EnemyMainAI : MonoBehaviour {
 								}
 								
 								mGridComplete.Clear ();
-								// Publishes the last finished pass, then starts the next one.
-								mGridComplete = new List<GridInfo> (mGridDirtyList);
+								// Publishes copies of the last finished pass, as the next one resets and
+								// refills the cells, then starts it.
+								mGridComplete = mGridDirtyList.ConvertAll (ginfo => ginfo.copy ());
 								startThread ();
 						}
 			if(IsDebug) {
@@ -462,7 +464,7 @@ public class EnemyMainAI : MonoBehaviour {
 								if (!ginfo.IsExistEnemyPlatform) continue;
 
 								Vector3 pos = new Vector3(ginfo.PosX, ginfo.PosY);
-								if (availableGridList.Contains(pos))
+								while (availableGridList.Contains(pos))
 										availableGridList.Remove(pos);
 						}
 

@@ -62,8 +62,9 @@ public class EnemySpwaner : MonoBehaviour {
 				if (SpwanerList.Contains (this)) {
 						SpwanerList.Remove (this);
 						
+						// A prefab stays available while another enabled spawner offers it.
 						foreach(GameObject uPrefab in mAvailableSpwanUnitLis) {
-								if (AvailableSpwanUnitList.Contains(uPrefab))
+								if (AvailableSpwanUnitList.Contains(uPrefab) && !SpwanerList.Exists(esp => esp.canSpwan(uPrefab)))
 									AvailableSpwanUnitList.Remove(uPrefab);
 						}
 				}

@@ -4,8 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Carrier weapon: launches Fighter from each "torpedo" bone toward the target, then waits
-/// DelayAfterLaunch. Unit starts it every tick while an enemy is near, so mIsAttack keeps one
-/// launch cycle at a time.
+/// DelayAfterLaunch. Unit starts it while an enemy is near and no launch cycle runs (IsAttack).
 /// </summary>
 [Serializable]
 public class FighterControlInfo : AttackInfo

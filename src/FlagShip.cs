@@ -111,7 +111,7 @@ public class FlagShip : MonoBehaviour
     public void hideRange()
     {
         // Stopping the tween by name lets the fade-in be cut short before the circle is destroyed.
-        if (transform.GetComponent<iTween>() != null)
+        if (CombatCircle != null && CombatCircle.GetComponent<iTween>() != null)
         {
             iTween.StopByName("showCircle");
         }

@@ -34,7 +34,8 @@ public class FlagShipPartsLevelSetter : MonoBehaviour {
         }
 
         PresentPartsSlot.DefaultParts.PresentDetail = PresentDetail;
-        partsControl.SetForceDefalutPartsLevel(partsLevel);
+        if(partsControl != null)
+            partsControl.SetForceDefalutPartsLevel(partsLevel);
     }
     public int GetLevel()
     {

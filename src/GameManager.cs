@@ -217,6 +217,7 @@ public class GameManager : MonoBehaviour
 
 		PlayerUnitList.Clear();
 		PlayerSearchList.Clear();
+		UnitCountStackList.Clear();
     }
     
     /// <summary>
@@ -235,8 +236,10 @@ public class GameManager : MonoBehaviour
     {
 		// The search thread is aborted before Clear so it does not iterate lists while they are
 		// being emptied.
-		if(mThread != null){
-			mThread.Abort();
+		// The worker clears mThread when it finishes, so it is read once.
+		Thread searchThread = mThread;
+		if(searchThread != null){
+			searchThread.Abort();
 			mThread = null;
 		}
 		

@@ -40,6 +40,14 @@ public class GridInfo : IComparer<GridInfo> {
         IsDirty = true;
     }
 
+    /// <summary>
+    /// A copy for the main thread, which the next pass leaves alone.
+    /// </summary>
+    public GridInfo copy()
+    {
+        return (GridInfo)MemberwiseClone();
+    }
+
     public int Compare(GridInfo x, GridInfo y)
     {
         return y.PlayerTotalPower.CompareTo(x.PlayerTotalPower);

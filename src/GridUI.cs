@@ -31,6 +31,9 @@ public class GridUI : MonoBehaviour {
 						if (info.TargetOrder > 0) {
 								Number.text = info.TargetOrder + string.Empty;
 						}
+						else {
+								Number.text = string.Empty;
+						}
 
 						if (info.PlayerCount > 0 && info.EnemyCount > 0) {
 								Info.text = text + "\n\n" +  text2;

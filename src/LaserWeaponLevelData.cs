@@ -25,7 +25,8 @@ public class LaserWeaponLevelData
         // Base values are read from Target, and the leveled results are written back through ref.
         AttackRange.setLevel(Target.AttackRange, ref Target.LeveledAttackRange, level, isCompound);
         Damage.setLevel(Target.Damage, ref Target.LeveledDamage, level, isCompound);
+        KeepUpTime.setLevel(Target.KeepUpTime, ref Target.LeveledKeepUpTime, level, isCompound);
 
-        SplashRange.setLevel(Target.SplashRange, ref Target.SplashRange, level, isCompound);
+        SplashRange.setLevel(Target.SplashRange, ref Target.LeveledSplashRange, level, isCompound);
     }
 }

@@ -125,8 +125,8 @@ public class LauncherAttackInfo : AttackInfo {
             if (SideLauncherInfoList.Count > 0) {
                 foreach (SideLauncherAttackInfo sideInfo in SideLauncherInfoList) {
                     // Side launchers get the same firing angle. Their coroutines run on the
-                    // target's component, so they stop if the target is destroyed.
-                    target.transform.GetComponent<MonoBehaviour>().StartCoroutine(sideInfo.attack(angle));
+                    // attacker's unit, so they fire even if the target is destroyed meanwhile.
+                    unit.StartCoroutine(sideInfo.attack(angle));
                 }
             }
         }

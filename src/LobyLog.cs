@@ -67,10 +67,12 @@ public class LobyLog : MonoBehaviour
 	}
 	public void removeLastLog()
 	{
-		// Drops every entry past the limit but destroys only the first one's object.
+		// Drops every entry past the limit and destroys their objects.
 		if(mLogList.Count > MaxLogDisplay) 
 		{
 			Transform tobeDestroyed=mLogList[MaxLogDisplay] as Transform;
+			for(int i=MaxLogDisplay+1;i<mLogList.Count;i++)
+				Destroy((mLogList[i] as Transform).gameObject);
 			mLogList.RemoveRange(MaxLogDisplay, mLogList.Count - MaxLogDisplay);
 			Destroy(tobeDestroyed.gameObject);
 		}

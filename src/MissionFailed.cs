@@ -63,6 +63,7 @@ public class MissionFailed : MonoBehaviour
 		}
 		
 		// Clears the reward so it cannot be granted twice.
+		mReward = 0;
 		GameManager.RewardResource = 0;
 		SaveLoadManager.SaveSaveData();
 		

@@ -73,9 +73,10 @@ public class PartIconUI : MonoBehaviour {
             else
                 PartName.text = "LV" + mSlot.getActiveParts().Level;
 
-            // mToDisplayText holds the latest requested status. Older coroutines compare against
-            // it and stop, so repeated refreshes do not interleave lines.
+            // mToDisplayText holds the latest requested status. The older coroutine is stopped, as
+            // the same text would pass its check, so repeated refreshes do not repeat lines.
             mToDisplayText = mSlot.getActiveParts().getPartsStatus();
+            StopAllCoroutines();
             StartCoroutine(showPartsStatus(mToDisplayText));
 
 

@@ -381,7 +381,7 @@ public class Searching : MonoBehaviour {
 			
 			UnitValue.ShipGrade grade = t.GetComponent<UnitValue>().Grade;
 			
-			if (((int) UnitValue.ShipGrade.LAUNCHVEHICLE & (int)grade) != (int)grade) {
+			if (((int) UnitValue.ShipGrade.LAUNCHVEHICLE & (int)grade) != 0) {
 				continue;
 			}
 			

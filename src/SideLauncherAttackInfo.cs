@@ -19,7 +19,7 @@ public class SideLauncherAttackInfo {
 
 		float launchAngle = mainLaunchAngle - Angle;
 				
-		if (FireEffect != null) {
+		if (FireEffect != null && FireBone != null) {
 			
 			// The effect and the vehicle are rotated by the main launch angle minus this
 			// launcher's Angle.

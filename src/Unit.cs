@@ -100,7 +100,8 @@ public class Unit : MonoBehaviour {
         }
 
         // The attack coroutines start with AttackTarget as it is at this moment, which is normally
-        // null here. OnEnable also starts the same coroutines, so both run on first activation.
+        // null here. On first activation OnEnable ran before UnitValue set unitValue, so only these
+        // start; OnEnable starts them on later activations.
         foreach (LaserAttackInfo lai in unitValue.LaserAttackInfoList)
         {
             StartCoroutine(lai.attack(AttackTarget, transform));
@@ -258,9 +259,8 @@ public class Unit : MonoBehaviour {
 
             // Start to attack when a fighter carrier knows the near distance items.
             foreach (FighterControlInfo ai in unitValue.FighterControlInfoList) {
-                // Unlike the launcher and proximity lists, this list has no IsAttack guard, so a
-                // new coroutine starts on every tick while an enemy is near.
-                StartCoroutine(ai.attack(AttackTarget, transform));
+                if (ai.IsAttack == false)
+                    StartCoroutine(ai.attack(AttackTarget, transform));
             }
 
             // Missiles with no target pick the nearest ship within seek range, but only while an
@@ -945,7 +945,7 @@ public class Unit : MonoBehaviour {
     public IEnumerator<NodeResult> moveToTargetList(int index)
     {
         //	Assert not null.
-        if (unitValue.TargetListForAI.Count + 1 < index) {
+        if (unitValue.TargetListForAI.Count <= index) {
             yield return NodeResult.Failure;
         }
         // The offset list is read with the same index, so it must be at least as long as the
@@ -963,11 +963,11 @@ public class Unit : MonoBehaviour {
     public IEnumerator<NodeResult> moveToTargetListAngle(int targetIndex, float angle, int floatIndex)
     {
         //	Assert not null.
-        if (unitValue.TargetListForAI.Count + 1 < targetIndex) {
+        if (unitValue.TargetListForAI.Count <= targetIndex) {
             yield return NodeResult.Failure;
         }
         //	Assert not null.
-        if (unitValue.FloatListForAI.Count + 1 < floatIndex) {
+        if (unitValue.FloatListForAI.Count <= floatIndex) {
             yield return NodeResult.Failure;
         }
         float distance = unitValue.FloatListForAI[floatIndex];
@@ -984,7 +984,7 @@ public class Unit : MonoBehaviour {
     public IEnumerator<NodeResult> moveToTargetListRandom(int index, float angle)
     {
         //	Assert not null.
-        if (unitValue.TargetListForAI.Count + 1 < index) {
+        if (unitValue.TargetListForAI.Count <= index) {
             yield return NodeResult.Failure;
         }
 
@@ -1014,7 +1014,7 @@ public class Unit : MonoBehaviour {
     public IEnumerator<NodeResult> initTargetAngle(int targetIndex)
     {
         // Assert not null.
-        if (unitValue.TargetListForAI.Count + 1 < targetIndex) {
+        if (unitValue.TargetListForAI.Count <= targetIndex) {
             yield return NodeResult.Failure;
         }
         if (unitValue.TargetListForAI[targetIndex] == null) {

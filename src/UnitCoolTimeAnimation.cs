@@ -36,6 +36,10 @@ public class UnitCoolTimeAnimation : MonoBehaviour
 
     void OnClick()
     {
+        // Only the first click cancels; later ones fall in the close animation.
+        if (mIsCancel)
+            return;
+
         // Lets callers polling IsCancel tell a cancelled training from a finished one.
         mIsCancel = true;
 

@@ -378,12 +378,16 @@ public class UnitValue : MonoBehaviour
       }
 
       // Only targets without an offset yet get one, so inspector-set offsets are kept. A null
-      // target adds nothing, which can shift later offsets to the wrong index.
+      // target gets a zero offset, so later offsets keep their targets' indices.
       for(int count = 0; count < TargetListForAI.Count; ++count)
       {
          Transform target = TargetListForAI[count];
          if(target == null)
          {
+            if(TargetListOffsetForAI.Count <= count)
+            {
+               TargetListOffsetForAI.Add(Vector3.zero);
+            }
             continue;
          }
 
@@ -436,12 +440,12 @@ public class UnitValue : MonoBehaviour
    }
 
    /// <summary>
-   /// Runs on every enable. Each pass adds a new damage-number child under the HUD root, and
-   /// OnDestroy removes only the last one.
+   /// Runs on every enable. The first adds the damage-number child under the HUD root, which
+   /// OnDestroy removes.
    /// </summary>
    private void OnEnable()
    {  
-      if(GameManager.TurnOnDamageNumber && DamageNumberPrefab != null)
+      if(GameManager.TurnOnDamageNumber && DamageNumberPrefab != null && DamageNumber == null)
       {
 
          GameObject go = NGUITools.AddChild(HUDRoot.go, DamageNumberPrefab.gameObject);
@@ -513,8 +517,7 @@ public class UnitValue : MonoBehaviour
    }
 
    /// <summary>
-   /// Lowers PlayerUnitCount for every multiplayer ship, while multiEnable raised it only for the
-   /// local side.
+   /// Lowers PlayerUnitCount for the player's and the local side's ships, as OnEnable raised it.
    /// </summary>
    private void OnDisable()
    {
@@ -523,7 +526,7 @@ public class UnitValue : MonoBehaviour
       case TeamSide.PLAYER:
       case TeamSide.MULTI_PLAYER1:
       case TeamSide.MULTI_PLAYER2:
-         if((Grade & ShipGrade.SHIPS) > 0)
+         if((Grade & ShipGrade.SHIPS) > 0 && (Side == TeamSide.PLAYER || MultiManager.IsMine(Side)))
          {
             --PlayerUnitCount;
          }
@@ -879,8 +882,8 @@ public class UnitValue : MonoBehaviour
    }
 
    /// <summary>
-   /// Names may be split by commas or spaces. Values are added, not ORed, so a repeated name counts
-   /// twice: "FIGHTER, FIGHTER" gives 128.
+   /// Names may be split by commas or spaces. Values are ORed, so a repeated name counts once:
+   /// "FIGHTER, FIGHTER" gives 64.
    /// </summary>
    int getCanAttackTargetByString(string gradeList)
    {
@@ -891,7 +894,7 @@ public class UnitValue : MonoBehaviour
          ShipGrade shipGrade = getShipGradeByString(gradeString);
          if(shipGrade != ShipGrade.NONE)
          {
-            result += (int)shipGrade;
+            result |= (int)shipGrade;
          }
       }
 

@@ -40,7 +40,7 @@ public class WarpButton : MonoBehaviour {
 	void FixedUpdate()
 	{
 		//リソースと比較
-		bool isEnough = ( ResourceManager.Instance.CurrentResource > ConsumeResource );
+		bool isEnough = ( ResourceManager.Instance.CurrentResource >= ConsumeResource );
 
 		// Starts a tween only when affordability changes, so one isn't restarted every physics
 		// tick.
@@ -71,8 +71,8 @@ public class WarpButton : MonoBehaviour {
 
 	void OnMouseDown()
 	{
-		// Uses a strict comparison, so having exactly the cost is not enough.
-		if( ResourceManager.Instance.CurrentResource > ConsumeResource ){
+		// Having exactly the cost is enough.
+		if( ResourceManager.Instance.CurrentResource >= ConsumeResource ){
 			mIsDown = true;
 		}
 	}
@@ -80,7 +80,7 @@ public class WarpButton : MonoBehaviour {
 	void OnMouseUp()
 	{
 		//リソースと比較
-		if( mCover.rotation.eulerAngles.x < 90f ) return;
+		if( mCover != null && mCover.rotation.eulerAngles.x < 90f ) return;
 		if( mIsDown == false ) return;
 		if( mIsEnough == false ) return;
 

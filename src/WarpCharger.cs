@@ -78,8 +78,8 @@ public class WarpCharger : MonoBehaviour {
         // The charge clip is queued to start after WarpOn finishes.
         GetComponent<Animation>().PlayQueued("WarpChargeWithEvent");
         
-        // Reassigns the unchanged level, which only refreshes the text.
-        ChargingLevel = ret;
+        // The warp spends the charge; the queued clip charges it up again.
+        ChargingLevel = 0;
         return ret;
     }
 

@@ -85,6 +85,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return UnityHost.StartCoroutine(this, routine); }
+        public void StopAllCoroutines() { UnityHost.StopCoroutines(this); }
     }
 
     public sealed class WaitForSeconds

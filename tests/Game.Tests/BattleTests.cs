@@ -100,6 +100,8 @@ public class BattleTests
         Assert.Equal(5, ResourceManager.Instance.CurrentResource);
 
         UnityHost.Run(0.5f);
+        // A second tap within its 0.15 s close refunds nothing more.
+        TestScene.Touch(wait.transform.position);
         TestScene.Touch(wait.transform.position);
         Assert.Equal(15, ResourceManager.Instance.CurrentResource);
         UnityHost.Step();
@@ -378,6 +380,11 @@ public class BattleTests
         Assert.True(TestScene.RunUntil(() => any.Finished, 0.5f));
         Assert.False(built.Finished);
         Assert.True(TestScene.RunUntil(() => built.Finished, 2));
+
+        // The next scene starts its count afresh.
+        GameManager.SetNextScene(string.Empty);
+        GameManager.Instance.LoadNextScene();
+        Assert.Equal(0, GameManager.getUnitCountByTag(tag));
     }
 
     [Fact]

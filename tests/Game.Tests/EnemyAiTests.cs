@@ -70,6 +70,7 @@ public class EnemyAiTests
         EnemySpwaner.AvailableSpwanUnitList.Clear();
         UnitValue early = Ship(UnitValue.TeamSide.ENEMY, 20, 40, 10, UnitValue.ShipGrade.PLATFORM);
         early.gameObject.AddComponent<EnemyUnitDelayedRegister>();
+        Ship(UnitValue.TeamSide.ENEMY, 10, 40, 10, UnitValue.ShipGrade.PLATFORM);   // its building cells overlap early's
         UnityHost.Step();
 
         GameObject frigate = TestScene.Prefab("frigate", typeof(UnitValue));
@@ -90,6 +91,12 @@ public class EnemyAiTests
         spawner.UnitPrefabList.Add(frigate);
         spawner.UnitPrefabList.Add(egg);
         spawnerObject.SetActive(true);
+        // A second spawner of frigates goes off: the first still offers them.
+        GameObject second = new GameObject("second spawner");
+        second.SetActive(false);
+        second.AddComponent<EnemySpwaner>().UnitPrefabList.Add(frigate);
+        second.SetActive(true);
+        second.SetActive(false);
 
         for (int i = 0; i < 4; i++) TestScene.Unit(UnitValue.TeamSide.ENEMY, -40 + i, 80, uv => uv.UnitName = "Frigate");
         EnemyMainAI ai = MainAI(a => {
@@ -112,10 +119,13 @@ public class EnemyAiTests
 
         GameObject turret = TestScene.Prefab("turret");
         Assert.True(WaitGrid(() => { ai.createBuilding("building", turret); return FindBuilding(ai) != null; }));
-        Vector3 at = FindBuilding(ai).transform.position;
-        Assert.Contains(at.x, new float[] { 0, 10, 20, 30 });
-        Assert.Contains(at.y, new float[] { 30, 40, 50 });
-        Assert.NotEqual(new Vector3(20, 40, 0), at);
+        for (int i = 0; i < 100; i++) {
+            ai.createBuilding("building", turret);
+            Vector3 at = FindBuilding(ai).transform.position;
+            Assert.Contains(at.x, new float[] { -10, 0, 10, 20, 30 });
+            Assert.Contains(at.y, new float[] { 30, 40, 50 });
+            Assert.DoesNotContain(at, new[] { new Vector3(20, 40, 0), new Vector3(10, 40, 0) });
+        }
     }
 
     // The building createBuilding wrote to the FSM variable, when placed from the grid (not the no-grid default).
@@ -177,9 +187,16 @@ public class EnemyAiTests
         MultiManager multi = Match();
         UnitValue.TeamSide other = multi.MultiSide == UnitValue.TeamSide.MULTI_PLAYER1 ? UnitValue.TeamSide.MULTI_PLAYER2 : UnitValue.TeamSide.MULTI_PLAYER1;
 
+        int count = UnitValue.PlayerUnitCount;
         Assert.Equal(multi.getMyParticipant().DisplayName, NamedUnit(multi.MultiSide).text);
-        Assert.Equal(multi.getOtherParticipant().DisplayName, NamedUnit(other).text);
+        TextMesh others = NamedUnit(other);
+        Assert.Equal(multi.getOtherParticipant().DisplayName, others.text);
         Assert.NotEqual(multi.getMyParticipant().DisplayName, multi.getOtherParticipant().DisplayName);
+        // Only the own ship counts as the player's, also once the other's goes.
+        Assert.Equal(count + 1, UnitValue.PlayerUnitCount);
+        UnityEngine.Object.Destroy(others.transform.parent.gameObject);
+        UnityHost.Step();
+        Assert.Equal(count + 1, UnitValue.PlayerUnitCount);
     }
 
     static TextMesh NamedUnit(UnitValue.TeamSide side)

@@ -111,6 +111,7 @@ public class LobbyTests
         UnityHost.Run(1.1f);
         Assert.Equal(reward + " TP", failed.RewardsDetailLabel.text);
         TestScene.Click(failed.gameObject);
+        TestScene.Click(failed.gameObject);
         Assert.Equal(reward, SaveLoadManager.getTechnicalPoint());
         Assert.False(SaveLoadManager.isClearStage("Stage3"));
         Assert.Contains("OnMissionSuccessClose", fsm.Events);
