@@ -14,7 +14,7 @@ public class FighterControlInfo : AttackInfo
 
     public override IEnumerator attack(Transform target, Transform attacker)
     {
-        if (mIsAttack || Fighter == null) {
+        if (Fighter == null) {
             yield break;
         }
         mIsAttack = true;
