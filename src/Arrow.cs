@@ -28,7 +28,7 @@ public class Arrow : MonoBehaviour {
 
 			float dist = Vector3.Distance(arrowBody.localPosition, _target.localPosition);
 
-			((UIWidget)(transform.GetComponent<UIWidget>())).height = (int)dist - MarginHeight;
+			transform.GetComponent<UIWidget>().height = (int)dist - MarginHeight;
 			
 			float degree = AttributeUtil.getAngle(arrowBody.localPosition, _target.localPosition);
 			

@@ -95,7 +95,7 @@ public class BuildButton : MonoBehaviour
 
 		if( delay > 0 )
 		{
-			waitAnimation = (GameObject)Object.Instantiate( Refs.Instance.UnitCoolTimeAnimation, point, Quaternion.identity );
+			waitAnimation = Object.Instantiate( Refs.Instance.UnitCoolTimeAnimation, point, Quaternion.identity );
 			coolTimeAni = waitAnimation.GetComponent<UnitCoolTimeAnimation>();
 			coolTimeAni.Init( delay, mPrefabUnitValue.TagForCount, mPrefabUnitValue.UnitLimitValue, ConsumeResource );
 			iTween.ScaleFrom(waitAnimation, new Vector3(0.2f, 0.2f, 0.2f), 0.5f);
@@ -112,7 +112,7 @@ public class BuildButton : MonoBehaviour
 			iTween.ScaleTo(waitAnimation, new Vector3(0.5f, 0.5f, 0.5f), 0.15f);
 		}
 
-		Transform warpEffect = (Transform)Object.Instantiate( Refs.Instance.WarpEffect, point, Quaternion.identity );
+		Transform warpEffect = Object.Instantiate( Refs.Instance.WarpEffect, point, Quaternion.identity );
 		float scale = mPrefabUnitValue.WarpEffectScale;
 		warpEffect.localScale = new Vector3(scale, scale, 1);
 		// 잠깐 딜레이 후 유닛 소환

@@ -24,7 +24,7 @@ public class BuildUnit : MonoBehaviour {
         mAnimator.SetInteger("progress", -1);
         mStartTime = Time.time;
 
-        mTargetUnitInstance = Instantiate(TargetUnitPrefab, new Vector3(transform.position.x + TargetUnitOffset.x, transform.position.y + TargetUnitOffset.y, 0), Quaternion.identity) as Transform;
+        mTargetUnitInstance = Instantiate(TargetUnitPrefab, new Vector3(transform.position.x + TargetUnitOffset.x, transform.position.y + TargetUnitOffset.y, 0), Quaternion.identity);
         mUnitValue = mTargetUnitInstance.GetComponent<UnitValue>();
         mUnitValue.unit.IsHalt = true;
         mUnitValue.IsBuildComplete = false;

@@ -185,7 +185,7 @@ public class Destroyable : MonoBehaviour
         // One stun effect per unit, parented so it follows the unit.
         if (StunEffectInstance == null && stunEffect != null)
         {
-            StunEffectInstance = (Transform)Instantiate(stunEffect, transform.position, Quaternion.identity);
+            StunEffectInstance = Instantiate(stunEffect, transform.position, Quaternion.identity);
             StunEffectInstance.parent = transform;
         }
     }

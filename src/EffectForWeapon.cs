@@ -19,7 +19,7 @@ public class EffectForWeapon {
     IEnumerator show(Vector3 targetPosition, float angle) {
         if (PrevDelay > 0) yield return new WaitForSeconds(PrevDelay);
 
-        Transform effect = Object.Instantiate(EffectPrefab, targetPosition, Quaternion.identity) as Transform;
+        Transform effect = Object.Instantiate(EffectPrefab, targetPosition, Quaternion.identity);
         // This replaces the prefab's own scale rather than multiplying it.
         effect.localScale = new Vector3(EffectScale.x, EffectScale.y, EffectScale.z);
         if (EffectRoateToDirection) {

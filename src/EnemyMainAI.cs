@@ -375,7 +375,7 @@ public class EnemyMainAI : MonoBehaviour {
 								mGridForThread [index] = new GridInfo ();
 
 								if(IsDebug) {
-										GameObject go = Instantiate (TestGridUIPrefab.gameObject) as GameObject;
+										GameObject go = Instantiate (TestGridUIPrefab.gameObject);
 										GridUIList.Add (go.GetComponent<GridUI>());
 										go.transform.position = new Vector3(Area.xMin + i * mGridWidth, Area.yMin + j * mGridHeight);
 										Vector3 scale = go.transform.localScale;
@@ -478,7 +478,7 @@ public class EnemyMainAI : MonoBehaviour {
 				GameObject buildingTarget = null;
 
 				if (targetPrefab != null) {	
-						buildingTarget = Instantiate(targetPrefab, position, Quaternion.identity) as GameObject;
+						buildingTarget = Instantiate(targetPrefab, position, Quaternion.identity);
 				}
 				
 				if (mFSM == null) {			

@@ -69,7 +69,7 @@ public class FlagShip : MonoBehaviour
             scale = hull.GetComponent<Renderer>().bounds.size.x * 2.5f;
         }
 
-        Transform refCircle = (Transform)Instantiate(Refs.Instance.FleetCircle, transform.position, Quaternion.identity);
+        Transform refCircle = Instantiate(Refs.Instance.FleetCircle, transform.position, Quaternion.identity);
         refCircle.transform.parent = transform;
         refCircle.transform.localScale = new Vector3(scale, scale, 1.0f);
 
@@ -96,7 +96,7 @@ public class FlagShip : MonoBehaviour
     
     public void showRange(Color color)
     {
-        CombatCircle = (Transform)Instantiate(Refs.Instance.Circle, transform.position, Quaternion.identity);
+        CombatCircle = Instantiate(Refs.Instance.Circle, transform.position, Quaternion.identity);
         CombatCircle.transform.parent = transform;
         
         CombatCircle.GetComponent<Circle>().xradius = mUnit.search.SeekRange;

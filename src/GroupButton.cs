@@ -87,7 +87,7 @@ public class GroupButton : MonoBehaviour {
 		{
 			return null;
 		}
-		GameObject t_groupObject = (GameObject) GameObject.Instantiate( GroupPanelPrefab, 
+		GameObject t_groupObject = GameObject.Instantiate( GroupPanelPrefab, 
 										t_position, Quaternion.identity);
 		
 		t_groupObject.GetComponent<GroupTouchPanel>().setColor(ButtonColor);

@@ -101,7 +101,7 @@ public class LaserAttackInfo : AttackInfo {
                     }
                     
                 } else {
-                    fireEffect = (Transform)GameObject.Instantiate(FireEffect, fireStartPosition,
+                    fireEffect = GameObject.Instantiate(FireEffect, fireStartPosition,
                                                                               Quaternion.AngleAxis(angle, Vector3.forward));
                     fireEffect.localScale = new Vector3(FireEffectScale, FireEffectScale, FireEffectScale);
                     fireEffect.parent = FireBone;

@@ -100,12 +100,12 @@ public class LauncherAttackInfo : AttackInfo {
             Vector3 fireStartPosition = new Vector3(FireBone.position.x, FireBone.position.y, 0);
             float angle = AttributeUtil.getAngle(fireStartPosition, target.position) - 90.0f;
             if(FireEffect != null) {
-                Transform fireEffect = (Transform)GameObject.Instantiate(FireEffect, fireStartPosition,
+                Transform fireEffect = GameObject.Instantiate(FireEffect, fireStartPosition,
                                                                       Quaternion.AngleAxis(angle, Vector3.forward));
                 fireEffect.localScale = new Vector3(FireEffectScale, FireEffectScale, FireEffectScale);
             }
             if (LaunchVehicle != null) {
-                Transform missile = (Transform)GameObject.Instantiate(LaunchVehicle,
+                Transform missile = GameObject.Instantiate(LaunchVehicle,
                                                                       new Vector3(FireBone.position.x, FireBone.position.y, 0),
                                                                       Quaternion.AngleAxis(angle, Vector3.forward));
                 // Only missiles home in on the target; any other launched object is treated as a

@@ -24,7 +24,7 @@ public class LobyLog : MonoBehaviour
 
 	public void addLog(string log)
 	{
-		Transform newLog = Instantiate (LogPrefab, transform.position, Quaternion.identity) as Transform;
+		Transform newLog = Instantiate (LogPrefab, transform.position, Quaternion.identity);
 		newLog.parent = transform;
 		newLog.name = mLogNumber.ToString ();
 		newLog.GetComponent<UILabel> ().text = log;	

@@ -37,7 +37,7 @@ public class Log : MonoBehaviour
 		if(mLogList.Count > MaxLogDisplay) 
 		{
 			//delete lops
-			Transform tobeDestroyed = mLogList[MaxLogDisplay] as Transform;
+			Transform tobeDestroyed = mLogList[MaxLogDisplay];
 			mLogList.RemoveRange(MaxLogDisplay, mLogList.Count - MaxLogDisplay);
 			Destroy(tobeDestroyed.gameObject);
 		}
@@ -48,7 +48,7 @@ public class Log : MonoBehaviour
 
 		for(int i=1;i<mLogList.Count;i++)
 		{
-			Transform anitarget=mLogList[i] as Transform;
+			Transform anitarget=mLogList[i];
 			anitarget.localPosition = new Vector3(anitarget.localPosition.x, anitarget.localPosition.y + offset, anitarget.localPosition.z);
 		}
 	}
@@ -58,7 +58,7 @@ public class Log : MonoBehaviour
 		// Starts at index 1, so the newest line stays put.
 		for(int i=1;i<mLogList.Count;i++)
 		{
-			Transform anitarget=mLogList[i] as Transform;
+			Transform anitarget=mLogList[i];
 			anitarget.localPosition = new Vector3(anitarget.localPosition.x, anitarget.localPosition.y + Gap, anitarget.localPosition.z);
 		}
 	}

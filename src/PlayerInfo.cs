@@ -48,7 +48,7 @@ public class PlayerInfo : MonoBehaviour
         }
         UnitValue unitValue = unit.GetComponent<UnitValue>();
         Vector3 scale = new Vector3(unitValue.WarpEffectScale, unitValue.WarpEffectScale, 1f);
-        ((Transform)Instantiate(Refs.Instance.WarpEffect, unit.position, Quaternion.identity)).localScale = scale;
+        Instantiate(Refs.Instance.WarpEffect, unit.position, Quaternion.identity).localScale = scale;
 
         yield return new WaitForSeconds(0.2f);
         // The unit may be destroyed during the wait.
@@ -57,6 +57,6 @@ public class PlayerInfo : MonoBehaviour
         }
         unitValue.unit.movement.setPosition(pos);
         unitValue.unit.destination.TargetPos = pos;
-        ((Transform)Instantiate(Refs.Instance.WarpEffect, pos, Quaternion.identity)).localScale = scale;
+        Instantiate(Refs.Instance.WarpEffect, pos, Quaternion.identity).localScale = scale;
     }
 }

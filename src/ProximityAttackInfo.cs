@@ -91,7 +91,7 @@ public class ProximityAttackInfo : AttackInfo {
                     float angle = AttributeUtil.getAngle(startPosition, endPosition) - 90.0f;
 
                     if (FireEffect != null) {
-                        Transform fireEffect = (Transform)GameObject.Instantiate(FireEffect, FireBone.position,
+                        Transform fireEffect = GameObject.Instantiate(FireEffect, FireBone.position,
                                                                               Quaternion.AngleAxis(angle, Vector3.forward));
                         fireEffect.localScale = new Vector3(FireEffectScale, FireEffectScale, FireEffectScale);
                     }

@@ -209,7 +209,7 @@ public class RepairInfo : AttackInfo {
 		float angle = AttributeUtil.getAngle(endPos, target.position) - 90;
 		
 		EffectInstance = null;
-		EffectInstance = (Transform)GameObject.Instantiate(CureEffect, endPos, 
+		EffectInstance = GameObject.Instantiate(CureEffect, endPos, 
 			Quaternion.AngleAxis(angle, Vector3.forward));
 
 
@@ -278,7 +278,7 @@ public class RepairInfo : AttackInfo {
 				}
 				
 				if (HitEffect != null) {
-					Transform hitEffInstance = (Transform)Object.Instantiate(HitEffect, target.position, Quaternion.identity); 
+					Transform hitEffInstance = Object.Instantiate(HitEffect, target.position, Quaternion.identity); 
 					
 					if (hitEffInstance != null) {
 			

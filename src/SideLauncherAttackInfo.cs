@@ -23,7 +23,7 @@ public class SideLauncherAttackInfo {
 			
 			// The effect and the vehicle are rotated by the main launch angle minus this
 			// launcher's Angle.
-			Transform fireEffInstance = (Transform)GameObject.Instantiate(FireEffect, FireBone.position, Quaternion.AngleAxis(launchAngle, Vector3.forward));
+			Transform fireEffInstance = GameObject.Instantiate(FireEffect, FireBone.position, Quaternion.AngleAxis(launchAngle, Vector3.forward));
 			
 			fireEffInstance.localScale = new Vector3( FireEffectScale, FireEffectScale, FireEffectScale);
 		}

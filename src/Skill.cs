@@ -150,7 +150,7 @@ public class Skill
 				Transform launchPoint = LaunchPointBoneList[i];
 
 				Quaternion rot = Quaternion.AngleAxis(AttributeUtil.getAngle(launchPoint.position, pos) - 90, Vector3.forward);
-				Transform clone = UnityEngine.Object.Instantiate(Torpedo, launchPoint.position, rot) as Transform;
+				Transform clone = UnityEngine.Object.Instantiate(Torpedo, launchPoint.position, rot);
 
 				FlagShipPartsLevelSetter flpls = unitValue.GetComponent<FlagShipPartsLevelSetter>();
 				int level = 1;
@@ -181,7 +181,7 @@ public class Skill
 					continue;
 
 				Quaternion rot = Quaternion.AngleAxis(AttributeUtil.getAngle(child.position, pos) - 90, Vector3.forward);
-				Transform clone = UnityEngine.Object.Instantiate(Torpedo, child.position, rot) as Transform;
+				Transform clone = UnityEngine.Object.Instantiate(Torpedo, child.position, rot);
 
 				FlagShipPartsLevelSetter flpls = unitValue.GetComponent<FlagShipPartsLevelSetter>();
 				int level = 1;

@@ -97,7 +97,7 @@ public class TouchControl : MonoBehaviour
         // Unity object compares equal to null, so the next press makes new ones.
         if (mTargetCircle == null)
         {
-            mTargetCircle = Instantiate(Refs.Instance.TargetCircle, transform.position, Quaternion.identity) as Transform;
+            mTargetCircle = Instantiate(Refs.Instance.TargetCircle, transform.position, Quaternion.identity);
             mTargetCircleScript = mTargetCircle.GetComponent<TargetCircle>();
         }
         mTargetCirclePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
@@ -111,7 +111,7 @@ public class TouchControl : MonoBehaviour
 
         if (mTraceLine == null)
         {
-            mTraceLine = Instantiate(Refs.Instance.TraceLine, transform.position, Quaternion.identity) as Transform;
+            mTraceLine = Instantiate(Refs.Instance.TraceLine, transform.position, Quaternion.identity);
             mTraceLine.GetComponent<TraceLine>().set(transform, mTargetCircle);
         }
 
@@ -284,14 +284,14 @@ public class TouchControl : MonoBehaviour
         {
             if (AttackTargetCircle == null)
             {
-                AttackTargetCircle = Instantiate(Refs.Instance.TargetCircle, target.position, Quaternion.identity) as Transform;
+                AttackTargetCircle = Instantiate(Refs.Instance.TargetCircle, target.position, Quaternion.identity);
             }
 
             AttackTargetCircle.GetComponent<TargetCircle>().Target = target;
 
             if (AttackTraceLine == null)
             {
-                AttackTraceLine = Instantiate(Refs.Instance.TraceLine, transform.position, Quaternion.identity) as Transform;
+                AttackTraceLine = Instantiate(Refs.Instance.TraceLine, transform.position, Quaternion.identity);
                 AttackTraceLine.GetComponent<TraceLine>().set(transform, AttackTargetCircle);
             }
 
@@ -402,7 +402,7 @@ public class TouchControl : MonoBehaviour
 
         if (mTargetCircle == null)
         {
-            mTargetCircle = Instantiate(Refs.Instance.TargetCircle, transform.position, Quaternion.identity) as Transform;
+            mTargetCircle = Instantiate(Refs.Instance.TargetCircle, transform.position, Quaternion.identity);
             mTargetCircleScript = mTargetCircle.GetComponent<TargetCircle>();
         }
         mTargetCircle.GetComponent<Renderer>().enabled = true;

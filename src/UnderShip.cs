@@ -46,7 +46,7 @@ public class UnderShip : MonoBehaviour
         if (mFleetCircle != null) {
             return;
         }
-        mFleetCircle = (Transform)Instantiate(Refs.Instance.FleetCircle, transform.position, Quaternion.identity);
+        mFleetCircle = Instantiate(Refs.Instance.FleetCircle, transform.position, Quaternion.identity);
         mFleetCircle.parent = transform;
     }
 

@@ -380,7 +380,7 @@ public class Unit : MonoBehaviour {
                     }
                 }
 
-                src.Circle = (Transform)Instantiate(Refs.Instance.Circle, transform.position, Quaternion.identity);
+                src.Circle = Instantiate(Refs.Instance.Circle, transform.position, Quaternion.identity);
                 src.Circle.parent = transform;
 
                 Circle circ = src.Circle.GetComponent<Circle>();

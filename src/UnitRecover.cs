@@ -196,7 +196,7 @@ public class UnitRecover : MonoBehaviour {
 		if(prefab == null){
 			yield break;
 		}
-		Transform unit = (Transform)GameObject.Instantiate(prefab, transform.position, Quaternion.identity);
+		Transform unit = GameObject.Instantiate(prefab, transform.position, Quaternion.identity);
 		unit.GetComponent<UnitValue>().UniqueId = unitInfo.UniqueId;
 
 		// Beside the flagship it served under, as it stood to it when it was queued, else where it
@@ -229,7 +229,7 @@ public class UnitRecover : MonoBehaviour {
 		UnitValue unitValue = unit.GetComponent<UnitValue>();
 
 
-		Transform warpEffect = (Transform)GameObject.Instantiate(Refs.Instance.WarpEffect, position, Quaternion.identity);
+		Transform warpEffect = GameObject.Instantiate(Refs.Instance.WarpEffect, position, Quaternion.identity);
 		warpEffect.localScale = new Vector3(unitValue.WarpEffectScale, unitValue.WarpEffectScale, 1f);
 
 		yield return new WaitForSeconds(0.2f);
@@ -254,7 +254,7 @@ public class UnitRecover : MonoBehaviour {
 
 		UnitValue unitValue = unit.GetComponent<UnitValue>();
 
-		Transform warpEffect = (Transform)GameObject.Instantiate(Refs.Instance.WarpEffect, unit.position, Quaternion.identity);
+		Transform warpEffect = GameObject.Instantiate(Refs.Instance.WarpEffect, unit.position, Quaternion.identity);
 
 		float scale = unitValue.WarpEffectScale;
 		warpEffect.localScale = new Vector3(scale, scale, 1f);

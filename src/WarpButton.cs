@@ -108,7 +108,7 @@ public class WarpButton : MonoBehaviour {
 
 	IEnumerator warp()
 	{
-		Transform warpEffect = (Transform)Instantiate( Refs.Instance.WarpEffect , WarpPoint , Quaternion.identity );
+		Transform warpEffect = Instantiate( Refs.Instance.WarpEffect , WarpPoint , Quaternion.identity );
 		float scale = Prefab.GetComponent<UnitValue>().WarpEffectScale;
 		warpEffect.localScale = new Vector3( scale , scale , 1);
 		// The effect appears 0.1 s before the unit does.

@@ -74,7 +74,7 @@ public class WarpRegion : MonoBehaviour
       {
          // A prefab set in the inspector is not parented and keeps the default mRadiusScale of
          // 3.6, not a leveled one.
-         mWarpZone = Instantiate(WarpZonePrefab, transform.position, Quaternion.identity) as GameObject;
+         mWarpZone = Instantiate(WarpZonePrefab, transform.position, Quaternion.identity);
       }
       else
       {
@@ -83,7 +83,7 @@ public class WarpRegion : MonoBehaviour
          {
             LoadedWarpZonePrefab = Resources.Load("Prefabs/UI/WarpZone") as GameObject;
          }
-         mWarpZone = Instantiate(LoadedWarpZonePrefab, transform.position, Quaternion.identity) as GameObject;
+         mWarpZone = Instantiate(LoadedWarpZonePrefab, transform.position, Quaternion.identity);
          mWarpZone.transform.SetParent(transform);
          // The zone's diameter in world units, times the prefab's base scale. Radius 5 with scale
          // 1 gives 10.

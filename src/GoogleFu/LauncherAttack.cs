@@ -43,7 +43,7 @@ namespace GoogleFu{
 			if( float.TryParse( __ATTACKRANGE , out ___ATTACKRANGE ) ) {
 				this._ATTACKRANGE = ___ATTACKRANGE;
 			} else{
-				this._ATTACKRANGE = (float)0;
+				this._ATTACKRANGE = 0f;
 			}
 			
 			this._LAUNCHVEHICLE = __LAUNCHVEHICLE;
@@ -56,21 +56,21 @@ namespace GoogleFu{
 			if( float.TryParse( __FIREEFFECTSCALE , out ___FIREEFFECTSCALE ) ) {
 				this._FIREEFFECTSCALE = ___FIREEFFECTSCALE;
 			} else{
-				this._FIREEFFECTSCALE = (float)0;
+				this._FIREEFFECTSCALE = 0f;
 			}
 			
 			float ___DELAYBEFORSHOT;
 			if( float.TryParse( __DELAYBEFORSHOT , out ___DELAYBEFORSHOT ) ) {
 				this._DELAYBEFORSHOT = ___DELAYBEFORSHOT;
 			} else{
-				this._DELAYBEFORSHOT = (float)0;
+				this._DELAYBEFORSHOT = 0f;
 			}
 			
 			float ___DELAYAFTERSHOT;
 			if( float.TryParse( __DELAYAFTERSHOT , out ___DELAYAFTERSHOT ) ) {
 				this._DELAYAFTERSHOT = ___DELAYAFTERSHOT;
 			} else{
-				this._DELAYAFTERSHOT = (float)0;
+				this._DELAYAFTERSHOT = 0f;
 			}
 			
 			bool ___ISLAUNCHTOTARGET;
@@ -79,7 +79,7 @@ namespace GoogleFu{
 			if( bool.TryParse( __ISLAUNCHTOTARGET , out ___ISLAUNCHTOTARGET ) ) {
 				this._ISLAUNCHTOTARGET = ___ISLAUNCHTOTARGET;
 			} else{
-				this._ISLAUNCHTOTARGET = (bool)false;
+				this._ISLAUNCHTOTARGET = false;
 			}
 			
 			this._FIRESOUND = __FIRESOUND;
@@ -90,14 +90,14 @@ namespace GoogleFu{
 			if( bool.TryParse( __CANATTACKLAUNCHVEHICLE , out ___CANATTACKLAUNCHVEHICLE ) ) {
 				this._CANATTACKLAUNCHVEHICLE = ___CANATTACKLAUNCHVEHICLE;
 			} else{
-				this._CANATTACKLAUNCHVEHICLE = (bool)false;
+				this._CANATTACKLAUNCHVEHICLE = false;
 			}
 			
 			bool ___CANATTACKSHIP;
 			if( bool.TryParse( __CANATTACKSHIP , out ___CANATTACKSHIP ) ) {
 				this._CANATTACKSHIP = ___CANATTACKSHIP;
 			} else{
-				this._CANATTACKSHIP = (bool)false;
+				this._CANATTACKSHIP = false;
 			}
 			
 			this._TARGETANIMATOR = __TARGETANIMATOR;
@@ -106,7 +106,7 @@ namespace GoogleFu{
 			if( bool.TryParse( __BEFORESHOTTRIGGER , out ___BEFORESHOTTRIGGER ) ) {
 				this._BEFORESHOTTRIGGER = ___BEFORESHOTTRIGGER;
 			} else{
-				this._BEFORESHOTTRIGGER = (bool)false;
+				this._BEFORESHOTTRIGGER = false;
 			}
 			
 			this._BEFORESHOTTRIGGERNAME = __BEFORESHOTTRIGGERNAME;
@@ -116,14 +116,14 @@ namespace GoogleFu{
 			if( int.TryParse( __BEFORESHOTTIME , out ___BEFORESHOTTIME ) ) {
 				this._BEFORESHOTTIME = ___BEFORESHOTTIME;
 			} else{
-				this._BEFORESHOTTIME = (int)0;
+				this._BEFORESHOTTIME = 0;
 			}
 			
 			bool ___AFTERSHOTTRIGGER;
 			if( bool.TryParse( __AFTERSHOTTRIGGER , out ___AFTERSHOTTRIGGER ) ) {
 				this._AFTERSHOTTRIGGER = ___AFTERSHOTTRIGGER;
 			} else{
-				this._AFTERSHOTTRIGGER = (bool)false;
+				this._AFTERSHOTTRIGGER = false;
 			}
 			
 			this._AFTERSHOTTRIGGERNAME = __AFTERSHOTTRIGGERNAME;
@@ -132,7 +132,7 @@ namespace GoogleFu{
 			if( int.TryParse( __AFTERSHOTTIME , out ___AFTERSHOTTIME ) ) {
 				this._AFTERSHOTTIME = ___AFTERSHOTTIME;
 			} else{
-				this._AFTERSHOTTIME = (int)0;
+				this._AFTERSHOTTIME = 0;
 			}
 			
 			this._SIDELAUNCHERLINK = __SIDELAUNCHERLINK;

@@ -7,7 +7,7 @@ public static class NGUITools
     // A copy of the prefab under the parent, at its origin with unit scale, on the parent's layer.
     public static GameObject AddChild(GameObject parent, GameObject prefab)
     {
-        GameObject go = (GameObject)Object.Instantiate(prefab);
+        GameObject go = Object.Instantiate(prefab);
         if (parent != null)
         {
             Transform t = go.transform;

@@ -23,7 +23,7 @@ namespace PathologicalGames
     {
         public Transform Spawn(Transform prefab, Vector3 pos, Quaternion rot)
         {
-            return (Transform)Object.Instantiate(prefab, pos, rot);
+            return Object.Instantiate(prefab, pos, rot);
         }
     }
 }
