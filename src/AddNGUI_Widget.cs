@@ -21,28 +21,28 @@ public class AddNGUI_Widget : FsmStateAction
 
 	public override void OnEnter()
 	{
-		GameObject gameObject;
+		GameObject parent;
 		// With no parent given, the widget is added under HUDRoot.go.
 		if (this.parent.Value != null)
 		{
-			gameObject = this.parent.Value;
+			parent = this.parent.Value;
 		}
 		else
 		{
-			gameObject = HUDRoot.go;
+			parent = HUDRoot.go;
 		}
-		this.childInstance.Value = NGUITools.AddChild(gameObject, this.childReference.Value);
+		this.childInstance.Value = NGUITools.AddChild(parent, this.childReference.Value);
 		// The enclosing table and grid are both told to re-layout because the new child changes
 		// their contents. Either one may be absent.
-		UITable uITable = NGUITools.FindInParents<UITable>(this.childInstance.Value);
-		if (uITable != null)
+		UITable table = NGUITools.FindInParents<UITable>(this.childInstance.Value);
+		if (table != null)
 		{
-			uITable.repositionNow = true;
+			table.repositionNow = true;
 		}
-		UIGrid uIGrid = NGUITools.FindInParents<UIGrid>(this.childInstance.Value);
-		if (uIGrid != null)
+		UIGrid grid = NGUITools.FindInParents<UIGrid>(this.childInstance.Value);
+		if (grid != null)
 		{
-			uIGrid.repositionNow = true;
+			grid.repositionNow = true;
 		}
 		base.Finish();
 	}

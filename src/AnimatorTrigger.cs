@@ -12,9 +12,9 @@ public class AnimatorTrigger : FsmStateAction
 
 	public override void OnEnter()
 	{
-		Animator component = this.TargetAnimator.Value.GetComponent<Animator>();
+		Animator animator = this.TargetAnimator.Value.GetComponent<Animator>();
 		// A target without an Animator is skipped, and the action still finishes.
-		if (component != null)
+		if (animator != null)
 		{
 			this.TargetAnimator.Value.GetComponent<Animator>().SetTrigger(this.TriggerName.Value);
 		}

@@ -77,16 +77,16 @@ public class AttributeUtil {
 	/// </summary>
 	public static float getAngle(Vector3 a, Vector3 b)
 	{
-		float dx1 = b.x - a.x;
-		float dy1 = b.y - a.y;
+		float dx = b.x - a.x;
+		float dy = b.y - a.y;
 		
-		float atan1 = Mathf.Atan2( dy1, dx1 ) * 360f / (2f * Mathf.PI);
+		float angle = Mathf.Atan2( dy, dx ) * 360f / (2f * Mathf.PI);
 
-		if ( atan1 < 0 ){
-			atan1 += 360;
+		if ( angle < 0 ){
+			angle += 360;
 		}
 		
-		return atan1;
+		return angle;
 	}
 	
 	/// <summary>

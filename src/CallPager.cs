@@ -24,18 +24,18 @@ public class CallPager : FsmStateAction
 		{
 			parent = HUDRoot.go;
 		}
-		GameObject gameObject = NGUITools.AddChild(parent, this.TargetPager.Value);
+		GameObject pager = NGUITools.AddChild(parent, this.TargetPager.Value);
 		// The TargetPager prefab must carry a ButtonActions component.
-		ButtonActions component = gameObject.GetComponent<ButtonActions>();
-		component.DestroyEventName = this.DestroyEventName.Value;
+		ButtonActions buttonActions = pager.GetComponent<ButtonActions>();
+		buttonActions.DestroyEventName = this.DestroyEventName.Value;
 		// Picks the owner FSM whose name matches the running FSM, so the pager reports back to the
 		// calling state machine. With no match, FSM stays unset.
-		PlayMakerFSM[] components = base.Owner.GetComponents<PlayMakerFSM>();
-		for (int i = 0; i < components.Length; i++)
+		PlayMakerFSM[] fsms = base.Owner.GetComponents<PlayMakerFSM>();
+		for (int i = 0; i < fsms.Length; i++)
 		{
-			if (base.Fsm.Name.CompareTo(components[i].FsmName) == 0)
+			if (base.Fsm.Name.CompareTo(fsms[i].FsmName) == 0)
 			{
-				component.FSM = components[i];
+				buttonActions.FSM = fsms[i];
 				break;
 			}
 		}

@@ -50,7 +50,7 @@ public class Circle : MonoBehaviour {
     void FixedUpdate () {
         if (Camera.main == null) return;
         // Scaling by orthographicSize keeps the on-screen width constant while zooming.
-        float mW = Camera.main.orthographicSize * lineWidth;
-        line.SetWidth(mW, mW);
+        float width = Camera.main.orthographicSize * lineWidth;
+        line.SetWidth(width, width);
     }
 }

@@ -241,9 +241,9 @@ public class Destroyable : MonoBehaviour
                 UnityEngine.Random.Range(-halfHeight, halfHeight), 0f);
             // Rotates the offset by the unit's facing so the scatter follows the sprite's
             // orientation.
-            Vector3 tempPos = Quaternion.AngleAxis(-(unit.movement.TowardAngle - 90f), new Vector3(0, 0, 1)) * randomPositionOffset + transform.position;
-            Transform instance = GameManager.EffectPool.Spawn(hitEffect, tempPos, Quaternion.identity);
-			BodyPartCheck(damage, tempPos);
+            Vector3 hitPos = Quaternion.AngleAxis(-(unit.movement.TowardAngle - 90f), new Vector3(0, 0, 1)) * randomPositionOffset + transform.position;
+            Transform instance = GameManager.EffectPool.Spawn(hitEffect, hitPos, Quaternion.identity);
+			BodyPartCheck(damage, hitPos);
 			return instance;
 		}
 		else

@@ -99,9 +99,9 @@ public class EnemyMainAI : MonoBehaviour {
 		{
 				List<SearchInfo> platformList = new List<SearchInfo>();
 			
-				foreach(SearchInfo panpt in EnemySearchInfoList) {
-				if (panpt.Grade != UnitValue.ShipGrade.PLATFORM) continue;
-						platformList.Add(panpt);
+				foreach(SearchInfo searchInfo in EnemySearchInfoList) {
+				if (searchInfo.Grade != UnitValue.ShipGrade.PLATFORM) continue;
+						platformList.Add(searchInfo);
 				}
 			
 				if (platformList.Count > 0) {
@@ -181,12 +181,12 @@ public class EnemyMainAI : MonoBehaviour {
 						int mostBack = Math.Max (0, ginfo.PosY - 2);
 						int mostFoward = Math.Min (GridDivideHeightCount, ginfo.PosY + 2);
 						
-						foreach(GridInfo ginfo2 in mGridComplete) {
-								if (ginfo2.TargetOrder <= 0) continue;
-								if (ginfo2.PosX < mostLeft || ginfo2.PosX > mostRight || ginfo2.PosY < mostBack || ginfo2.PosY > mostFoward) continue;
+						foreach(GridInfo targetInfo in mGridComplete) {
+								if (targetInfo.TargetOrder <= 0) continue;
+								if (targetInfo.PosX < mostLeft || targetInfo.PosX > mostRight || targetInfo.PosY < mostBack || targetInfo.PosY > mostFoward) continue;
 								
-								if (maxPowerInfo == null || maxPowerInfo.PlayerTotalPower < ginfo2.PlayerTotalPower) {
-										maxPowerInfo = ginfo2;
+								if (maxPowerInfo == null || maxPowerInfo.PlayerTotalPower < targetInfo.PlayerTotalPower) {
+										maxPowerInfo = targetInfo;
 								}
 								
 						}

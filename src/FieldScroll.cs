@@ -161,10 +161,10 @@ public class FieldScroll : MonoBehaviour
 		
 		// Start minus current in world space moves the camera against the finger, so the field
 		// follows it; e.g. finger moving 2 units right gives t_dt.x = -2.
-		Vector2 t_ToMovePos		= FollowCamera.ScreenToWorldPoint(TouchStartPos);
-		Vector2 t_TouchStartPos	= FollowCamera.ScreenToWorldPoint(TouchStartMovePos);
+		Vector2 t_StartWorldPos		= FollowCamera.ScreenToWorldPoint(TouchStartPos);
+		Vector2 t_CurrentWorldPos	= FollowCamera.ScreenToWorldPoint(TouchStartMovePos);
 		
-		Vector2 t_dt = (Vector2)t_ToMovePos-(Vector2)t_TouchStartPos;
+		Vector2 t_dt = t_StartWorldPos-t_CurrentWorldPos;
 		
 		ToMovePos = new Vector3(ToMovePos.x+t_dt.x, ToMovePos.y+t_dt.y, ToMovePos.z);
 		

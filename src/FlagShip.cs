@@ -125,18 +125,18 @@ public class FlagShip : MonoBehaviour
 
     public void underCommandUnitAlign()
     {
-        foreach (Transform units in UnderCommandUnitList)
+        foreach (Transform follower in UnderCommandUnitList)
         {
-            UnderShip us = units.GetComponent<UnderShip>();
+            UnderShip us = follower.GetComponent<UnderShip>();
             us.NeedAlign = true;
         }
     }
 
     public bool isUnderCommandUnitAlignComplete()
     {
-        foreach (Transform units in UnderCommandUnitList)
+        foreach (Transform follower in UnderCommandUnitList)
         {
-            Unit unit = units.GetComponent<Unit>();
+            Unit unit = follower.GetComponent<Unit>();
             if (!unit.destination.isArrival())
             {
                 return false;
@@ -151,9 +151,9 @@ public class FlagShip : MonoBehaviour
     {
         float lookAngle = getLookAngle();
         
-        foreach (Transform units in UnderCommandUnitList)
+        foreach (Transform follower in UnderCommandUnitList)
         {
-            UnderShip us = units.GetComponent<UnderShip>();
+            UnderShip us = follower.GetComponent<UnderShip>();
 
             // Rotating by lookAngle - 90 maps a heading of 90 degrees to no rotation, the frame in
             // which offsets are stored.

@@ -450,25 +450,25 @@ public class GameManager : MonoBehaviour
 		if(EnemyUnitList.Contains(unit)) return;
 		
 		EnemyUnitList.Add(unit);
-		UnitValue temp = unit.GetComponent<UnitValue>();
-		UnitValueList.Add(temp);
+		UnitValue unitValue = unit.GetComponent<UnitValue>();
+		UnitValueList.Add(unitValue);
 		EnemySearchList.Add(unit.GetComponent<Searching>());
 		UnitCount++;
 		
 		// Ship or fighter enemies other than "EGG" are handed to the main AI, if present, and sent near
 		// a random platform. Integer Random.Range gives offsets -4..3, so a platform at (10, 20)
 		// yields x 6..13 and y 16..23.
-		if((temp.Grade & (UnitValue.ShipGrade.SHIPS | UnitValue.ShipGrade.FIGHTER)) > 0
+		if((unitValue.Grade & (UnitValue.ShipGrade.SHIPS | UnitValue.ShipGrade.FIGHTER)) > 0
             && EnemyMainAI.MainAI != null
-            && temp.UnitName.CompareTo("EGG") != 0){
-			EnemyMainAI.MainAI.WaitingUnitList.Add(temp.unit);
+            && unitValue.UnitName.CompareTo("EGG") != 0){
+			EnemyMainAI.MainAI.WaitingUnitList.Add(unitValue.unit);
 			SearchInfo pf = EnemyMainAI.MainAI.getRandomEnemyPlatform();
 			if(pf != null){
-				temp.unit.destination.TargetPos = new Vector3(pf.FixPosition.x + UnityEngine.Random.Range(-4, 4), pf.FixPosition.y + UnityEngine.Random.Range(-4, 4), 0);
+				unitValue.unit.destination.TargetPos = new Vector3(pf.FixPosition.x + UnityEngine.Random.Range(-4, 4), pf.FixPosition.y + UnityEngine.Random.Range(-4, 4), 0);
 			}
 		}
 		
-		AddTagForCount(temp.TagForCount);
+		AddTagForCount(unitValue.TagForCount);
 	}
 	
 	/// <summary>
@@ -481,12 +481,12 @@ public class GameManager : MonoBehaviour
 		
 		EnemySearchList.Remove(unit.GetComponent<Searching>());
 		
-		UnitValue temp = unit.GetComponent<UnitValue>();
-		UnitValueList.Remove(temp);
+		UnitValue unitValue = unit.GetComponent<UnitValue>();
+		UnitValueList.Remove(unitValue);
 		EnemyUnitList.Remove(unit);
 		UnitCount--;
 		
-		RemoveTagForCount(temp.TagForCount);
+		RemoveTagForCount(unitValue.TagForCount);
 	}
 	
 	/// <summary>
@@ -499,14 +499,14 @@ public class GameManager : MonoBehaviour
 		
 		PlayerUnitList.Add(unit);
 		PlayerSearchList.Add(unit.GetComponent<Searching>());
-		UnitValue temp = unit.GetComponent<UnitValue>();
-		UnitValueList.Add(temp);
+		UnitValue unitValue = unit.GetComponent<UnitValue>();
+		UnitValueList.Add(unitValue);
 		UnitCount++;
 		
 		// Sums UnitLimitValue, not the number of units.
-		CurrentPlayerUnitCount += temp.UnitLimitValue;
+		CurrentPlayerUnitCount += unitValue.UnitLimitValue;
 		
-		AddTagForCount(temp.TagForCount);
+		AddTagForCount(unitValue.TagForCount);
 	}
 	
 	/// <summary>
@@ -519,13 +519,13 @@ public class GameManager : MonoBehaviour
 		
 		PlayerSearchList.Remove(unit.GetComponent<Searching>());
 		
-		UnitValue temp = unit.GetComponent<UnitValue>();
-		UnitValueList.Remove(temp);
+		UnitValue unitValue = unit.GetComponent<UnitValue>();
+		UnitValueList.Remove(unitValue);
 		PlayerUnitList.Remove(unit);
 		UnitCount--;
 		
-		CurrentPlayerUnitCount -= temp.UnitLimitValue;
-		RemoveTagForCount(temp.TagForCount);
+		CurrentPlayerUnitCount -= unitValue.UnitLimitValue;
+		RemoveTagForCount(unitValue.TagForCount);
 		
 		// Removing the selected unit also deselects it and hides its upgrade, fleet and skill UI.
 		if(Instance.TapTargetUnit == unit){
@@ -544,11 +544,11 @@ public class GameManager : MonoBehaviour
 	/// <returns>아군 유닛 리스트에 있는 플래그쉽</returns>
 	public Transform getPlayerFlagShip()
 	{
-		Transform temp = null;
+		Transform unit = null;
 		for(int i = 0; i < PlayerUnitList.Count; i++){
-			temp = PlayerUnitList[i];
-			if(temp != null && temp.GetComponent<FlagShip>() != null){
-				return temp;
+			unit = PlayerUnitList[i];
+			if(unit != null && unit.GetComponent<FlagShip>() != null){
+				return unit;
 			}
 		}
 		return null;
@@ -561,11 +561,11 @@ public class GameManager : MonoBehaviour
 	/// <param name="unitName">Unit name.</param>
 	public Transform getPlayerUnitByName(string unitName)
 	{
-		Transform temp = null;
+		Transform unit = null;
 		for(int i = 0; i < PlayerUnitList.Count; i++){
-			temp = PlayerUnitList[i];
-			if(temp != null && temp.GetComponent<UnitValue>().UnitName.CompareTo(unitName) == 0){
-				return temp;
+			unit = PlayerUnitList[i];
+			if(unit != null && unit.GetComponent<UnitValue>().UnitName.CompareTo(unitName) == 0){
+				return unit;
 			}
 		}
 		return null;
@@ -573,9 +573,9 @@ public class GameManager : MonoBehaviour
 	
 	private int getUnitCountByUnitName(List<Transform> unitList, string unitName, bool needBuildComplete = false){
 		int count = 0;
-		foreach(Transform temp in unitList){
-			if(temp != null){
-				UnitValue uv = temp.GetComponent<UnitValue>();
+		foreach(Transform unit in unitList){
+			if(unit != null){
+				UnitValue uv = unit.GetComponent<UnitValue>();
 				if(needBuildComplete && ! uv.IsBuildComplete) continue;
 				if(uv != null && uv.UnitName.CompareTo(unitName) == 0){
 					count ++;
@@ -593,9 +593,9 @@ public class GameManager : MonoBehaviour
 	
 	private int getUnitCountByGradeName(List<Transform> unitList, string gradeName){
 		int count = 0;
-		foreach(Transform temp in unitList){
-			if(temp != null){
-				UnitValue uv = temp.GetComponent<UnitValue>();
+		foreach(Transform unit in unitList){
+			if(unit != null){
+				UnitValue uv = unit.GetComponent<UnitValue>();
 				// Compared to the enum's ToString, so combined flags must be given as in "SEA,
 				// AIR".
 				if(uv != null && uv.Grade.ToString().CompareTo(gradeName) == 0){
@@ -677,16 +677,16 @@ public class GameManager : MonoBehaviour
 		
 		// Each tap bumps this id. Only the coroutine started by the latest tap hides the zone;
 		// earlier ones see a different id and do nothing.
-		mHideDelay ++;
+		mHideDelayID ++;
 		if(SelectedBuildButton != null){
-			StartCoroutine(delayHideZone(mHideDelay));
+			StartCoroutine(delayHideZone(mHideDelayID));
 		}
     }
 	
-	private int mHideDelay = 0;
+	private int mHideDelayID = 0;
 	private IEnumerator delayHideZone(int delayID){
 		yield return new WaitForSeconds(1.5f);
-		if(mHideDelay == delayID){
+		if(mHideDelayID == delayID){
 			WarpRegion.HideZone();
 			SelectedBuildButton = null;
 		} 
@@ -814,14 +814,14 @@ public class GameManager : MonoBehaviour
 		// The integer upper bound is exclusive, so every index is reachable.
 		int randomIndex = Random.Range(0, EnemyUnitList.Count);
 		
-		Transform temp = EnemyUnitList[randomIndex];
+		Transform unit = EnemyUnitList[randomIndex];
 		
-		if(temp == null) return;
+		if(unit == null) return;
 		
-		UnitValue tempVal = temp.GetComponent<UnitValue>();
-		if(tempVal != null){
+		UnitValue unitValue = unit.GetComponent<UnitValue>();
+		if(unitValue != null){
 			// HP is only set to 0; destruction is left to UnitValue.
-			tempVal.HealthPoint = 0;
+			unitValue.HealthPoint = 0;
 		}
 	}
 	
@@ -841,10 +841,10 @@ public class GameManager : MonoBehaviour
 		float yLength = (cameraPos.y > pos.y) ? (cameraPos.y - pos.y) : (pos.y - cameraPos.y);
 		float distance = Mathf.Abs(xLength) + Mathf.Abs(yLength);
 
-		float subVolume1 = (20f - camSize) * 0.025f;
-		float subVolume2 = (15f - distance) * 0.035f;
+		float zoomVolume = (20f - camSize) * 0.025f;
+		float distanceVolume = (15f - distance) * 0.035f;
 		
-		float volume = subVolume1 + subVolume2;
+		float volume = zoomVolume + distanceVolume;
 		return Mathf.Max(volume, min);
 	}
 	

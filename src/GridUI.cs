@@ -18,14 +18,14 @@ public class GridUI : MonoBehaviour {
 				}
 				else
 				{
-						string text = "\nPlayer Count : " + info.PlayerCount;
-						text += "\nPlayer TotalPower : " + info.PlayerTotalPower;
+						string playerText = "\nPlayer Count : " + info.PlayerCount;
+						playerText += "\nPlayer TotalPower : " + info.PlayerTotalPower;
 
-						string text2 = "\nEnemy Count : " + info.EnemyCount;
-						text2 += "\nEnemy TotalPower : " + info.EnemyTotalPower;
+						string enemyText = "\nEnemy Count : " + info.EnemyCount;
+						enemyText += "\nEnemy TotalPower : " + info.EnemyTotalPower;
 
 						if (info.IsExistEnemyPlatform) {
-								text2 += "\nEnemy Platform is Exist!";
+								enemyText += "\nEnemy Platform is Exist!";
 						}
 
 						if (info.TargetOrder > 0) {
@@ -36,15 +36,15 @@ public class GridUI : MonoBehaviour {
 						}
 
 						if (info.PlayerCount > 0 && info.EnemyCount > 0) {
-								Info.text = text + "\n\n" +  text2;
+								Info.text = playerText + "\n\n" +  enemyText;
 								SprRenderer.color = new Color(1, 0.1f, 1, 0.85f);
 						}
 						else if(info.PlayerCount > 0) {
-								Info.text = text;
+								Info.text = playerText;
 								SprRenderer.color = new Color(0.1f, 0.1f, 1, 0.65f);
 						}
 						else if (info.EnemyCount > 0)  {
-								Info.text = text2;
+								Info.text = enemyText;
 								SprRenderer.color = new Color(1, 0.1f, 0.1f, 0.65f);
 						}
 				}

@@ -65,7 +65,7 @@ public class HpBarDrawer : MonoBehaviour {
 			}
 			
 			
-			float t_hp = 0f;
+			float t_barWidth = 0f;
 			float t_y = 0f;
 			
 			Vector3 t_barPos;
@@ -85,16 +85,16 @@ public class HpBarDrawer : MonoBehaviour {
 			{
 				// Width is points × BarWidthPer100 / 100; e.g. 250 shield with 0.2 gives 0.5
 				// units.
-				t_hp = t_unitValue.ShieldPoint * (0.01f*BarWidthPer100);
+				t_barWidth = t_unitValue.ShieldPoint * (0.01f*BarWidthPer100);
 				if(mIsReverse)
 				{
-					t_hp = -t_hp;
+					t_barWidth = -t_barWidth;
 				}
 								
 				GL.Color(t_unitValue.ShieldGageFillColor);
 				GL.Vertex3(t_barPos.x, t_barPos.y 			- t_y	,0f);
-				GL.Vertex3(t_barPos.x+t_hp, t_barPos.y 		- t_y	,0f);
-				GL.Vertex3(t_barPos.x+t_hp, t_barPos.y		- t_y	- BarHeight,0f);
+				GL.Vertex3(t_barPos.x+t_barWidth, t_barPos.y 		- t_y	,0f);
+				GL.Vertex3(t_barPos.x+t_barWidth, t_barPos.y		- t_y	- BarHeight,0f);
 				GL.Vertex3(t_barPos.x, t_barPos.y 			- t_y	- BarHeight,0f);
 				
 				t_y += BarHeight +BarGap;
@@ -102,29 +102,29 @@ public class HpBarDrawer : MonoBehaviour {
 			
 			if(t_unitValue.MaxHealthPoint >0)
 			{
-				float t_hp2 = t_unitValue.HealthPoint;
+				float t_clampedHp = t_unitValue.HealthPoint;
 				// Health alone is clamped to 0..MaxHealthPoint; shield and energy fills are not
 				// clamped.
 				if(t_unitValue.HealthPoint<0)
 				{
-					t_hp2 = 0f;
+					t_clampedHp = 0f;
 				}
 				else if(t_unitValue.HealthPoint>t_unitValue.MaxHealthPoint)
 				{
-					t_hp2 = t_unitValue.MaxHealthPoint;
+					t_clampedHp = t_unitValue.MaxHealthPoint;
 				}
 				
 				
-				t_hp = t_hp2 * (0.01f*BarWidthPer100);
+				t_barWidth = t_clampedHp * (0.01f*BarWidthPer100);
 				if(mIsReverse)
 				{
-					t_hp = -t_hp;
+					t_barWidth = -t_barWidth;
 				}
 								
 				GL.Color(t_unitValue.HPBarFillColor);
 				GL.Vertex3(t_barPos.x, t_barPos.y 			- t_y	,0f);
-				GL.Vertex3(t_barPos.x+t_hp, t_barPos.y 		- t_y	,0f);
-				GL.Vertex3(t_barPos.x+t_hp, t_barPos.y		- t_y	- BarHeight,0f);
+				GL.Vertex3(t_barPos.x+t_barWidth, t_barPos.y 		- t_y	,0f);
+				GL.Vertex3(t_barPos.x+t_barWidth, t_barPos.y		- t_y	- BarHeight,0f);
 				GL.Vertex3(t_barPos.x, t_barPos.y 			- t_y	- BarHeight,0f);
 				
 				t_y += BarHeight +BarGap;
@@ -132,16 +132,16 @@ public class HpBarDrawer : MonoBehaviour {
 			
 			if(t_unitValue.MaxEnergyPoint >0)
 			{
-				t_hp = t_unitValue.EnergyPoint * (0.01f*BarWidthPer100);
+				t_barWidth = t_unitValue.EnergyPoint * (0.01f*BarWidthPer100);
 				if(mIsReverse)
 				{
-					t_hp = -t_hp;
+					t_barWidth = -t_barWidth;
 				}
 								
 				GL.Color(t_unitValue.EnergyGageFillColor);
 				GL.Vertex3(t_barPos.x, t_barPos.y 			- t_y	,0f);
-				GL.Vertex3(t_barPos.x+t_hp, t_barPos.y 		- t_y	,0f);
-				GL.Vertex3(t_barPos.x+t_hp, t_barPos.y		- t_y	- BarHeight,0f);
+				GL.Vertex3(t_barPos.x+t_barWidth, t_barPos.y 		- t_y	,0f);
+				GL.Vertex3(t_barPos.x+t_barWidth, t_barPos.y		- t_y	- BarHeight,0f);
 				GL.Vertex3(t_barPos.x, t_barPos.y 			- t_y	- BarHeight,0f);
 			}
 		}
@@ -186,7 +186,7 @@ public class HpBarDrawer : MonoBehaviour {
 			
 			
 			GL.Color(mTransparentWhite);
-			float t_hp = 0f;
+			float t_barWidth = 0f;
 			float t_startX = t_barPos.x;
 			float t_endX = 0f;
 			
@@ -198,13 +198,13 @@ public class HpBarDrawer : MonoBehaviour {
 			{
 				// Outlines use the maximum values, so the fill shows the current share inside the
 				// full frame.
-				t_hp = t_unitValue.MaxShieldPoint * (0.01f*BarWidthPer100);
+				t_barWidth = t_unitValue.MaxShieldPoint * (0.01f*BarWidthPer100);
 				if(mIsReverse)
 				{
-					t_hp = -t_hp;
+					t_barWidth = -t_barWidth;
 				}
 				
-				t_endX = t_startX + t_hp;
+				t_endX = t_startX + t_barWidth;
 				
 				// GL.LINES takes vertex pairs, so each rectangle side repeats its corner.
 				GL.Vertex3(t_startX, t_startY, 0f);
@@ -226,13 +226,13 @@ public class HpBarDrawer : MonoBehaviour {
 			
 			if(t_unitValue.MaxHealthPoint >0)
 			{
-				t_hp = t_unitValue.MaxHealthPoint * (0.01f*BarWidthPer100);
+				t_barWidth = t_unitValue.MaxHealthPoint * (0.01f*BarWidthPer100);
 				if(mIsReverse)
 				{
-					t_hp = -t_hp;
+					t_barWidth = -t_barWidth;
 				}
 				
-				t_endX = t_startX + t_hp;
+				t_endX = t_startX + t_barWidth;
 				
 				GL.Vertex3(t_startX, t_startY, 0f);
 				GL.Vertex3(t_endX , t_startY, 0f);
@@ -253,13 +253,13 @@ public class HpBarDrawer : MonoBehaviour {
 			
 			if(t_unitValue.MaxEnergyPoint >0)
 			{
-				t_hp = t_unitValue.MaxEnergyPoint * (0.01f*BarWidthPer100);
+				t_barWidth = t_unitValue.MaxEnergyPoint * (0.01f*BarWidthPer100);
 				if(mIsReverse)
 				{
-					t_hp = -t_hp;
+					t_barWidth = -t_barWidth;
 				}
 				
-				t_endX = t_startX + t_hp;
+				t_endX = t_startX + t_barWidth;
 				
 				GL.Vertex3(t_startX, t_startY, 0f);
 				GL.Vertex3(t_endX , t_startY, 0f);

@@ -24,7 +24,7 @@ public class LaserAttackInfo : AttackInfo {
     [Description("공격 타겟을 지정한 경우에만 공격 함.")]
     public bool DoNotUseAutoTarget;
     public float SplashRange;
-    private float SplashRangeSqrt;
+    private float SplashRangePow;
 
     public float Damage = 5f;
     public float DelayDamageTime = 0.4f;
@@ -40,7 +40,7 @@ public class LaserAttackInfo : AttackInfo {
         Transform thisAttackTarget = null;
         // Squared once per attack so canSplash can compare against a squared distance without a
         // square root.
-        SplashRangeSqrt = SplashRange * SplashRange;
+        SplashRangePow = SplashRange * SplashRange;
         while (attacker != null) {
             if (unit.IsHalt) {
                 yield return new WaitForSeconds(1.0f);
@@ -195,8 +195,7 @@ public class LaserAttackInfo : AttackInfo {
         if(this.SplashRange < 0.1f) {
             return false;
         }
-        Vector3 vSub = targetPosition - ray.origin;
-        Vector3 cross = Vector3.Cross(ray.direction, vSub);
-        return cross.sqrMagnitude <= this.SplashRangeSqrt + targetHullSize;
+        Vector3 cross = Vector3.Cross(ray.direction, targetPosition - ray.origin);
+        return cross.sqrMagnitude <= this.SplashRangePow + targetHullSize;
     }
 }

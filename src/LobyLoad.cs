@@ -37,11 +37,11 @@ public class LobyLoad : MonoBehaviour {
 		// The clear is recorded under NextSceneName only when it is set and the mission was
 		// cleared.
 		if(GameManager.IsMissionClear && GameManager.NextSceneName != null && GameManager.NextSceneName.Length > 0){
-			ushort costFind = 0;
+			ushort clearLevel = 0;
 			// A negative or zero EnemyLevel stores 0; the cast keeps only the low 16 bits.
-			if(GameManager.EnemyLevel > 0) costFind = (ushort)GameManager.EnemyLevel;
+			if(GameManager.EnemyLevel > 0) clearLevel = (ushort)GameManager.EnemyLevel;
 			
-			SaveLoadManager.AddClearStage(GameManager.NextSceneName, costFind);
+			SaveLoadManager.AddClearStage(GameManager.NextSceneName, clearLevel);
 		}
 		
 		PlayerInfo.Instance.PlayerUnitList.Clear();

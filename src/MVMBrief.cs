@@ -78,17 +78,17 @@ public class MVMBrief : MonoBehaviour
         
         try
         {
-            int temp=int.Parse(currentCenteredObjName);
+            int level=int.Parse(currentCenteredObjName);
             
             float currentReward=GameManager.RewardResource;
             
-            if(temp <=5) 
+            if(level <=5) 
             {
-                currentReward*=1.0f - (5 - temp)*0.2f;
+                currentReward*=1.0f - (5 - level)*0.2f;
             }
             else
             {
-                currentReward*=1.0f + (temp-5) * ResourceIncreaseRate;
+                currentReward*=1.0f + (level-5) * ResourceIncreaseRate;
             }
             
             MissionRewardLabel.text=Mathf.RoundToInt(currentReward) + " TP";

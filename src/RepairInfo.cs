@@ -84,11 +84,11 @@ public class RepairInfo : AttackInfo {
 			
 			// Negative means out of range. Otherwise this is the squared gap to the target's
 			// exposure box, or 0 when FireBone is inside it.
-			float power = unit.search.isInRange(target, FireBone.position, AttackRange);
+			float distancePow = unit.search.isInRange(target, FireBone.position, AttackRange);
 			
-			if (power >= 0) {
+			if (distancePow >= 0) {
 				InRangeUnitList.Add(target);
-				DistancePowList.Add(power);
+				DistancePowList.Add(distancePow);
 				// Always below 1, because full-health ships were skipped. For example, 30 of 120
 				// HP gives 0.25.
 				HealthRateList.Add(unitValue.HealthPoint / unitValue.MaxHealthPoint);

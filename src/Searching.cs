@@ -337,7 +337,7 @@ public class Searching : MonoBehaviour {
 	public Transform getNearestUnitInDistance (float inDistance, UnitValue.ShipGrade CanAttackTarget) {
 		// Dictionary values are squared distances, so the limit is squared to match.
 		float minDistance = inDistance * inDistance;
-		Transform tmpTarget = null;
+		Transform nearestTarget = null;
 		
 		foreach (Transform t in InRangeUnitList.Keys) {
 			if (t == null) {
@@ -347,9 +347,7 @@ public class Searching : MonoBehaviour {
 			float distance = InRangeUnitList[t];
 			
 			if (distance < minDistance) {
-				UnitValue unitValue = t.GetComponent<UnitValue>();
-
-				UnitValue.ShipGrade grade = unitValue.Grade;
+				UnitValue.ShipGrade grade = t.GetComponent<UnitValue>().Grade;
 				
 				// A target's grade bits must all lie within the mask to be kept.
 				if ((CanAttackTarget & grade) != grade) {
@@ -357,11 +355,11 @@ public class Searching : MonoBehaviour {
 				}
 
 				minDistance = distance;
-				tmpTarget = t;
+				nearestTarget = t;
 			}
 		}
 		
-		return tmpTarget;
+		return nearestTarget;
 	}
 	
 	public Transform getNearestUnit () {
@@ -371,7 +369,7 @@ public class Searching : MonoBehaviour {
 	public Transform getNearestUnitWithoutMissile() {
 		
 		float minDistance = Info.SeekRangePow;
-		Transform tmpTarget = null;
+		Transform nearestTarget = null;
 		
 		foreach (Transform t in InRangeUnitList.Keys) {
 			
@@ -387,11 +385,11 @@ public class Searching : MonoBehaviour {
 			
 			if (InRangeUnitList[t] < minDistance) {
 				minDistance = InRangeUnitList[t];
-				tmpTarget = t;
+				nearestTarget = t;
 			}
 		}
 		
-		return tmpTarget;
+		return nearestTarget;
 	}
 	
 	public bool isExposed () {

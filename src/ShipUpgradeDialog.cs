@@ -26,7 +26,6 @@ public class ShipUpgradeDialog : MonoBehaviour {
         // Slots of category None get no icon.
         if (slot.Category != PartsSlotCategory.None)
         {
-            float anchorX = ShipSprite.width * 0.5f * slot.AnchorX_InUI;
             // Anchors are fractions of half the sprite size from its center, e.g. height 400 and
             // AnchorY 0.5 give 100.
             float anchorY = ShipSprite.height * 0.5f * slot.AnchorY_InUI;

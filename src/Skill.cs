@@ -152,10 +152,10 @@ public class Skill
 				Quaternion rot = Quaternion.AngleAxis(AttributeUtil.getAngle(launchPoint.position, pos) - 90, Vector3.forward);
 				Transform clone = UnityEngine.Object.Instantiate(Torpedo, launchPoint.position, rot);
 
-				FlagShipPartsLevelSetter flpls = unitValue.GetComponent<FlagShipPartsLevelSetter>();
+				FlagShipPartsLevelSetter levelSetter = unitValue.GetComponent<FlagShipPartsLevelSetter>();
 				int level = 1;
-				if( flpls != null )
-					level = flpls.GetLevel();
+				if( levelSetter != null )
+					level = levelSetter.GetLevel();
 
 				Weapons weapons = clone.GetComponent<Weapons>();
 
@@ -183,10 +183,10 @@ public class Skill
 				Quaternion rot = Quaternion.AngleAxis(AttributeUtil.getAngle(child.position, pos) - 90, Vector3.forward);
 				Transform clone = UnityEngine.Object.Instantiate(Torpedo, child.position, rot);
 
-				FlagShipPartsLevelSetter flpls = unitValue.GetComponent<FlagShipPartsLevelSetter>();
+				FlagShipPartsLevelSetter levelSetter = unitValue.GetComponent<FlagShipPartsLevelSetter>();
 				int level = 1;
-				if( flpls != null )
-					level = flpls.GetLevel();
+				if( levelSetter != null )
+					level = levelSetter.GetLevel();
 
 				Weapons weapons = clone.GetComponent<Weapons>();
 

@@ -225,9 +225,9 @@ public class TouchControl : MonoBehaviour
     {
         // The visible screen's corners in world space. Abs keeps the width and height positive,
         // and units sharing this UnitName inside the view get selected.
-        Vector3 vec1 = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, 0));
-        Vector3 vec2 = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0));
-        Rect rect = new Rect(vec1.x, vec1.y, Mathf.Abs(vec1.x - vec2.x), Mathf.Abs(vec1.y - vec2.y));
+        Vector3 bottomLeft = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, 0));
+        Vector3 topRight = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0));
+        Rect rect = new Rect(bottomLeft.x, bottomLeft.y, Mathf.Abs(bottomLeft.x - topRight.x), Mathf.Abs(bottomLeft.y - topRight.y));
         //Rect(x, y, width, height)
         MultiSelection.setSelect(rect, unit.unitValue.UnitName);
     }

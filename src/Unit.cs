@@ -467,9 +467,9 @@ public class Unit : MonoBehaviour {
     /// <returns> void</returns>
     public void playTweens(Transform target, bool forward, int group)
     {
-        UITweener[] tt = target.GetComponents<UITweener>();
+        UITweener[] tweens = target.GetComponents<UITweener>();
 
-        foreach (UITweener uit in tt) {
+        foreach (UITweener uit in tweens) {
             if (uit.tweenGroup != group)
                 continue;
 

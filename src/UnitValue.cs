@@ -670,7 +670,7 @@ public class UnitValue : MonoBehaviour
    /// Copies public fields by reflection from a data object whose field names are "_" plus the
    /// upper-cased target name. Field "hp" reads "_HP".
    /// </summary>
-   bool fillObject(object curretObject, Type currentObjectType, object dataObject, Type dataObjectType)
+   bool fillObject(object currentObject, Type currentObjectType, object dataObject, Type dataObjectType)
    {
       if(currentObjectType != null)
       {
@@ -697,7 +697,7 @@ public class UnitValue : MonoBehaviour
                      objValue = getCanAttackTargetByString(objValue.ToString());
                   }
 
-                  fieldInfo.SetValue(curretObject, Convert.ChangeType(objValue, fieldType));
+                  fieldInfo.SetValue(currentObject, Convert.ChangeType(objValue, fieldType));
                }
             }
             else if(fieldType == typeof(UnityEngine.Animator))
@@ -718,7 +718,7 @@ public class UnitValue : MonoBehaviour
                         Animator anim = bone.GetComponent<Animator>();
                         if(anim != null)
                         {
-                           fieldInfo.SetValue(curretObject, Convert.ChangeType(anim, fieldType));
+                           fieldInfo.SetValue(currentObject, Convert.ChangeType(anim, fieldType));
                         }
                      }
                   }
@@ -887,9 +887,9 @@ public class UnitValue : MonoBehaviour
    /// </summary>
    int getCanAttackTargetByString(string gradeList)
    {
-      string[] list_l = gradeList.Split(new char[]{',', ' '}, StringSplitOptions.RemoveEmptyEntries);
+      string[] gradeNames = gradeList.Split(new char[]{',', ' '}, StringSplitOptions.RemoveEmptyEntries);
       int result = 0;
-      foreach(string gradeString in list_l)
+      foreach(string gradeString in gradeNames)
       {
          ShipGrade shipGrade = getShipGradeByString(gradeString);
          if(shipGrade != ShipGrade.NONE)
