@@ -160,90 +160,90 @@ namespace GoogleFu{
 		/// that are null throw NullReferenceException from ToString.
 		/// </summary>
 		public string GetStringDataByIndex(int index){
-			string value = string.Empty;
+			string tmp = string.Empty;
 			switch (index) {
-				case 0: value = _ATTACKRANGE.ToString() ; break ;
-				case 1: value = _LAUNCHVEHICLE.ToString() ; break ;
-				case 2: value = _FIREBONE.ToString() ; break ;
-				case 3: value = _FIREEFFECT.ToString() ; break ;
-				case 4: value = _FIREEFFECTSCALE.ToString() ; break ;
-				case 5: value = _DELAYBEFORSHOT.ToString() ; break ;
-				case 6: value = _DELAYAFTERSHOT.ToString() ; break ;
-				case 7: value = _ISLAUNCHTOTARGET.ToString() ; break ;
-				case 8: value = _FIRESOUND.ToString() ; break ;
-				case 9: value = _CANATTACKTARGET.ToString() ; break ;
-				case 10: value = _CANATTACKLAUNCHVEHICLE.ToString() ; break ;
-				case 11: value = _CANATTACKSHIP.ToString() ; break ;
-				case 12: value = _TARGETANIMATOR.ToString() ; break ;
-				case 13: value = _BEFORESHOTTRIGGER.ToString() ; break ;
-				case 14: value = _BEFORESHOTTRIGGERNAME.ToString() ; break ;
-				case 15: value = _BEFORESHOTTIME.ToString() ; break ;
-				case 16: value = _AFTERSHOTTRIGGER.ToString() ; break ;
-				case 17: value = _AFTERSHOTTRIGGERNAME.ToString() ; break ;
-				case 18: value = _AFTERSHOTTIME.ToString() ; break ;
-				case 19: value = _SIDELAUNCHERLINK.ToString() ; break ;
+				case 0: tmp = _ATTACKRANGE.ToString() ; break ;
+				case 1: tmp = _LAUNCHVEHICLE.ToString() ; break ;
+				case 2: tmp = _FIREBONE.ToString() ; break ;
+				case 3: tmp = _FIREEFFECT.ToString() ; break ;
+				case 4: tmp = _FIREEFFECTSCALE.ToString() ; break ;
+				case 5: tmp = _DELAYBEFORSHOT.ToString() ; break ;
+				case 6: tmp = _DELAYAFTERSHOT.ToString() ; break ;
+				case 7: tmp = _ISLAUNCHTOTARGET.ToString() ; break ;
+				case 8: tmp = _FIRESOUND.ToString() ; break ;
+				case 9: tmp = _CANATTACKTARGET.ToString() ; break ;
+				case 10: tmp = _CANATTACKLAUNCHVEHICLE.ToString() ; break ;
+				case 11: tmp = _CANATTACKSHIP.ToString() ; break ;
+				case 12: tmp = _TARGETANIMATOR.ToString() ; break ;
+				case 13: tmp = _BEFORESHOTTRIGGER.ToString() ; break ;
+				case 14: tmp = _BEFORESHOTTRIGGERNAME.ToString() ; break ;
+				case 15: tmp = _BEFORESHOTTIME.ToString() ; break ;
+				case 16: tmp = _AFTERSHOTTRIGGER.ToString() ; break ;
+				case 17: tmp = _AFTERSHOTTRIGGERNAME.ToString() ; break ;
+				case 18: tmp = _AFTERSHOTTIME.ToString() ; break ;
+				case 19: tmp = _SIDELAUNCHERLINK.ToString() ; break ;
 			}
-    		return value;
+    		return tmp;
     	}
     	
     	public string GetStringData(string colID ){
-			string value = string.Empty;
+			string tmp = string.Empty;
 			// Matching is case-insensitive through ToUpper, which is culture-sensitive. An unknown
 			// column name returns an empty string, and a null colID throws.
 			switch (colID.ToUpper()) {
-				case "ATTACKRANGE": value =  _ATTACKRANGE.ToString() ; break ;
-				case "LAUNCHVEHICLE": value =  _LAUNCHVEHICLE.ToString() ; break ;
-				case "FIREBONE": value =  _FIREBONE.ToString() ; break ;
-				case "FIREEFFECT": value =  _FIREEFFECT.ToString() ; break ;
-				case "FIREEFFECTSCALE": value =  _FIREEFFECTSCALE.ToString() ; break ;
+				case "ATTACKRANGE": tmp =  _ATTACKRANGE.ToString() ; break ;
+				case "LAUNCHVEHICLE": tmp =  _LAUNCHVEHICLE.ToString() ; break ;
+				case "FIREBONE": tmp =  _FIREBONE.ToString() ; break ;
+				case "FIREEFFECT": tmp =  _FIREEFFECT.ToString() ; break ;
+				case "FIREEFFECTSCALE": tmp =  _FIREEFFECTSCALE.ToString() ; break ;
 				// The column key keeps the spelling DELAYBEFORSHOT, so callers must use that exact
 				// name.
-				case "DELAYBEFORSHOT": value =  _DELAYBEFORSHOT.ToString() ; break ;
-				case "DELAYAFTERSHOT": value =  _DELAYAFTERSHOT.ToString() ; break ;
-				case "ISLAUNCHTOTARGET": value =  _ISLAUNCHTOTARGET.ToString() ; break ;
-				case "FIRESOUND": value =  _FIRESOUND.ToString() ; break ;
-				case "CANATTACKTARGET": value =  _CANATTACKTARGET.ToString() ; break ;
-				case "CANATTACKLAUNCHVEHICLE": value =  _CANATTACKLAUNCHVEHICLE.ToString() ; break ;
-				case "CANATTACKSHIP": value =  _CANATTACKSHIP.ToString() ; break ;
-				case "TARGETANIMATOR": value =  _TARGETANIMATOR.ToString() ; break ;
-				case "BEFORESHOTTRIGGER": value =  _BEFORESHOTTRIGGER.ToString() ; break ;
-				case "BEFORESHOTTRIGGERNAME": value =  _BEFORESHOTTRIGGERNAME.ToString() ; break ;
-				case "BEFORESHOTTIME": value =  _BEFORESHOTTIME.ToString() ; break ;
-				case "AFTERSHOTTRIGGER": value =  _AFTERSHOTTRIGGER.ToString() ; break ;
-				case "AFTERSHOTTRIGGERNAME": value =  _AFTERSHOTTRIGGERNAME.ToString() ; break ;
-				case "AFTERSHOTTIME": value =  _AFTERSHOTTIME.ToString() ; break ;
-				case "SIDELAUNCHERLINK": value =  _SIDELAUNCHERLINK.ToString() ; break ;
+				case "DELAYBEFORSHOT": tmp =  _DELAYBEFORSHOT.ToString() ; break ;
+				case "DELAYAFTERSHOT": tmp =  _DELAYAFTERSHOT.ToString() ; break ;
+				case "ISLAUNCHTOTARGET": tmp =  _ISLAUNCHTOTARGET.ToString() ; break ;
+				case "FIRESOUND": tmp =  _FIRESOUND.ToString() ; break ;
+				case "CANATTACKTARGET": tmp =  _CANATTACKTARGET.ToString() ; break ;
+				case "CANATTACKLAUNCHVEHICLE": tmp =  _CANATTACKLAUNCHVEHICLE.ToString() ; break ;
+				case "CANATTACKSHIP": tmp =  _CANATTACKSHIP.ToString() ; break ;
+				case "TARGETANIMATOR": tmp =  _TARGETANIMATOR.ToString() ; break ;
+				case "BEFORESHOTTRIGGER": tmp =  _BEFORESHOTTRIGGER.ToString() ; break ;
+				case "BEFORESHOTTRIGGERNAME": tmp =  _BEFORESHOTTRIGGERNAME.ToString() ; break ;
+				case "BEFORESHOTTIME": tmp =  _BEFORESHOTTIME.ToString() ; break ;
+				case "AFTERSHOTTRIGGER": tmp =  _AFTERSHOTTRIGGER.ToString() ; break ;
+				case "AFTERSHOTTRIGGERNAME": tmp =  _AFTERSHOTTRIGGERNAME.ToString() ; break ;
+				case "AFTERSHOTTIME": tmp =  _AFTERSHOTTIME.ToString() ; break ;
+				case "SIDELAUNCHERLINK": tmp =  _SIDELAUNCHERLINK.ToString() ; break ;
 			}
-    		return value;
+    		return tmp;
     	}
     	/// <summary>
     	/// Produces one "{NAME : value} " pair per column in index order, with a trailing space.
     	/// Like the getters, it throws if any string field is null.
     	/// </summary>
     	public override string ToString(){
-    		string text = string.Empty;
-    		text += "{ATTACKRANGE : " + _ATTACKRANGE.ToString() + "} ";
-		    text += "{LAUNCHVEHICLE : " + _LAUNCHVEHICLE.ToString() + "} ";
-		    text += "{FIREBONE : " + _FIREBONE.ToString() + "} ";
-		    text += "{FIREEFFECT : " + _FIREEFFECT.ToString() + "} ";
-		    text += "{FIREEFFECTSCALE : " + _FIREEFFECTSCALE.ToString() + "} ";
-		    text += "{DELAYBEFORSHOT : " + _DELAYBEFORSHOT.ToString() + "} ";
-		    text += "{DELAYAFTERSHOT : " + _DELAYAFTERSHOT.ToString() + "} ";
-		    text += "{ISLAUNCHTOTARGET : " + _ISLAUNCHTOTARGET.ToString() + "} ";
-		    text += "{FIRESOUND : " + _FIRESOUND.ToString() + "} ";
-		    text += "{CANATTACKTARGET : " + _CANATTACKTARGET.ToString() + "} ";
-		    text += "{CANATTACKLAUNCHVEHICLE : " + _CANATTACKLAUNCHVEHICLE.ToString() + "} ";
-		    text += "{CANATTACKSHIP : " + _CANATTACKSHIP.ToString() + "} ";
-		    text += "{TARGETANIMATOR : " + _TARGETANIMATOR.ToString() + "} ";
-		    text += "{BEFORESHOTTRIGGER : " + _BEFORESHOTTRIGGER.ToString() + "} ";
-		    text += "{BEFORESHOTTRIGGERNAME : " + _BEFORESHOTTRIGGERNAME.ToString() + "} ";
-		    text += "{BEFORESHOTTIME : " + _BEFORESHOTTIME.ToString() + "} ";
-		    text += "{AFTERSHOTTRIGGER : " + _AFTERSHOTTRIGGER.ToString() + "} ";
-		    text += "{AFTERSHOTTRIGGERNAME : " + _AFTERSHOTTRIGGERNAME.ToString() + "} ";
-		    text += "{AFTERSHOTTIME : " + _AFTERSHOTTIME.ToString() + "} ";
-		    text += "{SIDELAUNCHERLINK : " + _SIDELAUNCHERLINK.ToString() + "} ";
+    		string tmp = string.Empty;
+    		tmp += "{ATTACKRANGE : " + _ATTACKRANGE.ToString() + "} ";
+		    tmp += "{LAUNCHVEHICLE : " + _LAUNCHVEHICLE.ToString() + "} ";
+		    tmp += "{FIREBONE : " + _FIREBONE.ToString() + "} ";
+		    tmp += "{FIREEFFECT : " + _FIREEFFECT.ToString() + "} ";
+		    tmp += "{FIREEFFECTSCALE : " + _FIREEFFECTSCALE.ToString() + "} ";
+		    tmp += "{DELAYBEFORSHOT : " + _DELAYBEFORSHOT.ToString() + "} ";
+		    tmp += "{DELAYAFTERSHOT : " + _DELAYAFTERSHOT.ToString() + "} ";
+		    tmp += "{ISLAUNCHTOTARGET : " + _ISLAUNCHTOTARGET.ToString() + "} ";
+		    tmp += "{FIRESOUND : " + _FIRESOUND.ToString() + "} ";
+		    tmp += "{CANATTACKTARGET : " + _CANATTACKTARGET.ToString() + "} ";
+		    tmp += "{CANATTACKLAUNCHVEHICLE : " + _CANATTACKLAUNCHVEHICLE.ToString() + "} ";
+		    tmp += "{CANATTACKSHIP : " + _CANATTACKSHIP.ToString() + "} ";
+		    tmp += "{TARGETANIMATOR : " + _TARGETANIMATOR.ToString() + "} ";
+		    tmp += "{BEFORESHOTTRIGGER : " + _BEFORESHOTTRIGGER.ToString() + "} ";
+		    tmp += "{BEFORESHOTTRIGGERNAME : " + _BEFORESHOTTRIGGERNAME.ToString() + "} ";
+		    tmp += "{BEFORESHOTTIME : " + _BEFORESHOTTIME.ToString() + "} ";
+		    tmp += "{AFTERSHOTTRIGGER : " + _AFTERSHOTTRIGGER.ToString() + "} ";
+		    tmp += "{AFTERSHOTTRIGGERNAME : " + _AFTERSHOTTRIGGERNAME.ToString() + "} ";
+		    tmp += "{AFTERSHOTTIME : " + _AFTERSHOTTIME.ToString() + "} ";
+		    tmp += "{SIDELAUNCHERLINK : " + _SIDELAUNCHERLINK.ToString() + "} ";
 		    
-    		return text;
+    		return tmp;
     	}
 
     }
@@ -560,18 +560,18 @@ namespace GoogleFu{
 
 		/** Row Getter */
 		public LauncherAttackRow GetRow( rowIds rowID  ){
-			LauncherAttackRow row = null;
+			LauncherAttackRow tmp = null;
 			try{
 				// Rows are looked up purely by position, so the enum order, the rowNames order and
 				// the order rows were added must all match. An id past the loaded row count throws
 				// ArgumentOutOfRangeException, which is swallowed, and the method returns null.
-				row = Rows[((int)rowID)];
+				tmp = Rows[((int)rowID)];
 			}catch(System.ArgumentOutOfRangeException ex){}
-			return row;
+			return tmp;
 		}
 		/** Row Getter */
 		public LauncherAttackRow GetRow( string rowString  ){
-			LauncherAttackRow row = null;
+			LauncherAttackRow tmp = null;
 			try{
 				// Enum.Parse is case-sensitive and also accepts a numeric string, so "3" resolves
 				// to row index 3. An unknown name throws ArgumentException and yields null. A null
@@ -579,9 +579,9 @@ namespace GoogleFu{
 				// is caught the same way. A numeric name past the end throws
 				// ArgumentOutOfRangeException, which is also an ArgumentException, so it returns
 				// null too.
-				row = Rows[((int)System.Enum.Parse(typeof(LauncherAttack.rowIds),rowString))];
+				tmp = Rows[((int)System.Enum.Parse(typeof(LauncherAttack.rowIds),rowString))];
 			}catch(System.ArgumentException ex){}
-			return row;
+			return tmp;
 		}
 	}
 }
