@@ -13,7 +13,7 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public static class StartProgram
 {
-    const string Help = "commands: tap X Y | drag X1 Y1 X2 Y2 | click Path/To/Object [N] | key NAME | wait SECONDS | units | quit";
+    const string Help = "commands: tap X Y | drag X1 Y1 X2 Y2 | wheel N | pinch X1 Y1 X2 Y2 X3 Y3 X4 Y4 | click Path/To/Object [N] | key NAME | wait SECONDS | units | quit";
 
     public static void Main()
     {
@@ -69,6 +69,23 @@ public static class StartProgram
                 for (int i = 1; i <= 5; i++) Touch(from + (to - from) * (i / 5f), true);
                 Touch(to, false);
                 return true;
+            case "wheel2":
+                int turns = int.Parse(a[1]);
+                for (int i = 0; i < Math.Abs(turns); i++)
+                {
+                    Input.SetAxis("Mouse ScrollWheel", Math.Sign(turns) * 0.1f);
+                    UnityHost.Step();
+                }
+                Input.SetAxis("Mouse ScrollWheel", 0);
+                return true;
+            case "pinch9":
+                Vector3[] starts = { ScreenPoint(F(a[1]), F(a[2])), ScreenPoint(F(a[3]), F(a[4])) },
+                    ends = { ScreenPoint(F(a[5]), F(a[6])), ScreenPoint(F(a[7]), F(a[8])) };
+                Fingers(starts, ends, 0, TouchPhase.Began);
+                for (int i = 1; i <= 10; i++) Fingers(starts, ends, i / 10f, TouchPhase.Moved);
+                Fingers(starts, ends, 1, TouchPhase.Ended);
+                Input.SetTouches();
+                return true;
             case "click2":
             case "click3":
                 // The n-th active object whose path ends with the given one (same-named copies are counted in order).
@@ -93,6 +110,9 @@ public static class StartProgram
                 UnityHost.Run(F(a[1]));
                 return true;
             case "units1":
+                Transform cam = Camera.main.transform;
+                mOut.WriteLine(string.Format(CultureInfo.InvariantCulture, "camera at ({0:0.0}, {1:0.0}) size {2:0.0}",
+                    cam.position.x, cam.position.y, Camera.main.orthographicSize));
                 return true;
         }
         return false;
@@ -106,6 +126,18 @@ public static class StartProgram
     static void Touch(Vector3 screenPos, bool held)
     {
         Input.SetMouse(new Vector3(screenPos.x, screenPos.y, 0), held);
+        UnityHost.Step();
+    }
+
+    /// <summary>
+    /// One frame with two fingers the given part of the way along their moves; a finger whose start
+    /// and end are the same stays Stationary. The mouse follows the first finger, as Unity's does.
+    /// </summary>
+    static void Fingers(Vector3[] from, Vector3[] to, float part, TouchPhase phase)
+    {
+        Input.SetTouches(Enumerable.Range(0, 2).Select(i => new Touch { fingerId = i, position = from[i] + (to[i] - from[i]) * part,
+            phase = phase == TouchPhase.Moved && from[i] == to[i] ? TouchPhase.Stationary : phase }).ToArray());
+        Input.SetMouse(from[0] + (to[0] - from[0]) * part, phase != TouchPhase.Ended);
         UnityHost.Step();
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for NGUI: UICamera turns the host's mouse state into NGUI's messages
+// Stand-in for NGUI: UICamera turns the host's mouse and touch state into NGUI's messages
 // (OnPress, OnDrag, OnClick, OnDoubleClick) sent to the collider under the pointer.
 using System.Collections.Generic;
 using System.Linq;
@@ -13,7 +13,7 @@ public class UICamera : MonoBehaviour
     const float ClickThreshold = 10f, DoubleClickTime = 0.25f;
 
     class Press { public GameObject go; public Vector2 start, last; public bool dragged; }
-    Press mPress;
+    readonly Dictionary<int, Press> mPresses = new Dictionary<int, Press>();
     GameObject mLastClick;
     float mLastClickTime = float.NegativeInfinity;
 
@@ -27,18 +27,37 @@ public class UICamera : MonoBehaviour
     {
         list.RemoveAll(c => c == null);
         if (list.Count == 0 || list[0] != this) return;
-        Vector3 m = Input.mousePosition;
-        Process(new Vector2(m.x, m.y), Input.GetMouseButton(0));
+        var seen = new HashSet<int>();
+        if (Input.touchCount > 0)
+        {
+            for (int i = 0; i < Input.touchCount; i++)
+            {
+                Touch t = Input.GetTouch(i);
+                bool held = t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled;
+                if (held) seen.Add(t.fingerId);
+                Process(t.fingerId, t.position, held);
+            }
+        }
+        else
+        {
+            Vector3 m = Input.mousePosition;
+            bool held = Input.GetMouseButton(0);
+            if (held) seen.Add(-1);
+            Process(-1, new Vector2(m.x, m.y), held);
+        }
+        foreach (int id in mPresses.Keys.Where(k => !seen.Contains(k)).ToList())
+            Process(id, mPresses[id].last, false);
     }
 
-    void Process(Vector2 pos, bool held)
+    void Process(int id, Vector2 pos, bool held)
     {
-        Press p = mPress;
+        Press p;
+        mPresses.TryGetValue(id, out p);
         if (held && p == null)
         {
             p = new Press { start = pos, last = pos };
             p.go = Raycast(pos);
-            mPress = p;
+            mPresses[id] = p;
             Notify(p, "OnPress", true);
         }
         else if (held)
@@ -51,7 +70,7 @@ public class UICamera : MonoBehaviour
         }
         else if (p != null)
         {
-            mPress = null;
+            mPresses.Remove(id);
             Notify(p, "OnPress", false);
             if (p.dragged || p.go == null || Raycast(pos) != p.go) return;
             Notify(p, "OnClick", null);

@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine: input as state the host (a test, the start program) sets. The
-// host has a mouse and keys only: no touch screen and no axes, so the scroll wheel reads 0.
+// Stand-in for the Unity engine: input as state the host (a test, the start program) sets.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -18,6 +17,8 @@ namespace UnityEngine
     {
         static readonly Dictionary<KeyCode, int> downFrame = new Dictionary<KeyCode, int>(), upFrame = new Dictionary<KeyCode, int>();
         static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
+        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+        static Touch[] touchList = new Touch[0];
         public static Vector3 mousePosition { get; private set; }
 
         public static void SetKey(KeyCode key, bool down)
@@ -27,7 +28,9 @@ namespace UnityEngine
             (down ? downFrame : upFrame)[key] = Time.frameCount + 1;
         }
         public static void SetMouse(Vector3 screenPos, bool down) { mousePosition = screenPos; SetKey(KeyCode.Mouse0, down); }
-        internal static void Clear() { held.Clear(); downFrame.Clear(); upFrame.Clear(); mousePosition = Vector3.zero; }
+        public static void SetTouches(params Touch[] touches) { touchList = touches ?? new Touch[0]; }
+        public static void SetAxis(string name, float value) { axes[name] = value; }
+        internal static void Clear() { held.Clear(); downFrame.Clear(); upFrame.Clear(); axes.Clear(); touchList = new Touch[0]; mousePosition = Vector3.zero; }
 
         static bool At(Dictionary<KeyCode, int> d, KeyCode k) { int f; return d.TryGetValue(k, out f) && f == Time.frameCount; }
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
@@ -36,8 +39,8 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
-        public static float GetAxis(string name) { return 0; }
-        public static int touchCount { get { return 0; } }
-        public static Touch GetTouch(int index) { throw new System.ArgumentOutOfRangeException("index"); }
+        public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0; }
+        public static int touchCount { get { return touchList.Length; } }
+        public static Touch GetTouch(int index) { return touchList[index]; }
     }
 }

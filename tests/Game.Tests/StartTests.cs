@@ -1,4 +1,6 @@
+using System.Globalization;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -47,5 +49,26 @@ public class StartTests
         Assert.EndsWith("[UIRoot/TP/TPLabel] 300", text.Trim());
         Assert.Equal(300, SaveLoadManager.getTechnicalPoint());
         Assert.True(SaveLoadManager.isClearStage("Stage01"));
+    }
+
+    // In a battle the mouse wheel and two fingers zoom the camera: the wheel up and fingers spread
+    // apart make it smaller, down and fingers closed together larger, up to the field's limit of 30.
+    [Fact]
+    public void Start_ZoomsTheBattleCamera_ByWheelAndPinch()
+    {
+        UnityHost.Reset();
+        PlayerPrefs.DeleteAll();
+        StringWriter output = new StringWriter();
+
+        StartProgram.Run(new StringReader("click Stage01\nclick MissionBrief/Accept\nunits\nwheel 4\nwait 1\nunits\nwheel -100\nwait 1\nunits\n"
+            + "pinch -3 0 3 0 -6 0 6 0\nwait 1\nunits\npinch -6 0 6 0 -3 0 3 0\nwait 1\nunits\nquit\n"), output);
+
+        float[] sizes = output.ToString().Split('\n').Where(l => l.StartsWith("camera at"))
+            .Select(l => float.Parse(l.Substring(l.LastIndexOf(' ') + 1), CultureInfo.InvariantCulture)).ToArray();
+        Assert.Equal(5, sizes.Length);
+        Assert.True(sizes[1] < sizes[0]);
+        Assert.Equal(30f, sizes[2]);
+        Assert.True(sizes[3] < sizes[2]);
+        Assert.True(sizes[4] > sizes[3]);
     }
 }
